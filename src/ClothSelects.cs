@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ClothSelects : MonoBehaviour
+{
+    public ClothSelect EquipClothSelect;
+}

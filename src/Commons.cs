@@ -1,0 +1,63 @@
+using UnityEngine;
+
+/// <summary>Shared state and helpers of the main scene: guide progress, sound switches, reconnect canvas.</summary>
+public class Commons : MonoBehaviour
+{
+    public static Commons Instance;
+    public byte byGuideStep;
+    public short shGuideCount;
+    public byte byGirlOrder;
+    public GuideCanvas GuideCanvasScript;
+    public Camera SystemCamera;
+    public GameObject PayGuilde;
+    public ShopConnect ReconnectScript;
+    /// <summary>Background music: 0 on, 1 off.</summary>
+    public static byte MusicSwitch;
+    /// <summary>Sound effects: 0 on, 1 off.</summary>
+    public static byte MusEffSwitch;
+
+    public void CreateGuide()
+    {
+        throw new System.NotImplementedException("Newbie guide and calendar: GuideCanvas steps, side guides, saved progress");
+    }
+
+    public void CreateAddQQGuild()
+    {
+        throw new System.NotImplementedException("Settings screen: tabs, avatar picker and change, music and effect switches, feedback, return");
+    }
+
+    public void CreatePayVedioGuild()
+    {
+        throw new System.NotImplementedException("Sign-in calendar: daily sign, advert sign, closing");
+    }
+
+    public void NoGoldTipGuild()
+    {
+        throw new System.NotImplementedException("Shop: open, menus, items, buying with gold, gems or cash, limited bundles, balances");
+    }
+
+    public void MemoryCollect()
+    {
+        throw new System.NotImplementedException("Settings screen: tabs, avatar picker and change, music and effect switches, feedback, return");
+    }
+
+    public void FBShare(int index)
+    {
+        throw new System.NotImplementedException("Photos: share, share panel, movie, photo and voice downloads");
+    }
+
+    public void CreateRecCanvas()
+    {
+        throw new System.NotImplementedException("Socket login, heartbeat and reconnect: ClientNetwork, MessageCenter, LoginCtr, WeakNetWork, NetSystem");
+    }
+
+    public void StopRecCanvas()
+    {
+        throw new System.NotImplementedException("Socket login, heartbeat and reconnect: ClientNetwork, MessageCenter, LoginCtr, WeakNetWork, NetSystem");
+    }
+
+    public void ConnectSuccess()
+    {
+        throw new System.NotImplementedException("Socket login, heartbeat and reconnect: ClientNetwork, MessageCenter, LoginCtr, WeakNetWork, NetSystem");
+    }
+}

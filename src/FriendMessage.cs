@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FriendMessage : MonoBehaviour
+{
+    public FriendBtns FriendBtnsScript;
+}

@@ -1,0 +1,5 @@
+/// <summary>What a girl wears.</summary>
+public class GirlWear
+{
+    public int iWeardId;
+}

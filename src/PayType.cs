@@ -1,0 +1,5 @@
+public enum PayType
+{
+    Webchat,
+    Alipay,
+}

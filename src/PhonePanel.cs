@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PhonePanel : MonoBehaviour
+{
+    public static PhonePanel Instance;
+    public PhonePepole PhonePepoleScript;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PhonePepole : MonoBehaviour
+{
+    public Transform CallBtnTrans;
+}

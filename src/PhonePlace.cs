@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PhonePlace : MonoBehaviour
+{
+    public Transform NextBtnTrans;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PhonePlaceMainPanel : MonoBehaviour
+{
+    public static PhonePlaceMainPanel Instance;
+    public PhonePlacePanel PPP1;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SpEventButton : MonoBehaviour
+{
+    public static SpEventButton Instance;
+    public bool bHasCreateSpG;
+}

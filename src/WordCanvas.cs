@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WordCanvas : MonoBehaviour
+{
+    public static WordCanvas Instance;
+}

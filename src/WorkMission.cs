@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WorkMission : MonoBehaviour
+{
+    public WorkMissionBtn _WMBScript;
+}

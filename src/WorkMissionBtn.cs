@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WorkMissionBtn : MonoBehaviour
+{
+    public GameObject StartWorkBtn;
+}
