@@ -74,6 +74,7 @@ namespace UnityEngine
         {
             Action posted;
             while (s_Posted.TryDequeue(out posted)) Guard(posted);
+            RunStarts();
             ForEachActive(b => Call(b, "FixedUpdate"));
             RunStarts();
             ForEachActive(b => Call(b, "Update"));

@@ -1,0 +1,92 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>The typed commands of the host example.</summary>
+public static class Commands
+{
+    /// <summary>Runs one command line; false when it asks to quit.</summary>
+    public static bool Run(string line)
+    {
+        string[] words = line.Trim().Split(new[] { ' ' }, 2);
+        string rest = words.Length > 1 ? words[1].Trim() : string.Empty;
+        switch (words[0])
+        {
+            case "": return true;
+            case "quit": return false;
+            case "open":
+                UIResourceLoadMgr.LoadUIPanel(rest, (o, a) => { if (o) ((GameObject)o).transform.SetParent(GameMain.Instance.transform, false); });
+                break;
+            case "tap":
+                GameObject target = GameObject.Find(rest);
+                if (target == null) Console.WriteLine("no active object at " + rest);
+                else EngineHost.Tap(target);
+                break;
+            case "type":
+                string[] pt = rest.Split(new[] { ' ' }, 2);
+                GameObject field = GameObject.Find(pt[0]);
+                InputField input = field == null ? null : field.GetComponent<InputField>();
+                if (input == null) Console.WriteLine("no input field at " + pt[0]);
+                else input.text = pt.Length > 1 ? pt[1] : string.Empty;
+                break;
+            case "send":
+                string[] ps = rest.Split(new[] { ' ' }, 3);
+                if (ps.Length < 2) { Console.WriteLine("send <object> <method> [arg]"); break; }
+                EngineHost.UnitySendMessage(ps[0], ps[1], ps.Length > 2 ? ps[2] : string.Empty);
+                break;
+            case "net":
+                Application.internetReachability = rest == "none" ? NetworkReachability.NotReachable
+                    : rest == "carrier" ? NetworkReachability.ReachableViaCarrierDataNetwork : NetworkReachability.ReachableViaLocalAreaNetwork;
+                break;
+            case "wait":
+                Wait(float.Parse(rest, CultureInfo.InvariantCulture));
+                break;
+            case "show":
+                GameObject at = string.IsNullOrEmpty(rest) ? null : GameObject.Find(rest);
+                if (at == null && rest.Length > 0) Console.WriteLine("no active object at " + rest);
+                else Console.Write(at == null ? string.Concat(EngineHost.Roots.Select(r => Show(r, 0)).ToArray()) : Show(at, 0));
+                break;
+            case "prefs":
+                foreach (var kv in PlayerPrefs.All.OrderBy(k => k.Key)) Console.WriteLine(kv.Key + " = " + kv.Value);
+                break;
+            default:
+                Console.WriteLine("unknown command: " + words[0]);
+                break;
+        }
+        EngineHost.Frame();
+        return true;
+    }
+
+    /// <summary>Runs frames for that much game time, letting replies from the servers arrive.</summary>
+    public static void Wait(float seconds)
+    {
+        int frames = (int)Math.Round(seconds / EngineHost.FrameStep);
+        for (int i = 0; i < frames; i++)
+        {
+            EngineHost.Frame();
+            Thread.Sleep(2);
+        }
+    }
+
+    /// <summary>The hierarchy under go: active flags, texts, sprite and texture names.</summary>
+    public static string Show(GameObject go, int depth)
+    {
+        var sb = new StringBuilder();
+        sb.Append(new string(' ', depth * 2)).Append(go.activeSelf ? "+ " : "- ").Append(go.name);
+        Text text = go.GetComponent<Text>();
+        if (text != null) sb.Append(" \"").Append(text.text).Append('"').Append(text.enabled ? "" : " (hidden)");
+        Image image = go.GetComponent<Image>();
+        if (image != null && image.overrideSprite != null) sb.Append(" [").Append(image.overrideSprite.name).Append(']').Append(image.enabled ? "" : " (hidden)");
+        RawImage raw = go.GetComponent<RawImage>();
+        if (raw != null && raw.texture != null) sb.Append(" [").Append(raw.texture.name).Append(']').Append(raw.enabled ? "" : " (hidden)");
+        InputField input = go.GetComponent<InputField>();
+        if (input != null) sb.Append(" <").Append(input.text).Append('>');
+        sb.AppendLine();
+        foreach (Transform child in go.transform) sb.Append(Show(child.gameObject, depth + 1));
+        return sb.ToString();
+    }
+}

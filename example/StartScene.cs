@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>The start scene: GameMainCamera with the game's start class, as the scene file holds it.</summary>
+public static class StartScene
+{
+    public static void Build()
+    {
+        var main = new GameObject("GameMainCamera");
+        main.AddComponent<Camera>();
+        main.AddComponent<GameMain>();
+    }
+}
