@@ -4,7 +4,7 @@
 // "quit" ends.
 using System;
 
-public static class Program
+public static class ServerProgram
 {
     public static int Main(string[] args)
     {

@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using TinyTeam.UI;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the host example does, against a fresh game server stand-in on free ports,
+/// in a fresh persistent-data folder; runs frames until something has happened.
+/// </summary>
+public static class Harness
+{
+    public static GameServer Server;
+
+    public static GameServer Boot()
+    {
+        Reset();
+        int http = FreePort(), tcp = FreePort();
+        CurrentBundleVersion.httpport = http;
+        CurrentBundleVersion.serverport = tcp;
+        CurrentBundleVersion.serverip = "127.0.0.1";
+        CurrentBundleVersion.webGameServerIp = "http://127.0.0.1:" + http + "/";
+        CurrentBundleVersion.webServerIp = "http://127.0.0.1:" + http + "/web/";
+        CurrentBundleVersion.download = "http://127.0.0.1:" + http + "/download";
+        Server = new GameServer(http, tcp);
+        Server.Start();
+        Program.Boot(Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")));
+        return Server;
+    }
+
+    /// <summary>Empties the scene and the game's static state between tests.</summary>
+    public static void Reset()
+    {
+        if (Server != null) Server.Stop();
+        Server = null;
+        EngineHost.Reset();
+        TTUIPage.ClearAllPages();
+        lock (AndroidDevice.Calls) AndroidDevice.Calls.Clear();
+        AndroidDevice.PaysPaid = false;
+        UnityEngine.Debug.Quiet = true;
+    }
+
+    /// <summary>Runs frames (letting real time pass for the servers) until the condition holds.</summary>
+    public static void RunUntil(Func<bool> condition, float seconds = 10)
+    {
+        DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+        while (!condition())
+        {
+            Assert.True(DateTime.UtcNow < end, "timed out waiting");
+            EngineHost.Frame();
+            Thread.Sleep(1);
+        }
+    }
+
+    /// <summary>Runs frames for that much game time, letting replies arrive.</summary>
+    public static void Wait(float seconds) { Commands.Wait(seconds); }
+
+    static int FreePort()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+}
