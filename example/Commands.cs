@@ -50,6 +50,13 @@ public static class Commands
                 if (at == null && rest.Length > 0) Console.WriteLine("no active object at " + rest);
                 else Console.Write(at == null ? string.Concat(EngineHost.Roots.Select(r => Show(r, 0)).ToArray()) : Show(at, 0));
                 break;
+            case "server":
+                if (Program.Server == null) Console.WriteLine("no server stand-in in this process (start with --server)");
+                else if (rest == "stop") Program.Server.StopTcp();
+                else if (rest == "start") Program.Server.StartTcp();
+                else if (rest == "pause" || rest == "resume") Program.Server.Paused = rest == "pause";
+                else Console.WriteLine("server <stop|start|pause|resume>");
+                break;
             case "prefs":
                 foreach (var kv in PlayerPrefs.All.OrderBy(k => k.Key)) Console.WriteLine(kv.Key + " = " + kv.Value);
                 break;

@@ -8,5 +8,9 @@ public static class StartScene
         var main = new GameObject("GameMainCamera");
         main.AddComponent<Camera>();
         main.AddComponent<GameMain>();
+
+        // ---- issue 4: the reconnect dialog (NetSystem) ----
+        var netSystem = (GameObject)Object.Instantiate(Resources.Load("Scene/NetSystem"));
+        netSystem.name = "NetSystem";
     }
 }

@@ -48,16 +48,26 @@ public class Commons : MonoBehaviour
 
     public void CreateRecCanvas()
     {
-        throw new System.NotImplementedException("Socket login, heartbeat and reconnect: ClientNetwork, MessageCenter, LoginCtr, WeakNetWork, NetSystem");
+        // 重连画布: loaded once, then shown again for each reconnect.
+        if (ReconnectScript == null)
+        {
+            UIResourceLoadMgr.LoadUIPanel("Commons/Reconnect", (o, args) =>
+            {
+                ReconnectScript = (o as GameObject).GetComponent<ShopConnect>();
+            });
+        }
+        ReconnectScript.StartConnect();
     }
 
     public void StopRecCanvas()
     {
-        throw new System.NotImplementedException("Socket login, heartbeat and reconnect: ClientNetwork, MessageCenter, LoginCtr, WeakNetWork, NetSystem");
+        if (ReconnectScript != null)
+            ReconnectScript.Cancel();
     }
 
     public void ConnectSuccess()
     {
-        throw new System.NotImplementedException("Socket login, heartbeat and reconnect: ClientNetwork, MessageCenter, LoginCtr, WeakNetWork, NetSystem");
+        if (ReconnectScript != null)
+            ReconnectScript.ConnectSuccess();
     }
 }

@@ -13,6 +13,8 @@ public class GameMain : MonoBehaviour
     public static GirlBinaryData m_GirlBinaryData = new GirlBinaryData();
     public static string m_uid = string.Empty;
 
+    public void EnterMain() { } // placeholder until issue 3's EnterMain is merged
+
     public void ShowUI()
     {
         throw new System.NotImplementedException("Start the game: GameMain, the host example, the game server stand-in, HTTP and dialogs");

@@ -223,6 +223,7 @@ public class NetLinkerManager : MonoBehaviour
         // EndHeartBeat also disconnects the socket, so destroying this component drops the
         // connection.
         WeakNetWork.instance.EndHeartBeat();
+        UnregisterEvent();
     }
     #endregion
 }

@@ -56,6 +56,8 @@ public partial class GameServer
     public readonly int HttpPort, TcpPort;
     public readonly List<string> Records = new List<string>();
     public readonly State State = new State();
+    /// <summary>While set, the game server keeps its connections and records packets but answers none (a hung server).</summary>
+    public volatile bool Paused;
     readonly Dictionary<string, Route> m_Routes = new Dictionary<string, Route>();
     readonly Dictionary<int, Action<Session, byte[]>> m_Handlers = new Dictionary<int, Action<Session, byte[]>>();
     readonly List<Session> m_Sessions = new List<Session>();
@@ -256,7 +258,7 @@ public partial class GameServer
                 Action<Session, byte[]> handler;
                 bool known = m_Handlers.TryGetValue(main * 256 + sub, out handler);
                 Record("packet " + main + "/" + sub + " (" + packet.Length + " bytes) from uid " + session.Uid + (known ? string.Empty : ", no handler"));
-                if (known)
+                if (known && !Paused)
                     lock (State) handler(session, packet);
             }
         }
