@@ -1,0 +1,146 @@
+using System;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+using Utility;
+using Xunit;
+
+public class NetworkTests : IDisposable
+{
+    public void Dispose() { Harness.Reset(); }
+
+    // Until issue 3's start scene is merged: the managers it brings up, and the login screen.
+    static GameServer Boot()
+    {
+        GameServer server = Harness.Boot();
+        var go = new GameObject("Managers");
+        ManagerScript.Instance = go.AddComponent<ManagerScript>();
+        ManagerScript.Instance.m_ClientNetwork = Singleton<ClientNetwork>.Instance;
+        Commons.Instance = go.AddComponent<Commons>();
+        go.AddComponent<NetLinkerManager>();
+        go.AddComponent<MonoBehaviourForSCO>();
+        go.AddComponent<ServerRes>();
+        GameMain.Instance = GameObject.Find("GameMainCamera").GetComponent<GameMain>();
+        UIResourceLoadMgr.LoadUIPanelBeforehand("LoginCamera", "LoginCamera");
+        EngineHost.RunFrames(1);
+        return server;
+    }
+
+    static GameServer LoggedIn()
+    {
+        GameServer server = Boot();
+        EngineHost.Tap(GameObject.Find("LoginCanvas/LoginBtn"));
+        // the SDK's login answer, as ALIGAMEPlugin.LoginSuccess hands it on
+        ChannelMgr.Instance.DispatchLogin("ali-7");
+        Harness.RunUntil(() => PlayerPrefs.GetInt("uid") != 0);
+        UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<LoginMain>().gameObject); // until issue 3's EnterMain
+        EngineHost.RunFrames(1);
+        return server;
+    }
+
+    static int Count(GameServer server, string prefix)
+    {
+        lock (server.Records) return server.Records.Count(r => r.StartsWith(prefix));
+    }
+
+    static string Dialog()
+    {
+        NetSystem net = NetSystem.Instance;
+        return net.netSystemObj.activeSelf ? net.m_DesText.text + "|" + net.m_SureText.text + "|" + (net.cancelBtnObj.activeSelf ? net.m_CancelText.text : "-") : null;
+    }
+
+    [Fact]
+    public void ChannelLoginReachesTheServerAndFillsTheRole()
+    {
+        GameServer server = LoggedIn();
+        Assert.Contains(AndroidDevice.Calls, c => c.EndsWith(".login()"));
+        State.Role role = server.State.Roles.Values.Single();
+        Assert.Equal(1, Count(server, "login mode 3 channel ALIGAME user ali-7: role " + role.Uid));
+        Assert.Equal(role.Name, GameMain.m_RoleData.Name);
+        Assert.Equal(role.Uid.ToString(), GameMain.m_uid);
+        Assert.Equal(new[] { 2000, 100 }, new[] { GameMain.m_RoleData.Gold, GameMain.m_RoleData.Gem });
+        Assert.Equal(6, GameMain.m_RoleData.Shop_List.Count(s => s == 1));
+        Assert.Equal(1, GameMain.m_RoleData.BinaryData.Head);
+        Assert.Equal(1, GameMain.m_GirlInfo.Single().Day);
+        Assert.Equal((int)role.Ticket, PlayerPrefs.GetInt("ticket"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void ClientNetworkFramesPacketsAndRaisesOnlyRealConnectionEventsOnTheMainThread()
+    {
+        GameServer server = Harness.Boot();
+        var net = new ClientNetwork();
+        int main = Thread.CurrentThread.ManagedThreadId;
+        string events = "";
+        byte[] reply = null;
+        net.onConnectSuccess += () => events += Thread.CurrentThread.ManagedThreadId == main ? "S" : "s?";
+        net.onConnectFail += () => events += Thread.CurrentThread.ManagedThreadId == main ? "F" : "f?";
+        net.onConnectClose += () => events += Thread.CurrentThread.ManagedThreadId == main ? "C" : "c?";
+        net.RegisterCmd(b => reply = b, 2, 13);
+
+        net.Send(new ProtoLogin.CTS_Heartbeat(), 2, 0);   // not connected: dropped
+        net.Connect("127.0.0.1", server.TcpPort);
+        Harness.RunUntil(() => events == "S");
+        net.Send(new ProtoLogin.CTS_Heartbeat(), 9, 9);    // no handler on either side
+        net.Send(new ProtoLogin.CTS_Heartbeat(), 2, 0);
+        Harness.RunUntil(() => reply != null);
+        Assert.Equal(new byte[] { 4, 0, 2, 13 }, reply);
+        Assert.Equal(1, Count(server, "packet 9/9 (4 bytes)"));
+        Assert.Equal(1, Count(server, "packet 2/0"));
+
+        net.DisConnect();                                  // on purpose: no close event
+        Harness.Wait(0.5f);
+        net.Connect("127.0.0.1", server.TcpPort);
+        Harness.RunUntil(() => events == "SS");
+        server.StopTcp();                                  // the server drops it
+        Harness.RunUntil(() => events == "SSC");
+        net.Connect("127.0.0.1", server.TcpPort);          // nothing listens
+        Harness.RunUntil(() => events == "SSCF");
+        Harness.Wait(0.5f);
+        Assert.Equal("SSCF", events);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void HeartbeatEveryTenSecondsAndThirtySecondsWithoutReplyOpensTheDialog()
+    {
+        GameServer server = LoggedIn();
+        Harness.Wait(25);
+        Assert.Equal(2, Count(server, "packet 2/0"));
+        Harness.Wait(16);                                  // replies reset the count: no timeout at 30 s
+        Assert.Equal(4, Count(server, "packet 2/0"));
+        Assert.Null(Dialog());
+        server.Paused = true;                              // sends at 50 and 60 s go unanswered
+        Harness.Wait(28);
+        Assert.Null(Dialog());
+        Harness.Wait(2);
+        Assert.Equal("与服务器连接中断，是否重新连接？|重新连接|返回登录", Dialog());
+        Harness.Wait(20);
+        Assert.Equal(6, Count(server, "packet 2/0"));      // the heartbeat has ended
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void NetSystemShowsItsTextsAndEachButtonRunsItsCallbackThenHides()
+    {
+        Harness.Boot();
+        EngineHost.RunFrames(1);
+        string ran = "";
+        NetSystem.Instance.OpenSystem("描述", "好", "不", () => ran += "sure", () => ran += "cancel");
+        Assert.Equal("描述|好|不", Dialog());
+        EngineHost.Tap(GameObject.Find("NetSystem/NetSystemObj/Sure"));
+        Assert.Equal("sure", ran);
+        Assert.Null(Dialog());
+        NetSystem.Instance.OpenSystem("描述", "好", "不", () => ran += "sure", () => ran += "cancel");
+        EngineHost.Tap(GameObject.Find("NetSystem/NetSystemObj/Cancel"));
+        Assert.Equal("surecancel", ran);
+        Assert.Null(Dialog());
+        NetSystem.Instance.OpenSystem("重连失败", "确认", string.Empty, null, null, false);
+        Assert.Equal("重连失败|确认|-", Dialog());
+        EngineHost.Tap(GameObject.Find("NetSystem/NetSystemObj/Sure"));
+        Assert.Null(Dialog());
+        Assert.Empty(EngineHost.Exceptions);
+    }
+}
