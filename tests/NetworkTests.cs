@@ -8,7 +8,11 @@ using Xunit;
 
 public class NetworkTests : IDisposable
 {
-    public void Dispose() { Harness.Reset(); }
+    public void Dispose()
+    {
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Harness.Reset();
+    }
 
     // Until issue 3's start scene is merged: the managers it brings up, and the login screen.
     static GameServer Boot()
@@ -142,5 +146,68 @@ public class NetworkTests : IDisposable
         EngineHost.Tap(GameObject.Find("NetSystem/NetSystemObj/Sure"));
         Assert.Null(Dialog());
         Assert.Empty(EngineHost.Exceptions);
+    }
+
+    static bool Connecting() { return Commons.Instance.ReconnectScript != null && Commons.Instance.ReconnectScript.BackObj.activeSelf; }
+
+    [Fact]
+    public void NoNetworkEndsTheHeartbeatAndCarrierAfterWifiReconnects()
+    {
+        GameServer server = LoggedIn();
+        string saved = "login mode 1 uid " + PlayerPrefs.GetInt("uid") + ": role";
+        Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
+        Harness.RunUntil(() => Count(server, saved) == 1);
+        Assert.True(Connecting());
+        Harness.Wait(2.5f);                                // Commons.ConnectSuccess hides the canvas after 2 s
+        Assert.False(Connecting());
+        Harness.Wait(10);
+        Assert.Equal(1, Count(server, "packet 2/0"));
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Harness.Wait(1.5f);
+        Assert.Equal("与服务器连接中断，是否重新连接？|重新连接|返回登录", Dialog());
+        Harness.Wait(20);
+        Assert.Equal(1, Count(server, "packet 2/0"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void DroppedConnectionReconnectsWithTheSavedTicketOrGivesUpAfterFourTries()
+    {
+        GameServer server = LoggedIn();
+        string saved = "login mode 1 uid " + PlayerPrefs.GetInt("uid") + ": role";
+        int fails = 0;
+        DELE_VOID onFail = () => fails++;
+        Singleton<ClientNetwork>.Instance.onConnectFail += onFail;
+        try
+        {
+            server.StopTcp();
+            Harness.RunUntil(() => Dialog() != null);
+            Assert.Equal("与服务器连接中断，是否重新连接？|重新连接|返回登录", Dialog());
+            server.StartTcp();
+            EngineHost.Tap(GameObject.Find("NetSystem/NetSystemObj/Sure"));
+            Harness.RunUntil(() => Count(server, saved) == 1);
+            Assert.True(Connecting());
+            Harness.Wait(2.5f);
+            Assert.False(Connecting());
+
+            server.StopTcp();
+            Harness.RunUntil(() => Dialog() != null);
+            EngineHost.Tap(GameObject.Find("NetSystem/NetSystemObj/Sure"));
+            Harness.Wait(5);
+            Assert.Equal(3, fails);
+            Assert.True(Connecting());
+            Assert.Null(Dialog());
+            Harness.Wait(2);
+            Assert.Equal(4, fails);
+            Assert.False(Connecting());
+            Assert.Equal("重连失败，返回登录界面！|确认|-", Dialog());
+            EngineHost.Tap(GameObject.Find("NetSystem/NetSystemObj/Sure"));
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<LoginMain>());
+            Assert.Empty(EngineHost.Exceptions);
+        }
+        finally
+        {
+            Singleton<ClientNetwork>.Instance.onConnectFail -= onFail;
+        }
     }
 }
