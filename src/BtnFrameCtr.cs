@@ -44,6 +44,7 @@ public class BtnFrameCtr : MonoBehaviour {
     public void StartAni() {
         f_timer = 0;
         by_step = 1;
+        InvokeRepeating("Aning", 0, Time.deltaTime);
     }
     /// <summary>
     /// 正在播放动画
