@@ -81,7 +81,10 @@ namespace UnityEngine
                     if (f.IsNotSerialized || f.IsInitOnly || f.IsLiteral) continue;
                     if (t == typeof(Component) || t == typeof(MonoBehaviour)) continue;
                     if (!engineType && !((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && Serializable(f.FieldType))) continue;
-                    f.SetValue(to, CopyValue(f.GetValue(from), map));
+                    object value = CopyValue(f.GetValue(from), map);
+                    // As Unity's serializer, a copy's serialized array is never null.
+                    if (value == null && !engineType && f.FieldType.IsArray) value = Array.CreateInstance(f.FieldType.GetElementType(), 0);
+                    f.SetValue(to, value);
                 }
             }
         }

@@ -21,13 +21,17 @@ namespace UnityEngine.Events
         {
             public Object target;
             public string methodName;
+            /// <summary>The fixed argument the inspector sets (a bool, a number, a string), or null to
+            /// pass the event's own.</summary>
+            public object argument;
         }
         public List<PersistentCall> persistentCalls = new List<PersistentCall>();
 
-        /// <summary>As a scene's inspector does: calls target.methodName() on Invoke.</summary>
-        public void AddPersistentListener(Object target, string methodName)
+        /// <summary>As a scene's inspector does: calls target.methodName() on Invoke, or
+        /// target.methodName(argument) when the inspector sets an argument.</summary>
+        public void AddPersistentListener(Object target, string methodName, object argument = null)
         {
-            persistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+            persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
         }
         public int GetPersistentEventCount() { return persistentCalls.Count; }
 
@@ -37,11 +41,11 @@ namespace UnityEngine.Events
             {
                 if (!call.target) continue;
                 MethodInfo m = call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-                    .FirstOrDefault(x => x.Name == call.methodName && x.GetParameters().Length == 0)
+                    .FirstOrDefault(x => x.Name == call.methodName && x.GetParameters().Length == (call.argument == null ? 0 : 1))
                     ?? call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
                     .FirstOrDefault(x => x.Name == call.methodName && x.GetParameters().Length == 1);
                 if (m == null) { Debug.LogError("Missing method " + call.methodName + " on " + call.target.name); continue; }
-                try { m.Invoke(call.target, m.GetParameters().Length == 0 ? null : new[] { arg }); }
+                try { m.Invoke(call.target, m.GetParameters().Length == 0 ? null : new[] { call.argument ?? arg }); }
                 catch (TargetInvocationException e) { throw e.InnerException; }
             }
         }
@@ -50,7 +54,7 @@ namespace UnityEngine.Events
         {
             var copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
             foreach (PersistentCall c in persistentCalls)
-                copy.persistentCalls.Add(new PersistentCall { target = remap(c.target), methodName = c.methodName });
+                copy.persistentCalls.Add(new PersistentCall { target = remap(c.target), methodName = c.methodName, argument = c.argument });
             return copy;
         }
     }
