@@ -72,7 +72,8 @@ public static class Commands
         }
     }
 
-    /// <summary>The hierarchy under go: active flags, texts, sprite and texture names.</summary>
+    /// <summary>The hierarchy under go: active flags, texts, sprite and texture names, materials with
+    /// colours, particle colours, scales other than 1.</summary>
     public static string Show(GameObject go, int depth)
     {
         var sb = new StringBuilder();
@@ -83,6 +84,11 @@ public static class Commands
         if (image != null && image.overrideSprite != null) sb.Append(" [").Append(image.overrideSprite.name).Append(']').Append(image.enabled ? "" : " (hidden)");
         RawImage raw = go.GetComponent<RawImage>();
         if (raw != null && raw.texture != null) sb.Append(" [").Append(raw.texture.name).Append(']').Append(raw.enabled ? "" : " (hidden)");
+        Graphic graphic = go.GetComponent<Graphic>();
+        if (graphic != null && graphic.material != null) sb.Append(" {").Append(graphic.material.name).Append(' ').Append(graphic.color).Append('}');
+        ParticleSystem particles = go.GetComponent<ParticleSystem>();
+        if (particles != null) sb.Append(" {particles ").Append(particles.startColor).Append('}');
+        if (go.transform.localScale != Vector3.one) sb.Append(" scale ").Append(go.transform.localScale);
         InputField input = go.GetComponent<InputField>();
         if (input != null) sb.Append(" <").Append(input.text).Append('>');
         sb.AppendLine();
