@@ -16,6 +16,11 @@ public class Commons : MonoBehaviour
     /// <summary>Sound effects: 0 on, 1 off.</summary>
     public static byte MusEffSwitch;
 
+    void Awake()
+    {
+        Instance = this;
+    }
+
     public void CreateGuide()
     {
         throw new System.NotImplementedException("Newbie guide and calendar: GuideCanvas steps, side guides, saved progress");

@@ -7,19 +7,55 @@ public class GameMain : MonoBehaviour
 {
     public static GameMain Instance;
     public Camera m_MainCamera;
+    /// <summary>Set once the main screen is up: its buttons (the shop) answer only then.</summary>
     public bool MainLock;
     public static RoleData m_RoleData = new RoleData();
     public static List<GirlInfo> m_GirlInfo = new List<GirlInfo>();
     public static GirlBinaryData m_GirlBinaryData = new GirlBinaryData();
     public static string m_uid = string.Empty;
+    /// <summary>The main screen ("Canvas" panel with MainBtnsCtr), loaded once the role has arrived.</summary>
+    private GameObject m_MainUI;
+
+    void Awake()
+    {
+        Instance = this;
+        if (m_MainCamera == null)
+            m_MainCamera = GetComponent<Camera>();
+    }
+
+    void Start()
+    {
+        // 登录界面
+        UIResourceLoadMgr.LoadUIPanelBeforehand("LoginCamera", "LoginCamera");
+    }
+
+    /// <summary>
+    /// 进入主界面: called by the login reply once the role has arrived.
+    /// </summary>
+    public void EnterMain()
+    {
+        if (m_MainUI == null)
+        {
+            UIResourceLoadMgr.LoadUIPanel("Canvas", (o, args) =>
+            {
+                m_MainUI = o as GameObject;
+                if (m_MainUI != null)
+                    m_MainUI.transform.SetParent(transform, false);
+            });
+        }
+        ShowUI();
+        MainLock = true;
+    }
 
     public void ShowUI()
     {
-        throw new System.NotImplementedException("Start the game: GameMain, the host example, the game server stand-in, HTTP and dialogs");
+        if (m_MainUI != null)
+            m_MainUI.SetActive(true);
     }
 
     public void HideUI()
     {
-        throw new System.NotImplementedException("Start the game: GameMain, the host example, the game server stand-in, HTTP and dialogs");
+        if (m_MainUI != null)
+            m_MainUI.SetActive(false);
     }
 }

@@ -9,28 +9,70 @@ public enum eButtons
     close,
 }
 
-/// <summary>Background music, button sounds and guide voices.</summary>
+/// <summary>
+/// Background music, button sounds and guide voices, each on its own AudioSource.
+/// Commons.MusicSwitch and Commons.MusEffSwitch (0 on, 1 off) say what may sound.
+/// </summary>
 public class MainAudioSources : MonoBehaviour
 {
     public static MainAudioSources Instance;
+    public AudioSource BackMusicSource;
+    public AudioSource EffectSource;
+    public AudioSource GuideSource;
+    //音效路径
+    private const string EffectPath = "Music/Buttons/";
+    private const string GuidePath = "Music/Guide/guide";
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void Start()
+    {
+        // The switches saved by the settings screen.
+        Commons.MusicSwitch = (byte)PlayerPrefs.GetInt("SetMusic");
+        Commons.MusEffSwitch = (byte)PlayerPrefs.GetInt("SetEffect");
+        OpenBackMusic();
+        OpenEffectMusic();
+    }
 
     public void PlayEffectSound(eButtons button)
     {
-        throw new System.NotImplementedException("Start the game: GameMain, the host example, the game server stand-in, HTTP and dialogs");
+        if (Commons.MusEffSwitch != 0)
+            return;
+        EffectSource.PlayOneShot(Resources.Load(EffectPath + button, typeof(AudioClip)) as AudioClip);
     }
 
+    /// <summary>The guide's voice line index; a new line cuts the one playing.</summary>
     public void PlayGuildSound(int index)
     {
-        throw new System.NotImplementedException("Start the game: GameMain, the host example, the game server stand-in, HTTP and dialogs");
+        if (Commons.MusEffSwitch != 0)
+            return;
+        GuideSource.clip = Resources.Load(GuidePath + index, typeof(AudioClip)) as AudioClip;
+        GuideSource.Play();
     }
 
+    /// <summary>Starts or stops the background music as MusicSwitch says.</summary>
     public void OpenBackMusic()
     {
-        throw new System.NotImplementedException("Start the game: GameMain, the host example, the game server stand-in, HTTP and dialogs");
+        if (Commons.MusicSwitch == 0)
+        {
+            if (!BackMusicSource.isPlaying)
+                BackMusicSource.Play();
+        }
+        else
+        {
+            BackMusicSource.Stop();
+        }
     }
 
+    /// <summary>Mutes or unmutes the effects and the guide voice as MusEffSwitch says.</summary>
     public void OpenEffectMusic()
     {
-        throw new System.NotImplementedException("Start the game: GameMain, the host example, the game server stand-in, HTTP and dialogs");
+        EffectSource.mute = Commons.MusEffSwitch != 0;
+        GuideSource.mute = Commons.MusEffSwitch != 0;
+        if (Commons.MusEffSwitch != 0)
+            GuideSource.Stop();
     }
 }

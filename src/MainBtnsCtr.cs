@@ -17,4 +17,9 @@ public class MainBtnsCtr : MonoBehaviour
     public Button ChangeGirlBtnScript;
     public ShopButton ShopButton;
     public Transform SPETrans;
+
+    void Awake()
+    {
+        Instance = this;
+    }
 }

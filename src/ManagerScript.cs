@@ -5,5 +5,13 @@ public class ManagerScript : MonoBehaviour
 {
     public static ManagerScript Instance;
     public ClientNetwork m_ClientNetwork;
+    /// <summary>file:// address of StreamingAssets, with a trailing slash.</summary>
     public string AssetsPath;
+
+    void Awake()
+    {
+        Instance = this;
+        m_ClientNetwork = Utility.Singleton<ClientNetwork>.Instance;
+        AssetsPath = "file://" + Application.streamingAssetsPath + "/";
+    }
 }

@@ -5,6 +5,6 @@ public class UILoadingNotice : TTUIPage
 {
     public UILoadingNotice() : base(UIType.PopUp, UIMode.DoNothing, UICollider.None)
     {
-        throw new System.NotImplementedException("Start the game: GameMain, the host example, the game server stand-in, HTTP and dialogs");
+        uiPath = "UIPrefab/UILoadingNotice";
     }
 }

@@ -40,6 +40,7 @@ public static class Harness
         Server = null;
         EngineHost.Reset();
         TTUIPage.ClearAllPages();
+        typeof(NetLinkerWaitMgr).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         lock (AndroidDevice.Calls) AndroidDevice.Calls.Clear();
         AndroidDevice.PaysPaid = false;
         UnityEngine.Debug.Quiet = true;
