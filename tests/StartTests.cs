@@ -77,7 +77,6 @@ public class StartTests : IDisposable
         MainAudioSources.Instance.OpenBackMusic();
         Assert.False(MainAudioSources.Instance.BackMusicSource.isPlaying);
         Assert.Equal(3, AudioSource.Played.Count);
-        Commons.MusEffSwitch = 0;
     }
 
     [Fact]
