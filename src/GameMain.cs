@@ -30,10 +30,15 @@ public class GameMain : MonoBehaviour
     }
 
     /// <summary>
-    /// 进入主界面: called by the login reply once the role has arrived.
+    /// 进入主界面: called by the login reply once the role has arrived. Leaves the login screen
+    /// and shows the main screen.
     /// </summary>
     public void EnterMain()
     {
+        // The login screen goes: the reconnect paths look for LoginMain to know where they are.
+        LoginMain login = FindObjectOfType<LoginMain>();
+        if (login != null)
+            Destroy(login.gameObject);
         if (m_MainUI == null)
         {
             UIResourceLoadMgr.LoadUIPanel("Canvas", (o, args) =>

@@ -42,7 +42,11 @@ public class StartTests : IDisposable
         Assert.Null(www.error);
 
         Assert.Null(GameObject.Find("GameMainCamera/Canvas(Clone)"));
+        if (UnityEngine.Object.FindObjectOfType<LoginMain>() == null)
+            new GameObject("LoginCamera").AddComponent<LoginMain>();
         GameMain.Instance.EnterMain();
+        Harness.Wait(0.02f);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<LoginMain>());
         Assert.True(GameMain.Instance.MainLock);
         Assert.NotNull(MainBtnsCtr.Instance.ShopButton.transform.Find("guideCont"));
         Assert.False(MainBtnsCtr.Instance.ChangeGirlBtnScript.gameObject.activeSelf);
