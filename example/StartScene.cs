@@ -3,7 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The start scene, as the scene file holds it: GameMainCamera with the game's start class, the
-/// managers' object, the sounds and the system dialog. Every root is built inactive and activated
+/// managers' object (ManagerScript, Commons, NetLinkerManager, MonoBehaviourForSCO, ServerRes), the
+/// sounds and the system dialog. Every root is built inactive and activated
 /// at the end, so each Awake finds its inspector references set, as when Unity loads a scene.
 /// </summary>
 public static class StartScene
@@ -30,6 +31,7 @@ public static class StartScene
 
         var system = Root("SystemCamera");
         commons.SystemCamera = system.AddComponent<Camera>();
+        manager.AddComponent<ServerRes>().m_SystemCamera = commons.SystemCamera;
         GameObject canvas = Prefabs.Node(system, "SystemCanvas");
         canvas.AddComponent<Canvas>().worldCamera = commons.SystemCamera;
         SystemMessage message = canvas.AddComponent<SystemMessage>();
