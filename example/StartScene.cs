@@ -4,8 +4,8 @@ using UnityEngine.UI;
 /// <summary>
 /// The start scene, as the scene file holds it: GameMainCamera with the game's start class, the
 /// managers' object (ManagerScript, Commons, NetLinkerManager, MonoBehaviourForSCO, ServerRes), the
-/// sounds and the system dialog. Every root is built inactive and activated
-/// at the end, so each Awake finds its inspector references set, as when Unity loads a scene.
+/// sounds and the system dialog. Every root is built inactive and activated at the end, so each
+/// Awake finds its inspector references set, as when Unity loads a scene.
 /// </summary>
 public static class StartScene
 {
