@@ -14,31 +14,14 @@ public class NetworkTests : IDisposable
         Harness.Reset();
     }
 
-    // Until issue 3's start scene is merged: the managers it brings up, and the login screen.
-    static GameServer Boot()
-    {
-        GameServer server = Harness.Boot();
-        var go = new GameObject("Managers");
-        ManagerScript.Instance = go.AddComponent<ManagerScript>();
-        ManagerScript.Instance.m_ClientNetwork = Singleton<ClientNetwork>.Instance;
-        Commons.Instance = go.AddComponent<Commons>();
-        go.AddComponent<NetLinkerManager>();
-        go.AddComponent<MonoBehaviourForSCO>();
-        go.AddComponent<ServerRes>();
-        GameMain.Instance = GameObject.Find("GameMainCamera").GetComponent<GameMain>();
-        UIResourceLoadMgr.LoadUIPanelBeforehand("LoginCamera", "LoginCamera");
-        EngineHost.RunFrames(1);
-        return server;
-    }
-
     static GameServer LoggedIn()
     {
-        GameServer server = Boot();
+        GameServer server = Harness.Boot();
+        EngineHost.RunFrames(2);
         EngineHost.Tap(GameObject.Find("LoginCanvas/LoginBtn"));
         // the SDK's login answer, as ALIGAMEPlugin.LoginSuccess hands it on
         ChannelMgr.Instance.DispatchLogin("ali-7");
         Harness.RunUntil(() => PlayerPrefs.GetInt("uid") != 0);
-        UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<LoginMain>().gameObject); // until issue 3's EnterMain
         EngineHost.RunFrames(1);
         return server;
     }
