@@ -55,6 +55,32 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
+    public void LoginThatCannotConnectOrIsRefusedSaysSo()
+    {
+        GameServer server = Harness.Boot();
+        server.StopTcp();
+        EngineHost.RunFrames(2);
+        ChannelMgr.Instance.DispatchLogin("ali-7");
+        Harness.RunUntil(() => SystemMessage.Instance.SystemMessageObj.activeSelf);
+        Assert.Equal("连接服务器失败,请检查网络！", SystemMessage.Instance.ContentTxt.text);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<LoginMain>());
+        EngineHost.Tap(GameObject.Find("SystemMessage/Sure"));
+
+        server.StartTcp();
+        ChannelMgr.Instance.DispatchLogin("ali-7");
+        Harness.RunUntil(() => GameMain.Instance.MainLock);
+        server.State.Roles.Values.Single().Ticket++;       // the saved ticket no longer holds
+        server.StopTcp();
+        server.StartTcp();
+        Harness.RunUntil(() => Dialog() != null);
+        EngineHost.Tap(GameObject.Find("NetSystem/NetSystemObj/Sure"));
+        Harness.RunUntil(() => SystemMessage.Instance.SystemMessageObj.activeSelf);
+        Assert.Equal("登录失败,请检查重试！", SystemMessage.Instance.ContentTxt.text);
+        Assert.Equal(1, Count(server, "login mode 1 uid " + PlayerPrefs.GetInt("uid") + ": refused"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
     public void ClientNetworkFramesPacketsAndRaisesOnlyRealConnectionEventsOnTheMainThread()
     {
         GameServer server = Harness.Boot();
