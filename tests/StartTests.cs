@@ -90,7 +90,7 @@ public class StartTests : IDisposable
         Harness.Wait(0.1f);
         PlayerPrefs.SetInt("uid", 7);
         PlayerPrefs.SetInt("ticket", 1234);
-        server.State.Tickets[7] = 1234;
+        server.State.Roles[7] = new State.Role { Uid = 7, Ticket = 1234 };
         JsonData ok = null;
         string err = null;
         NetLinkerManager.Http_Get_Bytes_Sign("mails/props/send", jd => ok = jd, s => err = s);
@@ -100,7 +100,7 @@ public class StartTests : IDisposable
         Assert.False(LoadingShown());
         Assert.Matches(@"GET /mails/props/send\?sign=7_\d+_[0-9a-f]{32}$", server.Records.Last());
 
-        server.State.Tickets[7] = 99;
+        server.State.Roles[7].Ticket = 99;
         var form = new WWWForm();
         form.AddField("a", "b");
         NetLinkerManager.Http_Post_Bytes_Sign("mails/props/send", form, jd => ok = null, s => err = s);

@@ -23,10 +23,11 @@ public partial class GameServer
     {
         string sign = req.Field("sign");
         string[] parts = sign == null ? new string[0] : sign.Split('_');
-        uint uid, ticket;
+        uint uid;
+        State.Role role;
         if (parts.Length != 3 || !uint.TryParse(parts[0], out uid))
             throw new RouteError(1001, "no sign");
-        if (!State.Tickets.TryGetValue(uid, out ticket) || Md5(parts[0] + "_" + parts[1] + "_" + ticket) != parts[2])
+        if (!State.Roles.TryGetValue(uid, out role) || Md5(parts[0] + "_" + parts[1] + "_" + role.Ticket) != parts[2])
             throw new RouteError(1002, "bad sign");
         return uid;
     }

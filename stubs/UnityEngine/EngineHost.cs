@@ -58,7 +58,9 @@ namespace UnityEngine
         /// <summary>Empties the scene and every timer, and starts game time again (for tests).</summary>
         public static void Reset()
         {
-            foreach (GameObject go in s_Roots.ToArray()) DestroyNow(go);
+            // Objects made while the scene is torn down (an OnDestroy asking a singleton) go too.
+            while (s_Roots.Count > 0)
+                foreach (GameObject go in s_Roots.ToArray()) DestroyNow(go);
             s_Roots.Clear(); s_Coroutines.Clear(); s_Invokes.Clear(); s_Destroys.Clear(); s_Animated.Clear();
             Action a; while (s_Posted.TryDequeue(out a)) { }
             Exceptions.Clear();
