@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -31,6 +32,25 @@ public static class Harness
         Server.Start();
         Program.Boot(Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")));
         return Server;
+    }
+
+    /// <summary>Boots, then logs in through the login screen as an ALIGAME channel user would.</summary>
+    public static GameServer LoggedIn()
+    {
+        GameServer server = Boot();
+        EngineHost.RunFrames(2);
+        EngineHost.Tap(GameObject.Find("LoginCanvas/LoginBtn"));
+        // the SDK's login answer, as ALIGAMEPlugin.LoginSuccess hands it on
+        ChannelMgr.Instance.DispatchLogin("ali-7");
+        RunUntil(() => PlayerPrefs.GetInt("uid") != 0);
+        EngineHost.RunFrames(1);
+        return server;
+    }
+
+    /// <summary>How many of the server's records start with prefix.</summary>
+    public static int Count(GameServer server, string prefix)
+    {
+        lock (server.Records) return server.Records.Count(r => r.StartsWith(prefix));
     }
 
     /// <summary>Empties the scene and the game's static state between tests.</summary>

@@ -14,23 +14,6 @@ public class NetworkTests : IDisposable
         Harness.Reset();
     }
 
-    static GameServer LoggedIn()
-    {
-        GameServer server = Harness.Boot();
-        EngineHost.RunFrames(2);
-        EngineHost.Tap(GameObject.Find("LoginCanvas/LoginBtn"));
-        // the SDK's login answer, as ALIGAMEPlugin.LoginSuccess hands it on
-        ChannelMgr.Instance.DispatchLogin("ali-7");
-        Harness.RunUntil(() => PlayerPrefs.GetInt("uid") != 0);
-        EngineHost.RunFrames(1);
-        return server;
-    }
-
-    static int Count(GameServer server, string prefix)
-    {
-        lock (server.Records) return server.Records.Count(r => r.StartsWith(prefix));
-    }
-
     static string Dialog()
     {
         NetSystem net = NetSystem.Instance;
@@ -40,10 +23,10 @@ public class NetworkTests : IDisposable
     [Fact]
     public void ChannelLoginReachesTheServerAndFillsTheRole()
     {
-        GameServer server = LoggedIn();
+        GameServer server = Harness.LoggedIn();
         Assert.Contains(AndroidDevice.Calls, c => c.EndsWith(".login()"));
         State.Role role = server.State.Roles.Values.Single();
-        Assert.Equal(1, Count(server, "login mode 3 channel ALIGAME user ali-7: role " + role.Uid));
+        Assert.Equal(1, Harness.Count(server, "login mode 3 channel ALIGAME user ali-7: role " + role.Uid));
         Assert.Equal(role.Name, GameMain.m_RoleData.Name);
         Assert.Equal(role.Uid.ToString(), GameMain.m_uid);
         Assert.Equal(new[] { 2000, 100 }, new[] { GameMain.m_RoleData.Gold, GameMain.m_RoleData.Gem });
@@ -76,7 +59,7 @@ public class NetworkTests : IDisposable
         EngineHost.Tap(GameObject.Find("NetSystem/NetSystemObj/Sure"));
         Harness.RunUntil(() => SystemMessage.Instance.SystemMessageObj.activeSelf);
         Assert.Equal("登录失败,请检查重试！", SystemMessage.Instance.ContentTxt.text);
-        Assert.Equal(1, Count(server, "login mode 1 uid " + PlayerPrefs.GetInt("uid") + ": refused"));
+        Assert.Equal(1, Harness.Count(server, "login mode 1 uid " + PlayerPrefs.GetInt("uid") + ": refused"));
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -100,8 +83,8 @@ public class NetworkTests : IDisposable
         net.Send(new ProtoLogin.CTS_Heartbeat(), 2, 0);
         Harness.RunUntil(() => reply != null);
         Assert.Equal(new byte[] { 4, 0, 2, 13 }, reply);
-        Assert.Equal(1, Count(server, "packet 9/9 (4 bytes)"));
-        Assert.Equal(1, Count(server, "packet 2/0"));
+        Assert.Equal(1, Harness.Count(server, "packet 9/9 (4 bytes)"));
+        Assert.Equal(1, Harness.Count(server, "packet 2/0"));
 
         net.DisConnect();                                  // on purpose: no close event
         Harness.Wait(0.5f);
@@ -119,11 +102,11 @@ public class NetworkTests : IDisposable
     [Fact]
     public void HeartbeatEveryTenSecondsAndThirtySecondsWithoutReplyOpensTheDialog()
     {
-        GameServer server = LoggedIn();
+        GameServer server = Harness.LoggedIn();
         Harness.Wait(25);
-        Assert.Equal(2, Count(server, "packet 2/0"));
+        Assert.Equal(2, Harness.Count(server, "packet 2/0"));
         Harness.Wait(16);                                  // replies reset the count: no timeout at 30 s
-        Assert.Equal(4, Count(server, "packet 2/0"));
+        Assert.Equal(4, Harness.Count(server, "packet 2/0"));
         Assert.Null(Dialog());
         server.Paused = true;                              // sends at 50 and 60 s go unanswered
         Harness.Wait(28);
@@ -131,7 +114,7 @@ public class NetworkTests : IDisposable
         Harness.Wait(2);
         Assert.Equal("与服务器连接中断，是否重新连接？|重新连接|返回登录", Dialog());
         Harness.Wait(20);
-        Assert.Equal(6, Count(server, "packet 2/0"));      // the heartbeat has ended
+        Assert.Equal(6, Harness.Count(server, "packet 2/0"));      // the heartbeat has ended
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -162,27 +145,27 @@ public class NetworkTests : IDisposable
     [Fact]
     public void NoNetworkEndsTheHeartbeatAndCarrierAfterWifiReconnects()
     {
-        GameServer server = LoggedIn();
+        GameServer server = Harness.LoggedIn();
         string saved = "login mode 1 uid " + PlayerPrefs.GetInt("uid") + ": role";
         Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
-        Harness.RunUntil(() => Count(server, saved) == 1);
+        Harness.RunUntil(() => Harness.Count(server, saved) == 1);
         Assert.True(Connecting());
         Harness.Wait(2.5f);                                // Commons.ConnectSuccess hides the canvas after 2 s
         Assert.False(Connecting());
         Harness.Wait(10);
-        Assert.Equal(1, Count(server, "packet 2/0"));
+        Assert.Equal(1, Harness.Count(server, "packet 2/0"));
         Application.internetReachability = NetworkReachability.NotReachable;
         Harness.Wait(1.5f);
         Assert.Equal("与服务器连接中断，是否重新连接？|重新连接|返回登录", Dialog());
         Harness.Wait(20);
-        Assert.Equal(1, Count(server, "packet 2/0"));
+        Assert.Equal(1, Harness.Count(server, "packet 2/0"));
         Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
     public void DroppedConnectionReconnectsWithTheSavedTicketOrGivesUpAfterFourTries()
     {
-        GameServer server = LoggedIn();
+        GameServer server = Harness.LoggedIn();
         string saved = "login mode 1 uid " + PlayerPrefs.GetInt("uid") + ": role";
         int fails = 0;
         DELE_VOID onFail = () => fails++;
@@ -194,7 +177,7 @@ public class NetworkTests : IDisposable
             Assert.Equal("与服务器连接中断，是否重新连接？|重新连接|返回登录", Dialog());
             server.StartTcp();
             EngineHost.Tap(GameObject.Find("NetSystem/NetSystemObj/Sure"));
-            Harness.RunUntil(() => Count(server, saved) == 1);
+            Harness.RunUntil(() => Harness.Count(server, saved) == 1);
             Assert.True(Connecting());
             Harness.Wait(2.5f);
             Assert.False(Connecting());
