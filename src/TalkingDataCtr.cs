@@ -1,15 +1,28 @@
-/// <summary>Analytics.</summary>
+using UnityEngine;
+
+/// <summary>Analytics: purchases and adverts watched are reported to the analytics SDK on the device.</summary>
 public class TalkingDataCtr
 {
     public static TalkingDataCtr Instance = new TalkingDataCtr();
+    private AndroidJavaObject m_Activity;
+
+    private AndroidJavaObject Activity
+    {
+        get
+        {
+            if (m_Activity == null)
+                m_Activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+            return m_Activity;
+        }
+    }
 
     public void OnPurchase(string item, int count, double price)
     {
-        throw new System.NotImplementedException("Shop: open, menus, items, buying with gold, gems or cash, limited bundles, balances");
+        Activity.Call("onPurchase", item, count, price);
     }
 
     public void GuangGao()
     {
-        throw new System.NotImplementedException("Sign-in calendar: daily sign, advert sign, closing");
+        Activity.Call("onEvent", "GuangGao");
     }
 }
