@@ -1,13 +1,21 @@
+using UnityEngine;
+using Utility;
+
 public enum AdsSeat
 {
     unKnow,
 }
 
-/// <summary>Shows adverts.</summary>
+/// <summary>
+/// Shows adverts with the ad SDK on the device, which plays the advert before the call returns;
+/// then the listeners of EventID.AdShow take its reward.
+/// </summary>
 public class AdMgr
 {
     public void ShowAd(AdsSeat seat)
     {
-        throw new System.NotImplementedException("Sign-in calendar: daily sign, advert sign, closing");
+        AndroidJavaObject activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+        activity.Call("showAd", seat.ToString());
+        Singleton<EventManager>.Instance.DispatchEvent(EventID.AdShow, seat);
     }
 }

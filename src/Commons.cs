@@ -33,7 +33,12 @@ public class Commons : MonoBehaviour
 
     public void CreatePayVedioGuild()
     {
-        throw new System.NotImplementedException("Sign-in calendar: daily sign, advert sign, closing");
+        // 付费视频引导: shown until tapped; the shop stays shut while PayGuilde is set.
+        UIResourceLoadMgr.LoadUIPanel("Guide/PayVedioGuide", (o, args) =>
+        {
+            PayGuilde = o as GameObject;
+            PayGuilde.GetComponentInChildren<UnityEngine.UI.Button>().onClick.AddListener(() => Destroy(PayGuilde));
+        });
     }
 
     public void NoGoldTipGuild()
