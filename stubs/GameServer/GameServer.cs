@@ -264,7 +264,7 @@ public partial class GameServer
         }
         catch (Exception e)
         {
-            if (!(e is IOException) && !(e is ObjectDisposedException)) Console.WriteLine("[server] " + e);
+            if (!(e is IOException || e is ObjectDisposedException || e is ThreadAbortException)) Console.WriteLine("[server] " + e);
         }
         session.Client.Close();
         lock (m_Sessions) m_Sessions.Remove(session);
