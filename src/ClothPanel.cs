@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using TinyTeam.UI;
 using UnityEngine;
 
 /// <summary>The wardrobe panel.</summary>
@@ -10,4 +11,16 @@ public class ClothPanel : MonoBehaviour
     public Dictionary<int, GirlWear> Dic_GirlWear = new Dictionary<int, GirlWear>();
     public ClothChange ClothChangeScript;
     public ClothUnlockShow ClothUSScript;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void Start()
+    {
+        //衣柜在街道页上打开,并带衣柜页(金币钻石)
+        TTUIPage.ShowPage<UIStreetMainPage>();
+        TTUIPage.ShowPage<UIClothMainPage>();
+    }
 }
