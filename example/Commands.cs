@@ -80,7 +80,7 @@ public static class Commands
     }
 
     /// <summary>The hierarchy under go: active flags, texts, sprite and texture names, materials with
-    /// colours, particle colours, scales other than 1.</summary>
+    /// colours, particle colours, scales other than 1, positions other than 0.</summary>
     public static string Show(GameObject go, int depth)
     {
         var sb = new StringBuilder();
@@ -96,6 +96,7 @@ public static class Commands
         ParticleSystem particles = go.GetComponent<ParticleSystem>();
         if (particles != null) sb.Append(" {particles ").Append(particles.startColor).Append('}');
         if (go.transform.localScale != Vector3.one) sb.Append(" scale ").Append(go.transform.localScale);
+        if (go.transform.localPosition != Vector3.zero) sb.Append(" at ").Append(go.transform.localPosition);
         InputField input = go.GetComponent<InputField>();
         if (input != null) sb.Append(" <").Append(input.text).Append('>');
         sb.AppendLine();

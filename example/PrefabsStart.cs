@@ -24,6 +24,8 @@ public static partial class Prefabs
         GameObject spe = Node(canvas, "SPEBtn");
         Node(spe, "Cont");
         main.SPETrans = spe.transform;
+        Button setting = MainButton(canvas, "SettingBtn");
+        setting.onClick.AddPersistentListener(setting.gameObject.AddComponent<SettingBtn>(), "Click");
 
         GameObject loading = Asset("UIPrefab/UILoadingNotice", "UILoadingNotice");
         Label(loading, "Text", "加载中...");

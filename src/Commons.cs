@@ -26,9 +26,10 @@ public class Commons : MonoBehaviour
         throw new System.NotImplementedException("Newbie guide and calendar: GuideCanvas steps, side guides, saved progress");
     }
 
+    /// <summary>加QQ群引导: the prompt to join the players' QQ group, closed by its own button.</summary>
     public void CreateAddQQGuild()
     {
-        throw new System.NotImplementedException("Settings screen: tabs, avatar picker and change, music and effect switches, feedback, return");
+        UIResourceLoadMgr.LoadUIPanel("Guide/AddQQGuild", null);
     }
 
     public void CreatePayVedioGuild()
@@ -41,9 +42,11 @@ public class Commons : MonoBehaviour
         throw new System.NotImplementedException("Shop: open, menus, items, buying with gold, gems or cash, limited bundles, balances");
     }
 
+    /// <summary>Frees what a closed screen no longer uses.</summary>
     public void MemoryCollect()
     {
-        throw new System.NotImplementedException("Settings screen: tabs, avatar picker and change, music and effect switches, feedback, return");
+        Resources.UnloadUnusedAssets();
+        System.GC.Collect();
     }
 
     public void FBShare(int index)

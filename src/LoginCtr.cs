@@ -104,6 +104,8 @@ public static class LoginCtr
         GameMain.m_uid = reply.uid.ToString();
         PlayerPrefs.SetInt("uid", (int)reply.uid);
         PlayerPrefs.SetInt("ticket", (int)reply.ticket);
+        // How this role logged in: the settings show the visitor's parts, the official login reads it.
+        PlayerPrefs.SetInt("loginMode", (int)m_LoginMode);
         PlayerPrefs.Save();
         WeakNetWork.instance.StartHeartBeat();
         Singleton<EventManager>.Instance.DispatchEvent(EventID.SocketConnectSuccess);

@@ -1,3 +1,10 @@
 -- The game's local tables: items (shop, rewards) and avatars.
 CREATE TABLE item (id INTEGER PRIMARY KEY, name TEXT NOT NULL, explain TEXT NOT NULL, sell INTEGER NOT NULL);
 CREATE TABLE heads (id INTEGER PRIMARY KEY, des TEXT NOT NULL, day INTEGER NOT NULL);
+-- ---- issue 7: avatars (the picker's order is the avatar id: touxiang_man_0, 1, ...) ----
+INSERT INTO heads (des, day) VALUES ('初始头像', 0);
+INSERT INTO heads (des, day) VALUES ('初始头像', 0);
+INSERT INTO heads (des, day) VALUES ('与她相识第2天解锁', 2);
+INSERT INTO heads (des, day) VALUES ('与她相识第3天解锁', 3);
+INSERT INTO heads (des, day) VALUES ('与她相识第5天解锁', 5);
+INSERT INTO heads (des, day) VALUES ('与她相识第7天解锁', 7);
