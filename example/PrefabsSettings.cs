@@ -29,9 +29,10 @@ public static partial class Prefabs
         GameObject account = Node(options, "AccountOption");
         Label(account, "Title", "账号");
         GameObject select = Node(account, "SelectHead");
-        select.AddComponent<Button>().onClick.AddPersistentListener(panel.SettingSelectHeadScript = select.AddComponent<SettingSelectHead>(), "Click");
-        panel.SettingSelectHeadScript._animation = PressAnim(select);
-        panel.SettingSelectHeadScript._headImg = Add<RawImage>(select, "Head");
+        SettingSelectHead selectHead = panel.SettingSelectHeadScript = select.AddComponent<SettingSelectHead>();
+        select.AddComponent<Button>().onClick.AddPersistentListener(selectHead, "Click");
+        selectHead._animation = PressAnim(select);
+        selectHead._headImg = Add<RawImage>(select, "Head");
         GameObject bind = Node(account, "Bind");
         Label(bind, "Text", "游客账号，绑定后可保存进度");
         tabs.mGetElement = btns.AddComponent<GetElement>();
