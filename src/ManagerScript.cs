@@ -14,5 +14,6 @@ public class ManagerScript : MonoBehaviour
         m_ClientNetwork = Utility.Singleton<ClientNetwork>.Instance;
         AssetsPath = "file://" + Application.streamingAssetsPath + "/";
         Signs.Register();
+        SettingHeadReply.Register();
     }
 }
