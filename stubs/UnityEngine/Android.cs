@@ -49,6 +49,19 @@ namespace UnityEngine
         public static bool PaysPaid;
         public static readonly List<string> Calls = new List<string>();
         public static bool WeChatInstalled = true;
+        /// <summary>The SDK's user since its last login answer: what GetTheUid returns.</summary>
+        public static string User = string.Empty;
+
+        /// <summary>
+        /// An SDK answer to a plugin, as the person gives it (the example's send), sent as
+        /// UnitySendMessage: a login answer's first field is the SDK's user from then on.
+        /// </summary>
+        public static void Answer(string receiver, string method, string message)
+        {
+            if (method == "LoginSuccess" || method == "CheckLoginSign" || method == "LoginCheck")
+                User = message.Split('|')[0];
+            EngineHost.UnitySendMessage(receiver, method, message);
+        }
 
         internal static object Handle(AndroidJavaObject target, string method, object[] args, Type result)
         {
@@ -65,6 +78,14 @@ namespace UnityEngine
                     return Channel;
                 case "isWxAppInstalledAndSupported":
                     return WeChatInstalled;
+                case "GetTheUid":
+                    return User;
+                case "getRandString":
+                    return DateTime.Now.ToString("yyyyMMddHHmmss") + Guid.NewGuid().ToString("N").Substring(0, 6);
+                case "getPaySignContent":
+                    // "price|name|desc|requestId" as the sorted name=value pairs the pay SDK has signed
+                    string[] f = ((string)args[0]).Split('|');
+                    return "amount=" + f[0] + "&productDesc=" + f[2] + "&productName=" + f[1] + "&requestId=" + f[3];
                 case "pay":
                 case "PayMent":
                     EngineHost.UnitySendMessage(target.receiver, PaysPaid ? "PaySuccess" : "PayFail", PaysPaid ? "paid" : "unpaid");
