@@ -26,6 +26,7 @@ public class ChannelTests : IDisposable
     static string Dialog() { return SystemMessage.Instance.SystemMessageObj.activeSelf ? SystemMessage.Instance.ContentTxt.text : null; }
     static string Call(string pattern) { lock (AndroidDevice.Calls) return AndroidDevice.Calls.LastOrDefault(c => Regex.IsMatch(c, pattern)); }
     static string Record(GameServer server, string prefix) { lock (server.Records) return server.Records.LastOrDefault(r => r.StartsWith(prefix)); }
+    static bool Logged(string text) { lock (UnityEngine.Debug.Lines) return UnityEngine.Debug.Lines.Any(l => l.Contains(text)); }
     static bool Loading() { UILoadingNotice page = TTUIPage.GetPage<UILoadingNotice>(); return page != null && page.isActive(); }
 
     /// <summary>The MD5 of a recorded POST's fields as sorted name=value pairs: the sign the server answered.</summary>
@@ -63,7 +64,7 @@ public class ChannelTests : IDisposable
         Assert.Equal("登录失败,请检查重试！", Dialog());
         EngineHost.Tap(GameObject.Find("SystemMessage/Sure"));
         Commands.Run("send ALIGAMEPlugin CheckLoginSign |ext");      // no sid: the server refuses it
-        Harness.RunUntil(() => Record(server, "POST /ali/login/sign") != null);
+        Harness.RunUntil(() => Logged("missing sid"));
         Harness.Wait(0.2f);
         Assert.Null(channelLogin);
         Assert.Equal(0, Harness.Count(server, "packet 2/1"));
@@ -170,7 +171,7 @@ public class ChannelTests : IDisposable
         Assert.Matches(expected, Call(@"\.(pay|PayMent)\("));
         Harness.RunUntil(() => !Loading());
         Harness.Wait(0.1f);
-        Assert.DoesNotContain(UnityEngine.Debug.Lines, l => l.Contains("has no receiver") || l.Contains("获取数据出错"));
+        Assert.False(Logged("has no receiver") || Logged("no object named") || Logged("获取数据出错"));
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -208,7 +209,7 @@ public class ChannelTests : IDisposable
         Assert.Equal("没有安装微信,请先安装微信!", Dialog());
         Assert.Equal(1, Harness.Count(server, "POST /wechat/pay/sign"));
         Harness.Wait(0.1f);
-        Assert.DoesNotContain(UnityEngine.Debug.Lines, l => l.Contains("has no receiver"));
+        Assert.False(Logged("has no receiver") || Logged("no object named"));
         Assert.Empty(EngineHost.Exceptions);
     }
 }
