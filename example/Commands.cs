@@ -22,7 +22,7 @@ public static class Commands
                 UIResourceLoadMgr.LoadUIPanel(rest, (o, a) => { if (o) ((GameObject)o).transform.SetParent(GameMain.Instance.transform, false); });
                 break;
             case "tap":
-                GameObject target = GameObject.Find(rest);
+                GameObject target = Find(rest);
                 if (target == null) Console.WriteLine("no active object at " + rest);
                 else EngineHost.Tap(target);
                 break;
@@ -46,7 +46,7 @@ public static class Commands
                 Wait(float.Parse(rest, CultureInfo.InvariantCulture));
                 break;
             case "show":
-                GameObject at = string.IsNullOrEmpty(rest) ? null : GameObject.Find(rest);
+                GameObject at = string.IsNullOrEmpty(rest) ? null : Find(rest);
                 if (at == null && rest.Length > 0) Console.WriteLine("no active object at " + rest);
                 else Console.Write(at == null ? string.Concat(EngineHost.Roots.Select(r => Show(r, 0)).ToArray()) : Show(at, 0));
                 break;
@@ -66,6 +66,23 @@ public static class Commands
         }
         EngineHost.Frame();
         return true;
+    }
+
+    /// <summary>GameObject.Find, where a part "name#n" after the first picks the n-th (from 0) active
+    /// child of that name, as a person picks one of several cells on the screen.</summary>
+    static GameObject Find(string path)
+    {
+        string[] parts = path.Split('/');
+        int at = Array.FindIndex(parts, p => p.Contains("#"));
+        if (at < 1) return GameObject.Find(path);
+        GameObject go = GameObject.Find(string.Join("/", parts, 0, at));
+        for (int i = at; i < parts.Length && go != null; i++)
+        {
+            string[] nn = parts[i].Split('#');
+            go = go.transform.Cast<Transform>().Where(c => c.name == nn[0] && c.gameObject.activeSelf)
+                .Select(c => c.gameObject).ElementAtOrDefault(nn.Length > 1 ? int.Parse(nn[1]) : 0);
+        }
+        return go;
     }
 
     /// <summary>Runs frames for that much game time, letting replies from the servers arrive.</summary>

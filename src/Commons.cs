@@ -36,9 +36,30 @@ public class Commons : MonoBehaviour
         throw new System.NotImplementedException("Sign-in calendar: daily sign, advert sign, closing");
     }
 
+    /// <summary>
+    /// 金币不足引导: the shop closes and a tip (PayGuilde) points at the work button, where gold is
+    /// earned. While it shows the shop stays shut; tapping the work button takes it away.
+    /// </summary>
     public void NoGoldTipGuild()
     {
-        throw new System.NotImplementedException("Shop: open, menus, items, buying with gold, gems or cash, limited bundles, balances");
+        if (PayGuilde != null)
+            return;
+        ShopMain shop = FindObjectOfType<ShopMain>();
+        if (shop != null)
+            shop.CloseClick();
+        UnityEngine.UI.Button work = MainBtnsCtr.Instance.WKBtnScript;
+        UIResourceLoadMgr.LoadUIPanel("Commons/PayGuilde", (o, args) =>
+        {
+            PayGuilde = o as GameObject;
+            PayGuilde.transform.SetParent(work.transform.Find("guideCont"), false);
+        });
+        UnityEngine.Events.UnityAction close = null;
+        close = () =>
+        {
+            work.onClick.RemoveListener(close);
+            Destroy(PayGuilde);
+        };
+        work.onClick.AddListener(close);
     }
 
     public void MemoryCollect()
