@@ -106,4 +106,130 @@ public class ShopTests : IDisposable
         Assert.Equal(1, AndroidDevice.Calls.Count(c => c.Contains("onPurchase")));
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void TooLittleBalanceOrNoMembershipSendsNothingAndNoGoldPointsAtWork()
+    {
+        GameServer server = OpenShop();
+        PickMenu(4);
+        Buy(2);
+        Assert.Equal("宝石不足", Message());
+        EngineHost.Tap(GameObject.Find("SystemMessage/Sure"));
+        PickMenu(3);
+        Buy(2);
+        Harness.RunUntil(() => Balances() == "500/120");
+        Buy(2);
+        Assert.Equal("金币不足", Message());
+        EngineHost.Tap(GameObject.Find("SystemMessage/Sure"));
+        Harness.Wait(0.5f);
+        Assert.Null(GameObject.Find("Shop(Clone)"));
+        Assert.NotNull(GameObject.Find("Canvas(Clone)/WKBtn/guideCont/PayGuilde(Clone)"));
+        EngineHost.Tap(GameObject.Find("Canvas(Clone)/ShopBtn"));
+        Harness.Wait(0.1f);
+        Assert.Null(GameObject.Find("Shop(Clone)"));
+        EngineHost.Tap(GameObject.Find("Canvas(Clone)/WKBtn"));
+        EngineHost.Frame();
+        Assert.True(Commons.Instance.PayGuilde == null);
+        EngineHost.Tap(GameObject.Find("Canvas(Clone)/ShopBtn"));
+        EngineHost.Frame();
+
+        PickMenu(5);
+        Buy(0);
+        Assert.Equal("非会员无法购买", Message());
+        EngineHost.Tap(GameObject.Find("SystemMessage/Sure"));
+        Harness.Wait(0.5f);
+        Assert.Equal(1, Harness.Count(server, "packet 4/1"));
+        server.State.Roles.Values.Single().Money = 1;
+        GameMain.m_RoleData.BinaryData.Money = 1;
+        Buy(0);
+        Harness.RunUntil(() => Balances() == "0/120");
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // ali/pay/sign is the channel route issue 5 writes: here the pay ends at the request it gets.
+    [Fact]
+    public void CashAndBundlesGoToTheChannelPayUnlessSoldOut()
+    {
+        GameServer server = OpenShop();
+        string sign = "POST /ali/pay/sign notifyUrl=" + CurrentBundleVersion.webGameServerIp + "ali/pay/callback&callbackInfo=" + GameMain.m_uid + "_";
+        PickMenu(3);
+        Buy(0);
+        Harness.RunUntil(() => Harness.Count(server, sign + "com.caldalio.belle.1001_一袋宝石&amount=6&") == 1);
+        PickMenu(1);
+        EngineHost.Tap(Cells("TimeCommodity")[0].gameObject);
+        Harness.RunUntil(() => Harness.Count(server, sign + "com.caldalio.belle.1008_钻石礼包&amount=68&") == 1);
+
+        for (int i = 0; i < 6; i++) GameMain.m_RoleData.Shop_List[i] = 0;
+        EngineHost.Tap(Cells("TimeCommodity")[0].gameObject);
+        Assert.Equal("该商品已售罄!", Message());
+        PickMenu(0);
+        EngineHost.Tap(Cells("TimeCommodity")[1].gameObject);
+        Assert.Equal("该商品已售罄周末刷新!", Message());
+        EngineHost.Tap(Cells("TimeCommodity")[2].gameObject);      // not a limited bundle
+        Harness.RunUntil(() => Harness.Count(server, sign + "com.caldalio.belle.1010_首充礼包&amount=1&") == 1);
+        Harness.Wait(0.5f);
+        Assert.Equal(3, Harness.Count(server, "POST /ali/pay/sign"));
+        Assert.Equal(0, Harness.Count(server, "packet 4/1"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void ServerAnswersOnlyGoldAndGemItemsTheRoleCanPayAndTheReplyKeepsARefusal()
+    {
+        GameServer server = Harness.LoggedIn();
+        int finished = 0;
+        Utility.EventManager.EventListener count = o => finished++;
+        Utility.Singleton<Utility.EventManager>.Instance.AddEventListener(EventID.ShopBuyFinish, count);
+        try
+        {
+            foreach (byte[] mi in new[] { new byte[] { 3, 0 }, new byte[] { 0, 0 }, new byte[] { 5, 0 }, new byte[] { 4, 2 }, new byte[] { 9, 0 }, new byte[] { 4, 1 } })
+                ManagerScript.Instance.m_ClientNetwork.Send(new CTS_ShopBuy { menu_index = mi[0], item_index = mi[1] }, 4, 1, false);
+            Harness.RunUntil(() => finished == 1);
+            Harness.Wait(0.2f);
+            Assert.Equal(new[] { "not sold for gold or gems", "not sold for gold or gems", "members only", "too little 宝石", "no such item" },
+                server.Records.Where(r => r.Contains(": refused, ")).Select(r => r.Substring(r.IndexOf(": refused, ") + 11)));
+            Assert.Equal(1, Harness.Count(server, "shop buy menu 4 item 1: 20宝石, gold 2000 gem 80"));
+            Assert.Equal(new[] { 2000, 80, 1 }, new[] { GameMain.m_RoleData.Gold, GameMain.m_RoleData.Gem, finished });
+            Assert.Empty(EngineHost.Exceptions);
+        }
+        finally
+        {
+            Utility.Singleton<Utility.EventManager>.Instance.RemoveEventListener(EventID.ShopBuyFinish, count);
+        }
+    }
+
+    [Fact]
+    public void ConnectingOverlayAnimatesAndHidesOnSuccessOrSaysConnectionTimedOut()
+    {
+        Harness.Boot();
+        EngineHost.Frame();
+        Commons.Instance.CreateRecCanvas();
+        ShopConnect connect = Commons.Instance.ReconnectScript;
+        var stars = new List<string>();
+        var texts = new List<string>();
+        for (int i = 0; i < 100; i++)
+        {
+            EngineHost.Frame();
+            string star = connect.StarImg.sprite ? connect.StarImg.sprite.name : null;
+            if (star != null && stars.LastOrDefault() != star) stars.Add(star);
+            if (texts.LastOrDefault() != connect.ConentTxt.text) texts.Add(connect.ConentTxt.text);
+        }
+        Assert.Equal(Enumerable.Range(1, 6).Concat(Enumerable.Range(0, 4)).Select(i => "Reconnect/star_" + i), stars);
+        Assert.Equal(new[] { "正", "正在", "正在连", "正在连接", "正", "正在", "正在连", "正在连接" }, texts.Skip(1).Take(8));
+        connect.ConnectSuccess();
+        Harness.Wait(1.9f);
+        Assert.True(connect.BackObj.activeSelf);
+        Harness.Wait(0.2f);
+        Assert.False(connect.BackObj.activeSelf);
+        Sprite last = connect.StarImg.sprite;
+        Harness.Wait(0.5f);
+        Assert.Same(last, connect.StarImg.sprite);
+
+        Commons.Instance.CreateRecCanvas();
+        Assert.True(connect.BackObj.activeSelf);
+        connect.ConnectFailed();
+        Assert.False(connect.BackObj.activeSelf);
+        Assert.Equal("连接超时", Message());
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
