@@ -15,5 +15,6 @@ public class ManagerScript : MonoBehaviour
         AssetsPath = "file://" + Application.streamingAssetsPath + "/";
         Signs.Register();
         SettingHeadReply.Register();
+        ShopCtr.Register();
     }
 }
