@@ -13,7 +13,7 @@ INSERT INTO heads (des, day) VALUES ('与她相识第2天解锁', 2);
 INSERT INTO heads (des, day) VALUES ('与她相识第3天解锁', 3);
 INSERT INTO heads (des, day) VALUES ('与她相识第5天解锁', 5);
 INSERT INTO heads (des, day) VALUES ('与她相识第7天解锁', 7);
--- issue 6: the shop catalogue's items (Shop/shop_china.json), ids 101-110.
+-- The shop catalogue's items (Shop/shop_china.json), ids 101-110.
 INSERT INTO item (id, name, explain, sell) VALUES
   (101, '一袋金币', '1000金币', 0),
   (102, '一箱金币', '6000金币', 0),
