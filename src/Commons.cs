@@ -46,9 +46,12 @@ public class Commons : MonoBehaviour
         throw new System.NotImplementedException("Settings screen: tabs, avatar picker and change, music and effect switches, feedback, return");
     }
 
+    /// <summary>分享写真: the photo file of that index in the memory panel's list goes to the channel's share.</summary>
     public void FBShare(int index)
     {
-        throw new System.NotImplementedException("Photos: share, share panel, movie, photo and voice downloads");
+        string path = MemoryXieZhens.XieZhenPath(MemoryPanel.Instance.MemoryXieZhensScript.XieZhenNames[index]);
+        Debug.Log("----FBShare:" + path);
+        MonoSingletion<ChannelMgr>.Instance.Shell(ShareType.Photo, path, "写真", "写真集", string.Empty);
     }
 
     public void CreateRecCanvas()

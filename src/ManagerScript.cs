@@ -13,5 +13,6 @@ public class ManagerScript : MonoBehaviour
         Instance = this;
         m_ClientNetwork = Utility.Singleton<ClientNetwork>.Instance;
         AssetsPath = "file://" + Application.streamingAssetsPath + "/";
+        DownLoadManager.Register();
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
@@ -35,8 +36,16 @@ public static class Util
         }
     }
 
+    /// <summary>
+    /// Writes the texture as an image file named name under persistentDataPath (the channel SDKs
+    /// share files) and hands the file's path to callback.
+    /// </summary>
     public static void ShareTextureBlender(Texture texture, string name, DELE_VOID_STRING callback)
     {
-        throw new NotImplementedException("Photos: share, share panel, movie, photo and voice downloads");
+        string path = Application.persistentDataPath + "/" + name;
+        File.WriteAllBytes(path, ((Texture2D)texture).EncodeToJPG());
+        Debug.Log("----ShareTextureBlender:" + path);
+        if (callback != null)
+            callback(path);
     }
 }

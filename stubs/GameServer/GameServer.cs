@@ -171,6 +171,7 @@ public partial class GameServer
         Record(context.Request.HttpMethod + " /" + request.Path + context.Request.Url.Query
             + (request.Form.Count > 0 ? " " + string.Join("&", request.Form.Select(f => f.Key + "=" + f.Value).ToArray()) : string.Empty));
         byte[] answer;
+        int status = 200;
         try
         {
             Route route = m_Routes.Where(r => request.Path == r.Key.TrimEnd('/') || request.Path.StartsWith(r.Key.TrimEnd('/') + "/"))
@@ -182,6 +183,7 @@ public partial class GameServer
         }
         catch (RouteError e)
         {
+            if (e is FileNotFound) status = 404;
             answer = Encoding.UTF8.GetBytes(Error(e.Code, e.Message));
         }
         catch (Exception e)
@@ -191,6 +193,7 @@ public partial class GameServer
         }
         try
         {
+            context.Response.StatusCode = status;
             context.Response.ContentLength64 = answer.Length;
             context.Response.OutputStream.Write(answer, 0, answer.Length);
             context.Response.Close();

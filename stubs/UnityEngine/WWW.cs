@@ -54,6 +54,8 @@ namespace UnityEngine
         public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
         public string text { get { return m_Done ? Encoding.UTF8.GetString(m_Bytes) : string.Empty; } }
         public int bytesDownloaded { get { return bytes.Length; } }
+        /// <summary>The image as a texture. Nothing is decoded: a blank 4×4 texture named after the file.</summary>
+        public Texture2D texture { get { return new Texture2D(4, 4) { name = url.Substring(url.LastIndexOf('/') + 1) }; } }
         public void Dispose() { }
 
         void Fetch(byte[] postData)
