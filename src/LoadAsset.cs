@@ -24,7 +24,7 @@ public class LoadAsset
 
     /// <param name="url">下载地址: .../chinamovie/name.o, .../chinaphoto/name.o or .../myvoice/name.o</param>
     /// <param name="name">资源名称</param>
-    /// <param name="size">the size the caller expects, 0 when unknown (unused: the download reports its own progress)</param>
+    /// <param name="size">unused: the download reports its own progress</param>
     public IEnumerator DownLoadPackage(string url, string name, int size)
     {
         WWW www = new WWW(url);
