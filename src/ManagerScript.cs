@@ -16,5 +16,6 @@ public class ManagerScript : MonoBehaviour
         Signs.Register();
         SettingHeadReply.Register();
         ShopCtr.Register();
+        DownLoadManager.Register();
     }
 }
