@@ -24,6 +24,18 @@ public static partial class Prefabs
         GameObject spe = Node(canvas, "SPEBtn");
         Node(spe, "Cont");
         main.SPETrans = spe.transform;
+        // ---- issue 9: the guide's targets: the girl's affection (a nested canvas at the top), the
+        // special-day button, and the buttons that open the placeholder screens (PrefabsGuide) ----
+        GuideStandIn.Add(Path(canvas, "Canvas/TopGroup/Girls/Girl1/guideCont").transform.parent.gameObject, "6-7 50-51 61-62");
+        Path(canvas, "Canvas").AddComponent<Canvas>();
+        Node(Node(main.WXBtnScript.gameObject, "Cont"), "guideCont");
+        GuideStandIn.Add(main.WXBtnScript.gameObject, "24-26", "MicroChat");
+        GuideStandIn.Add(main.MIBtnScript.gameObject, "7-9", "MissionCanvas");
+        GuideStandIn.Add(main.PYBtnScript.gameObject, "39-41", "FriendCircleCanvas");
+        GuideStandIn.Add(main.PhoneBtnScript.gameObject, "52-54", "PhonePanel");
+        GuideStandIn.Add(main.WKBtnScript.gameObject, "63-65", "WorkPanel");
+        GuideStandIn.Add(main.BagBtnScript.gameObject, "83-85");
+        spe.AddComponent<Button>().onClick.AddPersistentListener(spe.AddComponent<SpEventButton>(), "OnClick");
 
         GameObject loading = Asset("UIPrefab/UILoadingNotice", "UILoadingNotice");
         Label(loading, "Text", "加载中...");

@@ -21,9 +21,18 @@ public class Commons : MonoBehaviour
         Instance = this;
     }
 
+    /// <summary>
+    /// 新手引导: loads the guide canvas (once while it lives) into GuideCanvasScript. Its Start runs
+    /// the main guide's current step while byGuideStep is below 210; a side guide starts its own.
+    /// </summary>
     public void CreateGuide()
     {
-        throw new System.NotImplementedException("Newbie guide and calendar: GuideCanvas steps, side guides, saved progress");
+        if (GuideCanvasScript != null)
+            return;
+        UIResourceLoadMgr.LoadUIPanel("Guide/GuideCanvas", (o, args) =>
+        {
+            GuideCanvasScript = (o as GameObject).GetComponent<GuideCanvas>();
+        });
     }
 
     public void CreateAddQQGuild()

@@ -50,6 +50,11 @@ public class GameMain : MonoBehaviour
         }
         ShowUI();
         MainLock = true;
+        // 新手引导: the main guide (StepFunc0-87) goes on from the role's saved step; 210 is done.
+        Commons.Instance.byGuideStep = m_RoleData.BinaryData.Newbie;
+        Commons.Instance.shGuideCount = 88;
+        if (Commons.Instance.byGuideStep < 210)
+            Commons.Instance.CreateGuide();
     }
 
     public void ShowUI()

@@ -53,6 +53,7 @@ public partial class GameServer
                 reply.role.Shop_List.AddRange(role.ShopList);
                 reply.role.BinaryData = new RoleBinaryData { Money = role.Money, Head = role.Head, SigninActivity = role.SigninActivity, SigninCount = role.SigninCount, Newbie = role.Newbie };
                 reply.girls.Add(new GirlInfo { Id = role.GirlId, Name = role.GirlName, Day = role.GirlDay });
+                foreach (byte choose in role.GirlPosts) reply.girlBinary.Girl_pylist.Add(new GirlPY { choose = choose });
             }
             Record("login mode " + login.mode + (login.channel.Length > 0 ? " channel " + login.channel : string.Empty)
                 + (login.channel_uid.Length > 0 ? " user " + login.channel_uid : string.Empty) + (login.uid != 0 ? " uid " + login.uid : string.Empty)

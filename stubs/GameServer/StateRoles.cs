@@ -22,6 +22,8 @@ public partial class State
         public byte GirlId = 1;
         public string GirlName = "小雪";
         public int GirlDay = 1;
+        /// <summary>The girl's friend-circle posts, choose 0 while no reply is chosen.</summary>
+        public List<byte> GirlPosts = new List<byte> { 0, 0, 0 };
     }
 
     public readonly Dictionary<uint, Role> Roles = new Dictionary<uint, Role>();
