@@ -3,7 +3,6 @@
 // guide's steps point at (girl selection, missions, micro chat, friend circle, phone, date places,
 // work), each with the objects under the paths the steps find and buttons that report to the guide
 // as those screens would (GuideStandIn). Sprites are blank placeholders.
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -20,10 +19,10 @@ public static partial class Prefabs
         guide.NextMaskObj = ClickButton(root, "NextMask", guide, "NextStep").gameObject;
         guide.NextMaskObj.AddComponent<Image>();
         guide.NextMaskObj.SetActive(false);
-        guide.GuideTipFrameAniScript = Hidden(Add<Image>(root, "TipFrame")).gameObject.AddComponent<GuideTipFrameAni>();
-        guide.TipFingerImg = Hidden(Add<Image>(root, "TipFinger"));
-        guide.ScrollTipImg = Hidden(Add<Image>(root, "ScrollTip"));
-        guide.GCFScript = Hidden(Add<Image>(root, "ClickFinger")).gameObject.AddComponent<GuideClickFinger>();
+        guide.GuideTipFrameAniScript = HiddenImage(Add<Image>(root, "TipFrame")).gameObject.AddComponent<GuideTipFrameAni>();
+        guide.TipFingerImg = HiddenImage(Add<Image>(root, "TipFinger"));
+        guide.ScrollTipImg = HiddenImage(Add<Image>(root, "ScrollTip"));
+        guide.GCFScript = HiddenImage(Add<Image>(root, "ClickFinger")).gameObject.AddComponent<GuideClickFinger>();
         guide.BackFrameObj = Node(root, "BackFrame", false);
         guide.ContBackImg = Add<Image>(guide.BackFrameObj, "ContBack");
         guide.FriendHeadImg = Add<Image>(guide.BackFrameObj, "FriendHead");
@@ -33,39 +32,39 @@ public static partial class Prefabs
         guide.TiShiParObj.AddComponent<ParticleSystem>();
 
         GameObject girls = Asset("GirlsCanvas", "GirlsCanvas");
-        GuideStandIn.Add(Path(girls, "Bottom/Missions/ViewPoint/Content/Girl(Clone)"), "1-3");
-        GuideStandIn.Add(Path(girls, "Center/StartGame/StartGameBtn"), "3-5").Close = girls;
+        GuideStandIn.Add(NodePath(girls, "Bottom/Missions/ViewPoint/Content/Girl(Clone)"), "1-3");
+        GuideStandIn.Add(NodePath(girls, "Center/StartGame/StartGameBtn"), "3-5").Close = girls;
 
         // Mission(Clone)/Btns: start the mission (9), finish it now with gems (11), take the reward (16).
         GameObject missions = Asset("MissionCanvas", "MissionCanvas");
-        GuideStandIn btns = GuideStandIn.Add(Path(missions, "Bottom/Missions/ScrollRect/ViewPoint/Content/Mission(Clone)/Btns/guideCont").transform.parent.gameObject, "9-11 11-12:13-15 16-18");
+        GuideStandIn btns = GuideButton(NodePath(missions, "Bottom/Missions/ScrollRect/ViewPoint/Content/Mission(Clone)"), "Btns", "9-11 11-12:13-15 16-18");
         btns.PanelOpen = true;
         btns.Dialog = "花费宝石立即完成任务?";
-        GuideStandIn back = GuideStandIn.Add(Path(missions, "Bottom/BottomBar/Bar/ReturnBtn/guideCont").transform.parent.gameObject, "18-20:21-23");
+        GuideStandIn back = GuideButton(NodePath(missions, "Bottom/BottomBar/Bar"), "ReturnBtn", "18-20:21-23");
         back.Close = missions;
         back.Dialog = "新的一天开始了。";
 
         GameObject chat = Asset("MicroChat", "MicroChatTwo");
         MicroChatTwoPanel chatPanel = chat.AddComponent<MicroChatTwoPanel>();
-        chatPanel.MesFrameScript = Target(chat, "MesFrame", "26-28 28-29").transform;
-        chatPanel.SendRecivBtnScript = Target(chat, "SendRecivBtn", "29-30 34-35").transform;
-        Target(chat, "ReturnBtn", "36-37").Close = chat;
+        chatPanel.MesFrameScript = GuideButton(chat, "MesFrame", "26-28 28-29").transform;
+        chatPanel.SendRecivBtnScript = GuideButton(chat, "SendRecivBtn", "29-30 34-35").transform;
+        GuideButton(chat, "ReturnBtn", "36-37").Close = chat;
 
         GameObject circle = Asset("FriendCircleCanvas", "FriendCircleCanvas");
         FriendCircle friends = Node(circle, "FriendCircle").AddComponent<FriendCircle>();
         friends.FriendMessagesScript = Node(Node(friends.gameObject, "Top"), "Messages").AddComponent<FriendMessages>();
-        FriendMessage message = Path(friends.FriendMessagesScript.gameObject, "Mask/Content/Message(Clone)").AddComponent<FriendMessage>();
+        FriendMessage message = NodePath(friends.FriendMessagesScript.gameObject, "Mask/Content/Message(Clone)").AddComponent<FriendMessage>();
         friends.FriendMessagesScript.List_FriendMes.Add(message);
         message.FriendBtnsScript = Node(message.gameObject, "Btns").AddComponent<FriendBtns>();
-        message.FriendBtnsScript.WordBtnObj = Target(message.FriendBtnsScript.gameObject, "WordBtn", "43-44").gameObject;
-        Target(message.FriendBtnsScript.gameObject, "DiscussBtn", "44-45");
-        friends.PYesndMes = Target(friends.gameObject, "SendBtn", "45-46").gameObject;
-        Target(friends.gameObject, "ReturnBtn", "48-49").Close = circle;
+        message.FriendBtnsScript.WordBtnObj = GuideButton(message.FriendBtnsScript.gameObject, "WordBtn", "43-44").gameObject;
+        GuideButton(message.FriendBtnsScript.gameObject, "DiscussBtn", "44-45");
+        friends.PYesndMes = GuideButton(friends.gameObject, "SendBtn", "45-46").gameObject;
+        GuideButton(friends.gameObject, "ReturnBtn", "48-49").Close = circle;
 
         GameObject phone = Asset("PhonePanel", "PhonePanel");
         PhonePanel phonePanel = phone.AddComponent<PhonePanel>();
         phonePanel.PhonePepoleScript = Node(phone, "Pepole").AddComponent<PhonePepole>();
-        GuideStandIn call = Target(phonePanel.PhonePepoleScript.gameObject, "CallBtn", "54-56");
+        GuideStandIn call = GuideButton(phonePanel.PhonePepoleScript.gameObject, "CallBtn", "54-56");
         phonePanel.PhonePepoleScript.CallBtnTrans = call.transform;
         call.Close = phone;
         call.Open = "PhonePlace";
@@ -75,9 +74,9 @@ public static partial class Prefabs
         placePanel.PPP1 = Node(places, "PPP1").AddComponent<PhonePlacePanel>();
         PhonePlace place = Node(placePanel.PPP1.gameObject, "Place").AddComponent<PhonePlace>();
         placePanel.PPP1.List_PP.Add(place);
-        place.NextBtnTrans = Target(place.gameObject, "NextBtn", "56-57").transform;
+        place.NextBtnTrans = GuideButton(place.gameObject, "NextBtn", "56-57").transform;
         // The garden downstairs: the date is had at once.
-        Target(placePanel.PPP1.gameObject, "Garden", "57-59").Close = places;
+        GuideButton(placePanel.PPP1.gameObject, "Garden", "57-59").Close = places;
 
         GameObject work = Asset("WorkPanel", "WorkPanel");
         WorkPanel workPanel = work.AddComponent<WorkPanel>();
@@ -91,7 +90,7 @@ public static partial class Prefabs
         job._WMBScript.StartWorkBtn = start.gameObject;
         start.PanelOpen = true;
         start.Dialog = "花费宝石立即完成打工?";
-        GuideStandIn workBack = Target(work, "ReturnBtn", "71-73");
+        GuideStandIn workBack = GuideButton(work, "ReturnBtn", "71-73");
         workPanel.GuideRturnTrans = workBack.transform;
         workBack.Close = work;
 
@@ -109,14 +108,14 @@ public static partial class Prefabs
         calendarReturn._animation = Anim(ret.gameObject, new AnimationClip("Press", 0), new AnimationClip("Normal", 0));
     }
 
-    static Image Hidden(Image image)
+    static Image HiddenImage(Image image)
     {
         image.gameObject.SetActive(false);
         return image;
     }
 
     /// <summary>The object at a '/' path under parent, made as needed.</summary>
-    static GameObject Path(GameObject parent, string path)
+    static GameObject NodePath(GameObject parent, string path)
     {
         foreach (string name in path.Split('/'))
             parent = parent.transform.Find(name) != null ? parent.transform.Find(name).gameObject : Node(parent, name);
@@ -124,7 +123,7 @@ public static partial class Prefabs
     }
 
     /// <summary>A button with the "guideCont" child the guide frames, reporting the steps given.</summary>
-    static GuideStandIn Target(GameObject parent, string name, string steps)
+    static GuideStandIn GuideButton(GameObject parent, string name, string steps)
     {
         Button b = Add<Button>(parent, name);
         Node(b.gameObject, "guideCont");

@@ -26,8 +26,8 @@ public static partial class Prefabs
         main.SPETrans = spe.transform;
         // ---- issue 9: the guide's targets: the girl's affection (a nested canvas at the top), the
         // special-day button, and the buttons that open the placeholder screens (PrefabsGuide) ----
-        GuideStandIn.Add(Path(canvas, "Canvas/TopGroup/Girls/Girl1/guideCont").transform.parent.gameObject, "6-7 50-51 61-62");
-        Path(canvas, "Canvas").AddComponent<Canvas>();
+        GuideButton(NodePath(canvas, "Canvas/TopGroup/Girls"), "Girl1", "6-7 50-51 61-62");
+        NodePath(canvas, "Canvas").AddComponent<Canvas>();
         Node(Node(main.WXBtnScript.gameObject, "Cont"), "guideCont");
         GuideStandIn.Add(main.WXBtnScript.gameObject, "24-26", "MicroChat");
         GuideStandIn.Add(main.MIBtnScript.gameObject, "7-9", "MissionCanvas");

@@ -166,7 +166,7 @@ public class GuideTests : IDisposable
     }
 
     [Fact]
-    public void GuideRules()
+    public void SavedStepResumesItsFrameBlinksAndTheFriendCircleIsSkippedWithoutPosts()
     {
         // A saved step resumes there; its frame blinks until cancelled.
         LogIn(6);
