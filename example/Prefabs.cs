@@ -60,4 +60,10 @@ public static partial class Prefabs
         foreach (AnimationClip c in clips) a.AddClip(c, c.name);
         return a;
     }
+
+    /// <summary>The zero-length "Press" and "Normal" clips a button's Animation plays.</summary>
+    public static Animation PressAnim(GameObject go)
+    {
+        return Anim(go, new AnimationClip("Press", 0), new AnimationClip("Normal", 0));
+    }
 }

@@ -44,10 +44,4 @@ public static partial class Prefabs
         DownLoad progress = Add<DownLoad>(download, "Back");
         progress.ProgressTxt = Label(progress.gameObject, "Progress");
     }
-
-    /// <summary>The zero-length "Press" and "Normal" clips the share buttons play.</summary>
-    static Animation PressAnim(GameObject go)
-    {
-        return Anim(go, new AnimationClip("Press", 0), new AnimationClip("Normal", 0));
-    }
 }

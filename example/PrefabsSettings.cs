@@ -143,10 +143,4 @@ public static partial class Prefabs
         knob.localPosition = new Vector3(100, 0, 0);
         Set(go.AddComponent<T>(), "SwitchTrans", knob);
     }
-
-    /// <summary>The zero-length "Press" and "Normal" clips a pressed button plays.</summary>
-    static Animation PressAnim(GameObject go)
-    {
-        return Anim(go, new AnimationClip("Press", 0), new AnimationClip("Normal", 0));
-    }
 }

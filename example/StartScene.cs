@@ -50,7 +50,7 @@ public static class StartScene
         foreach (GameObject root in new[] { main, manager, audio, system })
             root.SetActive(true);
 
-        // ---- issue 4: the reconnect dialog (NetSystem) ----
+        // The reconnect dialog (NetSystem).
         var netSystem = (GameObject)Object.Instantiate(Resources.Load("Scene/NetSystem"));
         netSystem.name = "NetSystem";
     }
