@@ -39,6 +39,7 @@ public static class Program
             else if (lines.IsCompleted) break;
             else EngineHost.Frame();
         }
+        for (int i = 0; i < 250 && WWW.Pending > 0; i++) Thread.Sleep(20);
         if (Server != null) Server.Stop();
         return 0;
     }

@@ -150,7 +150,7 @@ public partial class GameServer
             HttpListenerContext context;
             try { context = http.GetContext(); }
             catch (Exception) { return; }
-            ThreadPool.QueueUserWorkItem(_ => Answer(context));
+            new Thread(() => Answer(context)) { IsBackground = true }.Start();
         }
     }
 
@@ -194,6 +194,8 @@ public partial class GameServer
         try
         {
             context.Response.StatusCode = status;
+            // One request a connection: a kept-alive connection waits on delayed ACKs (~40 ms a reply).
+            context.Response.KeepAlive = false;
             context.Response.ContentLength64 = answer.Length;
             context.Response.OutputStream.Write(answer, 0, answer.Length);
             context.Response.Close();

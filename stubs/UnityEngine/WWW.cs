@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: WWW and WWWForm. A request runs on a worker thread (GET of file:
+// Stand-in for the Unity engine: WWW and WWWForm. A request runs on a thread of its own (GET of file:
 // and http: addresses, POST of a form) and isDone turns true when it has finished, so a coroutine
 // can yield on it.
 using System;
@@ -34,6 +34,10 @@ namespace UnityEngine
     {
         /// <summary>Every address asked for, in order (for tests and the host's log).</summary>
         public static readonly List<string> Requests = new List<string>();
+        static int s_Pending;
+        /// <summary>Requests not finished yet (a host waits for them before it ends: Mono may abort
+        /// a process whose threads are still setting up a request).</summary>
+        public static int Pending { get { return s_Pending; } }
         volatile bool m_Done;
         byte[] m_Bytes = new byte[0];
         string m_Error;
@@ -44,7 +48,9 @@ namespace UnityEngine
         {
             this.url = url;
             lock (Requests) Requests.Add((postData == null ? "GET " : "POST ") + url);
-            ThreadPool.QueueUserWorkItem(_ => Fetch(postData));
+            Interlocked.Increment(ref s_Pending);
+            // A thread of its own: blocking requests on pool threads starve Mono's thread pool.
+            new Thread(() => Fetch(postData)) { IsBackground = true }.Start();
         }
 
         public string url { get; private set; }
@@ -96,6 +102,7 @@ namespace UnityEngine
                 m_Error = e.Message;
             }
             m_Done = true;
+            Interlocked.Decrement(ref s_Pending);
         }
 
         static byte[] Read(WebResponse response)
