@@ -30,6 +30,9 @@ public static partial class Prefabs
         // button, and the buttons that open the placeholder screens (PrefabsGuide).
         GuideButton(NodePath(canvas, "Canvas/TopGroup/Girls"), "Girl1", "6-7 50-51 61-62");
         NodePath(canvas, "Canvas").AddComponent<Canvas>();
+        // The role's balances in the top bar.
+        Label(NodePath(canvas, "Canvas/TopGroup"), "Gold").gameObject.AddComponent<ShopGold>();
+        Label(NodePath(canvas, "Canvas/TopGroup"), "Gem").gameObject.AddComponent<ShopGem>();
         Node(Node(main.WXBtnScript.gameObject, "Cont"), "guideCont");
         GuideStandIn.Add(main.WXBtnScript.gameObject, "24-26", "MicroChat");
         GuideStandIn.Add(main.MIBtnScript.gameObject, "7-9", "MissionCanvas");

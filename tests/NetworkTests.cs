@@ -30,6 +30,7 @@ public class NetworkTests : IDisposable
         Assert.Equal(role.Name, GameMain.m_RoleData.Name);
         Assert.Equal(role.Uid.ToString(), GameMain.m_uid);
         Assert.Equal(new[] { 2000, 100 }, new[] { GameMain.m_RoleData.Gold, GameMain.m_RoleData.Gem });
+        Assert.Equal("2000", GameObject.Find("TopGroup/Gold").GetComponent<Text>().text);
         Assert.Equal(6, GameMain.m_RoleData.Shop_List.Count(s => s == 1));
         Assert.Equal(1, GameMain.m_RoleData.BinaryData.Head);
         Assert.Equal(1, GameMain.m_GirlInfo.Single().Day);
