@@ -3,8 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The start scene, as the scene file holds it: GameMainCamera with the game's start class, the
-/// managers' object (ManagerScript, Commons, NetLinkerManager, MonoBehaviourForSCO, ServerRes), the
-/// sounds and the system dialog. Every root is built inactive and activated at the end, so each
+/// managers' object (SceneChangeDebug with its log settings, ManagerScript, Commons,
+/// NetLinkerManager, MonoBehaviourForSCO, ServerRes), the sounds and the system dialog. Every root is built inactive and activated at the end, so each
 /// Awake finds its inspector references set, as when Unity loads a scene.
 /// </summary>
 public static class StartScene
@@ -16,6 +16,7 @@ public static class StartScene
         game.m_MainCamera = main.AddComponent<Camera>();
 
         var manager = Root("Manager");
+        manager.AddComponent<SceneChangeDebug>();
         manager.AddComponent<ManagerScript>();
         Commons commons = manager.AddComponent<Commons>();
         manager.AddComponent<NetLinkerManager>();
