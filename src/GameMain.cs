@@ -39,15 +39,14 @@ public class GameMain : MonoBehaviour
         LoginMain login = FindObjectOfType<LoginMain>();
         if (login != null)
             Destroy(login.gameObject);
-        if (m_MainUI == null)
+        // A fresh main screen: the login screen comes up only once LoadLogin has destroyed every
+        // panel, and a main screen destroyed this frame is not null until the frame ends.
+        UIResourceLoadMgr.LoadUIPanel("Canvas", (o, args) =>
         {
-            UIResourceLoadMgr.LoadUIPanel("Canvas", (o, args) =>
-            {
-                m_MainUI = o as GameObject;
-                if (m_MainUI != null)
-                    m_MainUI.transform.SetParent(transform, false);
-            });
-        }
+            m_MainUI = o as GameObject;
+            if (m_MainUI != null)
+                m_MainUI.transform.SetParent(transform, false);
+        });
         ShowUI();
         MainLock = true;
         // 新手引导: the main guide (StepFunc0-87) goes on from the role's saved step; 210 is done.
