@@ -11,17 +11,7 @@ using Xunit;
 
 public class ChannelTests : IDisposable
 {
-    static readonly string BuildChannel = AndroidDevice.Channel;
-
-    public ChannelTests() { lock (UnityEngine.Debug.Lines) UnityEngine.Debug.Lines.Clear(); }
-
-    public void Dispose()
-    {
-        AndroidDevice.Channel = BuildChannel;
-        AndroidDevice.User = string.Empty;
-        AndroidDevice.WeChatInstalled = true;
-        Harness.Reset();
-    }
+    public void Dispose() { Harness.Reset(); }
 
     static string Dialog() { return SystemMessage.Instance.SystemMessageObj.activeSelf ? SystemMessage.Instance.ContentTxt.text : null; }
     static string Call(string pattern) { lock (AndroidDevice.Calls) return AndroidDevice.Calls.LastOrDefault(c => Regex.IsMatch(c, pattern)); }

@@ -20,7 +20,9 @@ public static class Harness
 
     public static GameServer Boot()
     {
+        string channel = AndroidDevice.Channel;     // a test may boot another channel's build
         Reset();
+        AndroidDevice.Channel = channel;
         int http = FreePort(), tcp = FreePort();
         CurrentBundleVersion.httpport = http;
         CurrentBundleVersion.serverport = tcp;
@@ -53,7 +55,7 @@ public static class Harness
         lock (server.Records) return server.Records.Count(r => r.StartsWith(prefix));
     }
 
-    /// <summary>Empties the scene and the game's static state between tests.</summary>
+    /// <summary>Empties the scene, the game's static state, the device's settings and the log between tests.</summary>
     public static void Reset()
     {
         if (Server != null) Server.Stop();
@@ -63,6 +65,10 @@ public static class Harness
         typeof(NetLinkerWaitMgr).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         lock (AndroidDevice.Calls) AndroidDevice.Calls.Clear();
         AndroidDevice.PaysPaid = false;
+        AndroidDevice.Channel = Environment.GetEnvironmentVariable("CHANNEL") ?? "ALIGAME";
+        AndroidDevice.User = string.Empty;
+        AndroidDevice.WeChatInstalled = true;
+        lock (UnityEngine.Debug.Lines) UnityEngine.Debug.Lines.Clear();
         UnityEngine.Debug.Quiet = true;
     }
 
