@@ -85,20 +85,23 @@ public class GuideTests : IDisposable
             "wait 0.6", Work, "wait 0.1", Work, "wait 0.6", Sure, "wait 2.1", Work, "tap WorkPanel(Clone)/ReturnBtn", Mask, "wait 0.8");
         Assert.Equal(74, Step);
         Assert.Equal("点击商店", Text);
-        // The shop (issue 6) is not in this tree: its scripts move steps 74-80 on (ShopButton, ShopMain,
-        // ShopMenuButton, ItemButton); step 80 frames its back button, stood in for here.
-        Prefabs.Node(Prefabs.Node(new GameObject("Shop(Clone)"), "All"), "BackButton");
-        for (int i = 0; i < 4; i++) Guide.NextStep();
-        Harness.Wait(1.1f);
-        Guide.NextStep();
-        Guide.NextStep();
+        // The shop moves 74-80 on: its button, the ShowShop clip's end, the 服装礼物 tab (76, then 77 once
+        // its items are listed), the first item's Buy (79, which saves 82) and the back button (80).
+        Run("tap Canvas(Clone)/ShopBtn");
+        Harness.RunUntil(() => Step == 76);
+        Run("wait 1.1", "tap Shop(Clone)/All/Menu/Grid/ClothButton/Button");
+        Assert.Equal(78, Step);
+        Run("wait 1.1");
+        Assert.Equal("点击购买蛋挞", Text);
+        Run("tap Shop(Clone)/All/ItemCommodity/Grid/Item(Clone)/Buy", "tap Shop(Clone)/All/BackButton", "wait 0.4");
+        Assert.Equal(81, Step);
         Run("wait 1.1", Mask, "tap Canvas(Clone)/BagBtn", Mask, Mask);
 
         Assert.Equal(210, Step);
         Assert.True(MainBtnsCtr.Instance.ChangeGirlBtnScript.gameObject.activeSelf);
         Assert.False(Guide.NextMaskObj.activeSelf || Guide.BackFrameObj.activeSelf || Guide.BackMaskImg.gameObject.activeSelf);
         Harness.RunUntil(() => Saves(server).Last() == "210");
-        Assert.Equal(new[] { "5", "11", "16", "16", "19", "23", "37", "48", "51", "61", "62", "210" }, Saves(server));
+        Assert.Equal(new[] { "5", "11", "16", "16", "19", "23", "37", "48", "51", "61", "62", "82", "210" }, Saves(server));
         Assert.Equal(210, server.State.Roles.Values.Single().Newbie);
         Assert.Empty(EngineHost.Exceptions);
     }
