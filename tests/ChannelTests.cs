@@ -15,12 +15,12 @@ public class ChannelTests : IDisposable
 
     static string Dialog() { return SystemMessage.Instance.SystemMessageObj.activeSelf ? SystemMessage.Instance.ContentTxt.text : null; }
     static string Call(string pattern) { lock (AndroidDevice.Calls) return AndroidDevice.Calls.LastOrDefault(c => Regex.IsMatch(c, pattern)); }
-    static string Record(GameServer server, string prefix) { lock (server.Records) return server.Records.LastOrDefault(r => r.StartsWith(prefix)); }
-    static bool Logged(string text) { lock (UnityEngine.Debug.Lines) return UnityEngine.Debug.Lines.Any(l => l.Contains(text)); }
+    internal static string Record(GameServer server, string prefix) { lock (server.Records) return server.Records.LastOrDefault(r => r.StartsWith(prefix)); }
+    internal static bool Logged(string text) { lock (UnityEngine.Debug.Lines) return UnityEngine.Debug.Lines.Any(l => l.Contains(text)); }
     static bool Loading() { UILoadingNotice page = TTUIPage.GetPage<UILoadingNotice>(); return page != null && page.isActive(); }
 
     /// <summary>The MD5 of a recorded POST's fields as sorted name=value pairs: the sign the server answered.</summary>
-    static string SignOf(string record)
+    internal static string SignOf(string record)
     {
         string[] pairs = record.Substring(record.IndexOf(' ', 5) + 1).Split('&').OrderBy(p => p.Split('=')[0], StringComparer.Ordinal).ToArray();
         using (MD5 md5 = MD5.Create())
@@ -28,7 +28,7 @@ public class ChannelTests : IDisposable
     }
 
     /// <summary>Boots this build and logs in through the login button and the SDK's answer.</summary>
-    static GameServer AliLogin(string sid)
+    internal static GameServer AliLogin(string sid)
     {
         GameServer server = Harness.Boot();
         EngineHost.RunFrames(2);

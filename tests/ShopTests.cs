@@ -10,9 +10,9 @@ public class ShopTests : IDisposable
 {
     public void Dispose() { Harness.Reset(); }
 
-    static GameServer OpenShop()
+    static GameServer OpenShop(Func<GameServer> login = null)
     {
-        GameServer server = Harness.LoggedIn();
+        GameServer server = (login ?? Harness.LoggedIn)();
         EngineHost.Tap(GameObject.Find("Canvas(Clone)/ShopBtn"));
         Harness.RunUntil(() => GameObject.Find("Shop(Clone)/All/Menu/Grid/ClothButton/Button") != null);
         EngineHost.Frame();
@@ -146,15 +146,20 @@ public class ShopTests : IDisposable
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ali/pay/sign is the channel route issue 5 writes: here the pay ends at the request it gets.
+    // Cash items and bundles are paid through the channel: the server signs the order, the device
+    // pays with that sign and answers unpaid (PayFail). Sold-out bundles send nothing.
     [Fact]
     public void CashAndBundlesGoToTheChannelPayUnlessSoldOut()
     {
-        GameServer server = OpenShop();
+        GameServer server = OpenShop(() => ChannelTests.AliLogin("sid-5"));     // the SDK's checked login gives the pay its account
         string sign = "POST /ali/pay/sign notifyUrl=" + CurrentBundleVersion.webGameServerIp + "ali/pay/callback&callbackInfo=" + GameMain.m_uid + "_";
         PickMenu(3);
         Buy(0);
         Harness.RunUntil(() => Harness.Count(server, sign + "com.caldalio.belle.1001_一袋宝石&amount=6&") == 1);
+        Harness.RunUntil(() => AndroidDevice.Calls.Any(c => c.StartsWith("currentActivity.pay(6|")));
+        Assert.EndsWith("|" + ChannelTests.SignOf(ChannelTests.Record(server, sign)) + ")", AndroidDevice.Calls.Last(c => c.StartsWith("currentActivity.pay(")));
+        EngineHost.Frame();     // the device's PayFail reaches the plugin
+        Assert.False(ChannelTests.Logged("has no receiver") || ChannelTests.Logged("no object named"));
         PickMenu(1);
         EngineHost.Tap(Cells("TimeCommodity")[0].gameObject);
         Harness.RunUntil(() => Harness.Count(server, sign + "com.caldalio.belle.1008_钻石礼包&amount=68&") == 1);
