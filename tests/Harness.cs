@@ -24,6 +24,7 @@ public static class Harness
         Reset();
         AndroidDevice.Channel = channel;
         int http = FreePort(), tcp = FreePort();
+        while (tcp == http) tcp = FreePort();       // a port just let go can be handed out again at once
         CurrentBundleVersion.httpport = http;
         CurrentBundleVersion.serverport = tcp;
         CurrentBundleVersion.serverip = "127.0.0.1";
