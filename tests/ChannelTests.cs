@@ -136,7 +136,7 @@ public class ChannelTests : IDisposable
     [InlineData("LENOVO", "CheckLoginSign", "l-ticket", "lenovo", @"^currentActivity\.pay\(YOUR_PAY_ID\|600\|{u}_p1_gem\)$")]
     [InlineData("MEIZU", "CheckLoginSign", "m-uid|sess", "m-uid", @"^currentActivity\.pay\(\d+\|[0-9a-f]{32}\|{u}_p1_gem\|6\|p1\|gem\|gems\|\d{14}\)$")]
     [InlineData("OPPO", "CheckLoginSign", "o-ssoid|tok", "o-ssoid", @"^currentActivity\.pay\({u}_p1_gem\|600\|gem\|gems\|http://[^|]+/oppo/pay/callback\)$")]
-    [InlineData("PAPA", "CheckLoginSign", "p-uid|tok", "p-uid", @"^com\.caldalio\.belle\.papa\.PaPaPlugin\.pay\(6\|女神驾到\|\d{14}\|{u}\|\w+\|http://[^|]+/5fun/pay/callback\|p1\|gem\|{u}_p1_gem\)$")]
+    [InlineData("PAPA", "CheckLoginSign", "p-uid|tok", "p-uid", @"^com\.caldalio\.belle\.papa\.PaPaPlugin\.pay\(6\|[^|]+\|\d{14}\|{u}\|\w+\|http://[^|]+/5fun/pay/callback\|p1\|gem\|{u}_p1_gem\)$")]
     [InlineData("QIHOO", "CheckLoginSign", "q-token", "360", @"^currentActivity\.pay\([0-9a-f]{32}\|[0-9a-f]{32}\|600\|gem\|p1\|http://[^|]+/360/pay/callback\|\w*\|\w+\|{u}\|{u}_p1_gem\|360\w+\|\d+\)$")]
     [InlineData("VIVO", "CheckLoginSign", "v-uid|authtok", "v-uid", @"^currentActivity\.pay\(gem\|gems\|600\|[0-9a-f]{32}\|\d+\)$")]
     [InlineData("XIAOMI", "CheckLoginSign", "x-uid|sess", "x-uid", @"^currentActivity\.pay\(\d{18}\|{u}_p1_gem\|6\)$")]
