@@ -20,6 +20,7 @@ public static class Program
             Server.Start();
         }
         Boot(data);
+        EngineHost.Frame();
         var lines = new BlockingCollection<string>();
         var reader = new Thread(() =>
         {
@@ -39,6 +40,7 @@ public static class Program
             else if (lines.IsCompleted) break;
             else EngineHost.Frame();
         }
+        EngineHost.Quit();
         for (int i = 0; i < 250 && WWW.Pending > 0; i++) Thread.Sleep(20);
         if (Server != null) Server.Stop();
         return 0;

@@ -88,7 +88,7 @@ public static class Harness
     /// <summary>Runs frames for that much game time, letting replies arrive.</summary>
     public static void Wait(float seconds) { Commands.Wait(seconds); }
 
-    static int FreePort()
+    public static int FreePort()
     {
         var l = new TcpListener(IPAddress.Loopback, 0);
         l.Start();

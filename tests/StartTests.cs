@@ -26,6 +26,35 @@ public class StartTests : IDisposable
     }
 
     [Fact]
+    public void PipedExampleFindsTheLoginButtonAtOnceAndQuitsAfterLoginPromptly()
+    {
+        int http = Harness.FreePort(), tcp = Harness.FreePort();
+        var info = new System.Diagnostics.ProcessStartInfo("mono", "Example.exe --server")
+        {
+            WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+            UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
+        };
+        info.EnvironmentVariables["GAME_DATA"] = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        info.EnvironmentVariables["GAME_HTTP_PORT"] = http.ToString();
+        info.EnvironmentVariables["GAME_TCP_PORT"] = (tcp == http ? Harness.FreePort() : tcp).ToString();
+        using (var example = System.Diagnostics.Process.Start(info))
+        {
+            var output = example.StandardOutput.ReadToEndAsync();
+            var errors = example.StandardError.ReadToEndAsync();
+            example.StandardInput.Write("tap LoginCamera(Clone)/LoginCanvas/LoginBtn\nsend ALIGAMEPlugin CheckLoginSign sid-77\n"
+                + "wait 3\nwait 3\nshow TopGroup/Gold\nquit\n");
+            example.StandardInput.Close();
+            bool ended = example.WaitForExit(5000);
+            if (!ended) example.Kill();
+            Assert.True(ended, "still running 5 s after quit");
+            Assert.Equal(0, example.ExitCode);
+            Assert.DoesNotContain("no active object", output.Result);
+            Assert.Contains("+ Gold \"2000\"", output.Result);
+            Assert.Equal(string.Empty, errors.Result);
+        }
+    }
+
+    [Fact]
     public void StartingTheGameBringsUpTheSceneAndTheMainScreenAfterTheRole()
     {
         Harness.Boot();

@@ -61,6 +61,7 @@ public partial class GameServer
     readonly Dictionary<string, Route> m_Routes = new Dictionary<string, Route>();
     readonly Dictionary<int, Action<Session, byte[]>> m_Handlers = new Dictionary<int, Action<Session, byte[]>>();
     readonly List<Session> m_Sessions = new List<Session>();
+    readonly List<Thread> m_Threads = new List<Thread>();
     HttpListener m_Http;
     TcpListener m_Tcp;
 
@@ -107,15 +108,30 @@ public partial class GameServer
         m_Http = new HttpListener();
         m_Http.Prefixes.Add("http://127.0.0.1:" + HttpPort + "/");
         m_Http.Start();
-        new Thread(HttpLoop) { IsBackground = true }.Start();
+        Run(HttpLoop);
         StartTcp();
     }
 
+    /// <summary>Closes both sides and waits for every thread of the server to end.</summary>
     public void Stop()
     {
         StopTcp();
         if (m_Http != null) m_Http.Close();
         m_Http = null;
+        Thread[] threads;
+        lock (m_Threads) threads = m_Threads.ToArray();
+        foreach (Thread t in threads) t.Join();
+    }
+
+    void Run(ThreadStart work)
+    {
+        var thread = new Thread(work) { IsBackground = true };
+        lock (m_Threads)
+        {
+            m_Threads.RemoveAll(t => !t.IsAlive);
+            m_Threads.Add(thread);
+        }
+        thread.Start();
     }
 
     public void StartTcp()
@@ -124,7 +140,7 @@ public partial class GameServer
         m_Tcp = new TcpListener(IPAddress.Loopback, TcpPort);
         m_Tcp.Start();
         TcpListener listener = m_Tcp;
-        new Thread(() => AcceptLoop(listener)) { IsBackground = true }.Start();
+        Run(() => AcceptLoop(listener));
     }
 
     /// <summary>Closes the socket side and drops every connection, as a server going down.</summary>
@@ -150,7 +166,7 @@ public partial class GameServer
             HttpListenerContext context;
             try { context = http.GetContext(); }
             catch (Exception) { return; }
-            new Thread(() => Answer(context)) { IsBackground = true }.Start();
+            Run(() => Answer(context));
         }
     }
 
@@ -243,7 +259,7 @@ public partial class GameServer
             catch (Exception) { return; }
             var session = new Session { Client = client };
             lock (m_Sessions) m_Sessions.Add(session);
-            new Thread(() => ReadLoop(session)) { IsBackground = true }.Start();
+            Run(() => ReadLoop(session));
         }
     }
 

@@ -58,15 +58,22 @@ namespace UnityEngine
         /// <summary>Empties the scene and every timer, and starts game time again (for tests).</summary>
         public static void Reset()
         {
-            // Objects made while the scene is torn down (an OnDestroy asking a singleton) go too.
-            while (s_Roots.Count > 0)
-                foreach (GameObject go in s_Roots.ToArray()) DestroyNow(go);
+            Quit();
             s_Roots.Clear(); s_Coroutines.Clear(); s_Invokes.Clear(); s_Destroys.Clear(); s_Animated.Clear();
             Action a; while (s_Posted.TryDequeue(out a)) { }
             Exceptions.Clear();
             Time.Reset();
             Resources.Clear();
             PlayerPrefs.Reload();
+        }
+
+        /// <summary>What Unity does when the application quits: every scene object is destroyed
+        /// (OnDisable, OnDestroy), and so are objects made while the scene is torn down (an
+        /// OnDestroy asking a singleton).</summary>
+        public static void Quit()
+        {
+            while (s_Roots.Count > 0)
+                foreach (GameObject go in s_Roots.ToArray()) DestroyNow(go);
         }
 
         public static IList<GameObject> Roots { get { return s_Roots.AsReadOnly(); } }
