@@ -19,11 +19,13 @@ public class SignInTests : IDisposable
         Harness.RunUntil(() => GameMain.Instance.MainLock);
         Commands.Run("open Sign/SignCanvas");
         EngineHost.Frame();
+        Harness.RunUntil(() => Cell(7)._dayTxt.text == "第7天");
         return server;
     }
 
     static Sign Cell(int day) { return SignCanvas.Instance.SignsScript.arr_signs[day - 1]; }
     static void Tap(string path) { EngineHost.Tap(GameObject.Find(path)); EngineHost.Frame(); }
+    static string TopBar() { return GameObject.Find("TopGroup/Gold").GetComponent<Text>().text + "/" + GameObject.Find("TopGroup/Gem").GetComponent<Text>().text; }
     static string Dialog() { return SystemMessage.Instance.SystemMessageObj.activeSelf ? SystemMessage.Instance.ContentTxt.text : null; }
 
     /// <summary>A role that logged in with the "ali-7" channel user already.</summary>
@@ -77,6 +79,20 @@ public class SignInTests : IDisposable
     }
 
     [Fact]
+    public void DailyAndAdvertSignsAddTheDaysRewardToTheRoleAndTheTopBar()
+    {
+        GameServer server = Open();
+        Assert.Equal("2000/100", TopBar());
+        Tap("Signs/Day1");
+        Tap("SystemMessage/Sure");
+        Harness.RunUntil(() => TopBar() == "2500/100");
+        Tap("SignCanvas(Clone)/FreeVidioBtn");
+        Harness.RunUntil(() => TopBar() == "2500/105");
+        Assert.Equal(new[] { 2500, 105, 3 }, new[] { server.State.Roles[10001].Gold, server.State.Roles[10001].Gem, server.State.Vouchers });
+        Assert.Equal(new[] { 2500, 105 }, new[] { GameMain.m_RoleData.Gold, GameMain.m_RoleData.Gem });
+    }
+
+    [Fact]
     public void CloseReleasesTheReturnStartsTheGuideOnceAndShowsTheMainScreen()
     {
         Open();
@@ -123,10 +139,13 @@ public class SignInTests : IDisposable
         Harness.RunUntil(() => GameMain.m_RoleData.BinaryData.SigninCount == 7);
         Tap("Signs/Day7");
         Assert.True(Cell(7)._signedImg.enabled);
-        Tap("SignCanvas(Clone)/FreeVidioBtn");   // all seven days signed: refused
+        Assert.Equal(4, server.State.Vouchers);   // day 7's clothes card
+        Tap("SignCanvas(Clone)/FreeVidioBtn");   // all seven days signed: refused, nothing added
         Harness.RunUntil(() => Harness.Count(server, "sign-in type 1 uid 10001: refused") == 1);
         Harness.Wait(0.2f);
         Assert.Equal(7, GameMain.m_RoleData.BinaryData.SigninCount);
+        Assert.Equal(new[] { 2000, 100, 4 }, new[] { server.State.Roles[10001].Gold, server.State.Roles[10001].Gem, server.State.Vouchers });
+        Assert.Equal("2000/100", TopBar());
 
         GameMain.Instance.HideUI();
         MainBtnsCtr.Instance.bIsGuildChange = true;

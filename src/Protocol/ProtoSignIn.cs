@@ -14,13 +14,15 @@ namespace ProtoSignIn
         }
     }
 
-    /// <summary>Server to client, sub 1: result 0 is success, then the role's sign-in state.</summary>
+    /// <summary>Server to client, sub 1: result 0 is success, then the role's sign-in state and balances.</summary>
     public class STC_SignIn : IExtensible
     {
         public byte result;
         public byte type;
         public byte signin_activity;
         public byte signin_count;
+        public int gold;
+        public int gem;
 
         public void Serialize(IArchive ar)
         {
@@ -28,6 +30,8 @@ namespace ProtoSignIn
             ar.DoSomething(ref type);
             ar.DoSomething(ref signin_activity);
             ar.DoSomething(ref signin_count);
+            ar.DoSomething(ref gold);
+            ar.DoSomething(ref gem);
         }
     }
 }
