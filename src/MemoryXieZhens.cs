@@ -10,7 +10,7 @@ using UnityEngine.UI;
 public class MemoryXieZhens : MonoBehaviour
 {
     public ShareTypeCt ShareTypeCtScript;
-    /// <summary>The chosen photo's index in XieZhenNames.</summary>
+    /// <summary>The index in XieZhenNames of the photo shown large.</summary>
     public int iWitchXZ;
     public bool bIsInShare;
     /// <summary>The file of the photo shown large.</summary>
@@ -22,12 +22,12 @@ public class MemoryXieZhens : MonoBehaviour
     /// <summary>点击写真</summary>
     public void ChooseXieZhen(int index)
     {
-        iWitchXZ = index;
-        StartCoroutine(ShowXieZhen(XieZhenNames[index]));
+        StartCoroutine(ShowXieZhen(index));
     }
 
-    IEnumerator ShowXieZhen(string name)
+    IEnumerator ShowXieZhen(int index)
     {
+        string name = XieZhenNames[index];
         yield return ServerRes.Instance.CheckXiezhenRes(name);
         string path = XieZhenPath(name);
         if (!File.Exists(path))
@@ -36,6 +36,7 @@ public class MemoryXieZhens : MonoBehaviour
         yield return www;
         m_ChoicePath = path;
         _bigImg.texture = www.texture;
+        iWitchXZ = index;
         www.Dispose();
     }
 
@@ -44,9 +45,11 @@ public class MemoryXieZhens : MonoBehaviour
         return string.Format("{0}/SyncFolder/Memory/Resource/XieZhen/{1}.jpg", Application.persistentDataPath, name);
     }
 
-    /// <summary>分享按钮: the share chooser pops up.</summary>
+    /// <summary>分享按钮: the share chooser pops up, only while a photo is shown large.</summary>
     public void OpenShare()
     {
+        if (string.IsNullOrEmpty(m_ChoicePath))
+            return;
         bIsInShare = true;
         ShareTypeCtScript.gameObject.SetActive(true);
         ShareTypeCtScript.StartBig();

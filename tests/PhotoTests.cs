@@ -22,22 +22,28 @@ public class PhotoTests : IDisposable
     static void Run(System.Collections.IEnumerator check) { ManagerScript.Instance.StartCoroutine(check); }
 
     [Fact]
-    public void SharingHandsThePhotoChosenAtTheTapToTheChannelShare()
+    public void SharingOpensOnlyOverAShownPhotoAndHandsItToTheChannelShare()
     {
         GameServer server = Harness.LoggedIn();
         MemoryXieZhens xz = OpenMemory();
+        xz.XieZhenNames = new[] { "xz1_1", "xz1_2", "xz9_9" };    // the server lacks xz9_9
+        EngineHost.Tap(GameObject.Find("XieZhens/ShareBtn"));     // no photo shown yet
+        Assert.False(xz.ShareTypeCtScript.gameObject.activeSelf);
         EngineHost.Tap(GameObject.Find("XieZhens/XZ0"));
         Harness.RunUntil(() => xz._bigImg.texture != null);
         EngineHost.Tap(GameObject.Find("XieZhens/XZ1"));
         Harness.RunUntil(() => xz.m_ChoicePath == MemoryXieZhens.XieZhenPath("xz1_2"));
         Assert.Equal(GameServer.Package("chinaphoto", "xz1_2"), File.ReadAllBytes(xz.m_ChoicePath));
         EngineHost.Tap(GameObject.Find("XieZhens/XZ1"));    // on the device now: not asked again
+        EngineHost.Tap(GameObject.Find("XieZhens/XZ2"));    // its download fails: xz1_2 stays shown
+        Harness.RunUntil(() => ServerRes.Instance.AlowType == 2);
+        EngineHost.Frame();
         EngineHost.Tap(GameObject.Find("XieZhens/ShareBtn"));
         EngineHost.Tap(GameObject.Find("ShareType/Panel/FBShareBtn"));
         EngineHost.Tap(GameObject.Find("ShareType/Panel/XZShareBtn"));
 
-        Assert.Equal(2, Harness.Count(server, "download path type 2 "));
-        Assert.True(Logged("----FBShare:" + xz.m_ChoicePath));
+        Assert.Equal(3, Harness.Count(server, "download path type 2 "));
+        Assert.True(Logged("----FBShare:" + MemoryXieZhens.XieZhenPath("xz1_2")));
         string shared = Application.persistentDataPath + "/xz1_2.jpg";
         Assert.True(Logged("----ShareTextureBlender:" + shared));
         Assert.Equal(((Texture2D)xz._bigImg.texture).EncodeToJPG(), File.ReadAllBytes(shared));
@@ -47,9 +53,11 @@ public class PhotoTests : IDisposable
     [Fact]
     public void SharePanelPopsUpThenCancelShrinksAndHidesIt()
     {
-        Harness.Boot();
+        Harness.LoggedIn();
         MemoryXieZhens xz = OpenMemory();
         Transform panel = xz.ShareTypeCtScript.PanelTrans;
+        EngineHost.Tap(GameObject.Find("XieZhens/XZ0"));
+        Harness.RunUntil(() => xz.m_ChoicePath != null);
         EngineHost.Tap(GameObject.Find("XieZhens/ShareBtn"));
         Assert.True(xz.bIsInShare && xz.ShareTypeCtScript.gameObject.activeSelf);
         float largest = 0;
