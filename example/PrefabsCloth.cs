@@ -78,6 +78,7 @@ public static partial class Prefabs
         tip.Point1Img = Add<Image>(cell, "Point1");
         tip.PointObj = Node(cell, "Point");
         Image frame = Add<Image>(cell, "SelFrame");
-        frame.gameObject.AddComponent<ClothSelFrameShine>().SelefImg = frame;
+        select.SelFrameShine = frame.gameObject.AddComponent<ClothSelFrameShine>();
+        select.SelFrameShine.SelefImg = frame;
     }
 }

@@ -44,6 +44,7 @@ public class BtnFrameCtr : MonoBehaviour {
     public void StartAni() {
         f_timer = 0;
         by_step = 1;
+        CancelInvoke("Aning");
         InvokeRepeating("Aning", 0, Time.deltaTime);
     }
     /// <summary>

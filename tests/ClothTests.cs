@@ -117,15 +117,14 @@ public class ClothTests : IDisposable
     }
 
     [Fact]
-    public void SelectionFramePulsesBetweenOneAndOnePointOFiveWhileStarted()
+    public void TappedSuitsFramePulsesBetweenOneAndOnePointOFiveAndStopsWhenAnotherIsTapped()
     {
         Harness.Boot();
         Commands.Run("open Cloth/ClothPanel");
-        ClothSelFrameShine shine = GameObject.Find("Cloth101/SelFrame").GetComponent<ClothSelFrameShine>();
-        Transform frame = shine.SelefImg.transform;
+        Transform frame = GameObject.Find("Cloth101/SelFrame").transform, next = GameObject.Find("Cloth102/SelFrame").transform;
         Harness.Wait(0.5f);
         Assert.Equal(1f, frame.localScale.x);
-        shine.StartScale();
+        Tap("Selects/Cloth101/Img");
         Harness.Wait(0.5f);
         Assert.InRange(frame.localScale.x, 1.02f, 1.03f);
         Harness.Wait(0.5f);
@@ -135,10 +134,11 @@ public class ClothTests : IDisposable
         Harness.Wait(0.5f);
         Assert.Equal(1f, frame.localScale.x, 2);
         Harness.Wait(0.3f);
-        shine.StopScale();
+        Tap("Selects/Cloth102");
         float stopped = frame.localScale.x;
         Harness.Wait(0.5f);
         Assert.Equal(stopped, frame.localScale.x);
+        Assert.InRange(next.localScale.x, 1.02f, 1.03f);
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -163,6 +163,31 @@ public class ClothTests : IDisposable
         Tap("ActiveCode(Clone)/SendBtn");
         Harness.RunUntil(() => Text("ActiveCode(Clone)/Tips") != "");
         Assert.Equal("*激活码无效", Text("ActiveCode(Clone)/Tips"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void UsedCodesVouchersShowOnTheDrawPageAndTheirGemsInTheNextShopBalances()
+    {
+        GameServer server = Harness.LoggedIn();
+        Commands.Run("open Reward/ActiveCode");
+        foreach (string code in new[] { "WELCOME2017 901", "GIFT888 904" })
+        {
+            Commands.Run("type ActiveCode(Clone)/Input " + code.Split(' ')[0]);
+            Tap("ActiveCode(Clone)/SendBtn");
+            Harness.RunUntil(() => GameObject.Find("Grid/" + code.Split(' ')[1]) != null);
+        }
+        Commands.Run("open Cloth/ClothPanel");
+        Tap("ClothPanel(Clone)/CardsBtn");
+        Harness.RunUntil(() => GameObject.Find("UIDrawMainPage(Clone)") != null);
+        Assert.Equal("5", Text("UIDrawMainPage(Clone)/Voucher"));
+
+        Tap("Canvas(Clone)/ShopBtn");
+        Harness.RunUntil(() => GameObject.Find("Shop(Clone)/All/Menu/Grid/ClothButton/Button") != null);
+        Commands.Run("tap Shop(Clone)/All/Menu/Grid/MenuButton(Clone)#2/Button");
+        Commands.Run("tap Shop(Clone)/All/ItemCommodity/Grid/Item(Clone)#0/Buy");
+        Harness.RunUntil(() => Text("Shop(Clone)/All/Gold") == "3000");
+        Assert.Equal("95", Text("Shop(Clone)/All/Gem"));
         Assert.Empty(EngineHost.Exceptions);
     }
 

@@ -163,6 +163,21 @@ public class EffectsTests : IDisposable
     }
 
     [Fact]
+    public void ButtonFrameStartedAgainWhileRunningRestartsAtOneSpeed()
+    {
+        Open();
+        MainBtnsCtr.Instance = new GameObject("MainBtns").AddComponent<MainBtnsCtr>();
+        Tap("BtnFrame/BtnStart");
+        Harness.Wait(0.1f);
+        Tap("BtnFrame/BtnStart");
+        Harness.Wait(0.1f);
+        Assert.Equal("ResBtnAni/ShopAni2(Clone)", Shown("BtnFrame/Icon"));
+        Harness.Wait(0.08f);
+        Assert.Equal("ResBtnAni/ShopAni3(Clone)", Shown("BtnFrame/Icon"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
     public void GreySetsTheGreyMaterialsAndRedZeroAndWhiteUndoesIt()
     {
         Open();

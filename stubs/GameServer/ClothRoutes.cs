@@ -37,10 +37,11 @@ public partial class GameServer
             data["clothes"] = clothes;
             return data;
         });
-        // The items a valid, unused code gives: [{"itemid":..,"count":..}, ...].
+        // The items a valid, unused code gives: [{"itemid":..,"count":..}, ...]. 抽卡券 (901) add to
+        // the vouchers, 钻石 (904) to the role's gems; no code's item is gold or names a suit.
         On("steam/activity_code/use", req =>
         {
-            CheckSign(req);
+            State.Role role = State.Roles[CheckSign(req)];
             string code = req.Field("activity_code");
             int[] items;
             if (code == null || !State.ActivityCodes.TryGetValue(code, out items))
@@ -50,7 +51,11 @@ public partial class GameServer
             JsonData data = new JsonData();
             data.SetJsonType(JsonType.Array);
             for (int i = 0; i + 1 < items.Length; i += 2)
+            {
                 data.Add(Json("itemid", items[i], "count", items[i + 1]));
+                if (items[i] == 901) State.Vouchers += items[i + 1];
+                if (items[i] == 904) role.Gem += items[i + 1];
+            }
             return data;
         });
     }
