@@ -36,8 +36,11 @@ public static class Commands
             case "send":
                 string[] ps = rest.Split(new[] { ' ' }, 3);
                 if (ps.Length < 2) { Console.WriteLine("send <object> <method> [arg]"); break; }
-                if (GameObject.Find(ps[0]) == null) Prefabs.CreatePlugin(ps[0]);
                 AndroidDevice.Answer(ps[0], ps[1], ps.Length > 2 ? ps[2] : string.Empty);
+                break;
+            case "key":
+                if (rest == "escape") Input.Press(KeyCode.Escape);
+                else Console.WriteLine("key escape");
                 break;
             case "net":
                 Application.internetReachability = rest == "none" ? NetworkReachability.NotReachable

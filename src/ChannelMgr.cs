@@ -75,6 +75,22 @@ public class ChannelMgr : MonoSingletion<ChannelMgr>
 
     public void Login()
     {
+        switch (CHANNEL)
+        {
+            case "BILIBILI": BILIBILIPlugin.Instance.Login(); return;
+            case "COOLPAD": COOLPADPlugin.Instance.Login(); return;
+            case "DANGLE": DANGLEPlugin.Instance.Login(); return;
+            case "GIONEE": GIONEEPlugin.Instance.Login(); return;
+            case "HUAWEI": HUAWEIPlugin.Instance.Login(); return;
+            case "LENOVO": LENOVOPlugin.Instance.Login(); return;
+            case "MEIZU": MEIZUPlugin.Instance.Login(); return;
+            case "OFFICIAL": OfficialLogin(); return;
+            case "OPPO": OPPOPlugin.Instance.Login(); return;
+            case "PAPA": PAPAPlugin.Instance.Login(); return;
+            case "QIHOO": QIHOOPlugin.Instance.Login(); return;
+            case "VIVO": VIVOPlugin.Instance.Login(); return;
+            case "XIAOMI": XIAOMIPlugin.Instance.Login(); return;
+        }
         ALIGAMEPlugin.Instance.Login();
     }
 
@@ -101,7 +117,7 @@ public class ChannelMgr : MonoSingletion<ChannelMgr>
                 return;
             }
         }
-        else
+        if (loginmode != LoginMode.account)
         {
             LoginCtr.SetAccountPassword(LoginMode.visitor, null, null);
             LoginCtr.LoginAccount();
@@ -145,6 +161,22 @@ public class ChannelMgr : MonoSingletion<ChannelMgr>
         if (string.IsNullOrEmpty(Product_Desc))
             Product_Desc = Product_Name;
 
+        switch (CHANNEL)
+        {
+            case "BILIBILI": BILIBILIPlugin.Instance.Pay(Product_Id, Product_Name, Product_Price, Product_Desc); return;
+            case "COOLPAD": COOLPADPlugin.Instance.Pay(Product_Id, Product_Name, Product_Price, Product_Desc); return;
+            case "DANGLE": DANGLEPlugin.Instance.Pay(Product_Price, Role_Id, Product_Id, Product_Name, GameMain.m_uid); return;
+            case "GIONEE": GIONEEPlugin.Instance.Pay(Product_Id, Product_Name, Product_Price, Product_Desc); return;
+            case "HUAWEI": HUAWEIPlugin.Instance.Pay(Product_Id, Product_Name, Product_Price, Product_Desc); return;
+            case "LENOVO": LENOVOPlugin.Instance.Pay(Product_Id, Product_Name, Product_Price, Product_Desc); return;
+            case "MEIZU": MEIZUPlugin.Instance.Pay(Product_Id, Product_Name, Product_Price, Product_Desc); return;
+            case "OFFICIAL": OFFICIALPlugin.Instance.Pay(Product_Id, Product_Name, Product_Price, Product_Desc); return;
+            case "OPPO": OPPOPlugin.Instance.Pay(Product_Id, Product_Name, Product_Price, Product_Desc); return;
+            case "PAPA": PAPAPlugin.Instance.Pay(Product_Id, Product_Name, Product_Price, Product_Desc); return;
+            case "QIHOO": QIHOOPlugin.Instance.Pay(Product_Id, Product_Name, Product_Price, Product_Desc); return;
+            case "VIVO": VIVOPlugin.Instance.Pay(Product_Id, Product_Name, Product_Price, Product_Desc); return;
+            case "XIAOMI": XIAOMIPlugin.Instance.Pay(Product_Id, Product_Name, Product_Price, Product_Desc); return;
+        }
         ALIGAMEPlugin.Instance.Pay(Product_Id, Product_Name, Product_Price, Product_Desc);
     }
     #endregion
@@ -162,6 +194,21 @@ public class ChannelMgr : MonoSingletion<ChannelMgr>
         string roleName = GameMain.m_RoleData.Name;
         string uid = GameMain.m_RoleData.Uid.ToString();
         Debug.Log("----roleName:" + roleName + "----uid:" + uid);
+        switch (CHANNEL)
+        {
+            case "BILIBILI": BILIBILIPlugin.Instance.UpLoadRoleInfo(roleName, uid); return;
+            case "COOLPAD": COOLPADPlugin.Instance.UpLoadRoleInfo(roleName, uid); return;
+            case "DANGLE": DANGLEPlugin.Instance.UpLoadRoleInfo("1", uid, roleName, "1"); return;
+            case "GIONEE": GIONEEPlugin.Instance.UpLoadRoleInfo(roleName, uid); return;
+            case "LENOVO": LENOVOPlugin.Instance.UpLoadRoleInfo(roleName, uid); return;
+            case "MEIZU": MEIZUPlugin.Instance.UpLoadRoleInfo(roleName, uid); return;
+            case "OFFICIAL": OFFICIALPlugin.Instance.UpLoadRoleInfo(roleName, uid); return;
+            case "OPPO": OPPOPlugin.Instance.UpLoadRoleInfo(roleName, uid); return;
+            case "PAPA": PAPAPlugin.Instance.UpLoadRoleInfo(roleName, uid); return;
+            case "QIHOO": QIHOOPlugin.Instance.UpLoadRoleInfo("enterServer", roleName, uid, "1", GameMain.m_RoleData.Gem.ToString()); return;
+            case "VIVO": VIVOPlugin.Instance.UpLoadRoleInfo(roleName, uid); return;
+            case "HUAWEI": case "XIAOMI": return;
+        }
         ALIGAMEPlugin.Instance.UpLoadRoleInfo(roleName, uid);
     }
     //提交角色创建
@@ -192,6 +239,20 @@ public class ChannelMgr : MonoSingletion<ChannelMgr>
     #region 方法 退出游戏
     public void ExitGame()
     {
+        switch (CHANNEL)
+        {
+            case "COOLPAD": COOLPADPlugin.Instance.ExitGame(); return;
+            case "DANGLE": DANGLEPlugin.Instance.ExitGame(); return;
+            case "GIONEE": GIONEEPlugin.Instance.ExitGame(); return;
+            case "LENOVO": LENOVOPlugin.Instance.ExitGame(); return;
+            case "MEIZU": MEIZUPlugin.Instance.ExitGame(); return;
+            case "OFFICIAL": OFFICIALPlugin.Instance.ExitGame(); return;
+            case "OPPO": OPPOPlugin.Instance.ExitGame(); return;
+            case "PAPA": PAPAPlugin.Instance.ExitGame(); return;
+            case "QIHOO": QIHOOPlugin.Instance.ExitGame(); return;
+            case "VIVO": VIVOPlugin.Instance.ExitGame(); return;
+            case "BILIBILI": case "HUAWEI": case "XIAOMI": return;
+        }
         ALIGAMEPlugin.Instance.ExitGame();
     }
 

@@ -29,6 +29,13 @@ public class GameMain : MonoBehaviour
         UIResourceLoadMgr.LoadUIPanelBeforehand("LoginCamera", "LoginCamera");
     }
 
+    void Update()
+    {
+        // 返回键: the channel's exit
+        if (Input.GetKeyDown(KeyCode.Escape))
+            ChannelMgr.Instance.ExitGame();
+    }
+
     /// <summary>
     /// 进入主界面: called by the login reply once the role has arrived. Leaves the login screen
     /// and shows the main screen.

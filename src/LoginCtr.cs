@@ -107,6 +107,8 @@ public static class LoginCtr
         // How this role logged in: the settings show the visitor's parts, the official login reads it.
         PlayerPrefs.SetInt("loginMode", (int)m_LoginMode);
         PlayerPrefs.Save();
+        // 提交角色信息: the filled role goes to the channel
+        ChannelMgr.Instance.UpLoadRoleInfo();
         WeakNetWork.instance.StartHeartBeat();
         Singleton<EventManager>.Instance.DispatchEvent(EventID.SocketConnectSuccess);
         if (GameObject.FindObjectOfType<LoginMain>() != null)

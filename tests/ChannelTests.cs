@@ -1,6 +1,6 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -98,14 +98,13 @@ public class ChannelTests : IDisposable
     {
         GameServer server = AliLogin("sid-3");
         string account = ChannelMgr.Instance.UserID, name = GameMain.m_RoleData.Name;
-        ChannelMgr.Instance.UpLoadRoleInfo();
-        Harness.RunUntil(() => Record(server, "POST /ali/game_info") != null);
+        Harness.RunUntil(() => Record(server, "POST /ali/game_info") != null);     // the login reply's role info
         Assert.EndsWith(" rolename=" + name + "&uid=" + GameMain.m_uid + "&accountId=" + account, Record(server, "POST /ali/game_info"));
         GameMain.m_RoleData.Name = string.Empty;
         ChannelMgr.Instance.UpLoadRoleInfo();
         Harness.Wait(0.2f);
-        Assert.Equal(1, WWW.Requests.Count(r => r.Contains("ali/game_info")));
-        ChannelMgr.Instance.ExitGame();
+        Assert.Equal(1, Harness.Count(server, "POST /ali/game_info"));
+        Input.Press(KeyCode.Escape);
         Assert.Equal("currentActivity.exitGame()", AndroidDevice.Calls.Last());
 
         // with a user id: back to the login screen, and logged in again as that user
@@ -122,79 +121,132 @@ public class ChannelTests : IDisposable
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    /// <summary>
-    /// Another channel's build: its SDK's login answer is checked at the server and logs in as that
-    /// channel's user; its pay goes to the SDK with what the server signed, and the unpaid answer
-    /// reaches the plugin (closing the wait those that open one hold).
-    /// </summary>
-    [Theory]
-    [InlineData("BILIBILI", "CheckLoginSign", "b-uid|tok", "b-uid", @"^currentActivity\.pay\(600\|T\d+\|gem\|gems\|{u}_p1_gem\|\|[0-9a-f]{32}\)$")]
-    [InlineData("COOLPAD", "CheckLoginSign", "code-1", "cool", @"^currentActivity\.pay\([0-9a-f]{32}\|cool\w+\|gem\|{u}_p1_gem\|1\|[0-9a-f]{32}\)$")]
-    [InlineData("DANGLE", "LoginCheck", "d-umid|tok", "d-umid", @"^currentActivity\.PayMent\(6, p1, gem, [0-9a-f]{32}, {u}_p1_gem, \d{14}\w{6}\)$")]
-    [InlineData("GIONEE", "CheckLoginSign", "g-player|amigo|g-user", "g-player", @"^currentActivity\.pay\(\{""out_order_no"":""\d+"",""submit_time"":""\d{14}"",""total_fee"":""6"",""subject"":""gem"",""sign"":""[0-9a-f]{32}""\}\)$")]
-    [InlineData("HUAWEI", "CheckLoginSign", "1500|h-player|3|ssign", "h-player", @"^currentActivity\.pay\([0-9a-f]{32}\)$")]
-    [InlineData("LENOVO", "CheckLoginSign", "l-ticket", "lenovo", @"^currentActivity\.pay\(YOUR_PAY_ID\|600\|{u}_p1_gem\)$")]
-    [InlineData("MEIZU", "CheckLoginSign", "m-uid|sess", "m-uid", @"^currentActivity\.pay\(\d+\|[0-9a-f]{32}\|{u}_p1_gem\|6\|p1\|gem\|gems\|\d{14}\)$")]
-    [InlineData("OPPO", "CheckLoginSign", "o-ssoid|tok", "o-ssoid", @"^currentActivity\.pay\({u}_p1_gem\|600\|gem\|gems\|http://[^|]+/oppo/pay/callback\)$")]
-    [InlineData("PAPA", "CheckLoginSign", "p-uid|tok", "p-uid", @"^com\.caldalio\.belle\.papa\.PaPaPlugin\.pay\(6\|[^|]+\|\d{14}\|{u}\|\w+\|http://[^|]+/5fun/pay/callback\|p1\|gem\|{u}_p1_gem\)$")]
-    [InlineData("QIHOO", "CheckLoginSign", "q-token", "360", @"^currentActivity\.pay\([0-9a-f]{32}\|[0-9a-f]{32}\|600\|gem\|p1\|http://[^|]+/360/pay/callback\|\w*\|\w+\|{u}\|{u}_p1_gem\|360\w+\|\d+\)$")]
-    [InlineData("VIVO", "CheckLoginSign", "v-uid|authtok", "v-uid", @"^currentActivity\.pay\(gem\|gems\|600\|[0-9a-f]{32}\|\d+\)$")]
-    [InlineData("XIAOMI", "CheckLoginSign", "x-uid|sess", "x-uid", @"^currentActivity\.pay\(\d{18}\|{u}_p1_gem\|6\)$")]
-    public void OtherChannelsCheckLoginAndSignPayAtTheServer(string channel, string loginMethod, string answer, string user, string payCall)
+    static readonly Dictionary<string, string> Answers = new Dictionary<string, string> { { "BILIBILI", "CheckLoginSign b-uid|tok" },
+        { "COOLPAD", "CheckLoginSign code-1" }, { "DANGLE", "LoginCheck d-umid|tok" }, { "GIONEE", "CheckLoginSign g-player|amigo|g-user" },
+        { "HUAWEI", "CheckLoginSign 1500|h-player|3|ssign" }, { "LENOVO", "CheckLoginSign l-ticket" }, { "MEIZU", "CheckLoginSign m-uid|sess" },
+        { "OPPO", "CheckLoginSign o-ssoid|tok" }, { "PAPA", "CheckLoginSign p-uid|tok" }, { "QIHOO", "CheckLoginSign q-token" },
+        { "VIVO", "CheckLoginSign v-uid|authtok" }, { "XIAOMI", "CheckLoginSign x-uid|sess" } };
+
+    /// <summary>Boots the channel's build and logs in from the login button; its SDK gives the answer above.</summary>
+    static GameServer ChannelLogin(string channel)
     {
         AndroidDevice.Channel = channel;
         GameServer server = Harness.Boot();
         EngineHost.RunFrames(2);
-        Commands.Run("send " + channel + "Plugin " + loginMethod + " " + answer);
+        EngineHost.Tap(GameObject.Find("LoginCanvas/LoginBtn"));
+        if (Answers.ContainsKey(channel)) Commands.Run("send " + channel + "Plugin " + Answers[channel]);
         Harness.RunUntil(() => GameMain.Instance.MainLock);
+        return server;
+    }
+
+    /// <summary>Taps the shop's first gem item, a cash item.</summary>
+    static void BuyCashGems()
+    {
+        Commands.Run("tap Canvas(Clone)/ShopBtn");
+        Harness.RunUntil(() => GameObject.Find("Shop(Clone)/All/Menu/Grid/ClothButton/Button") != null);
+        Commands.Run("tap Shop(Clone)/All/Menu/Grid/MenuButton(Clone)#3/Button");
+        Commands.Run("tap Shop(Clone)/All/ItemCommodity/Grid/Item(Clone)#0/Buy");
+    }
+
+    /// <summary>
+    /// Another channel's build: the login button starts its plugin's SDK login, whose answer is checked
+    /// at the server and logs in as that channel's user; the login reply's role goes to the plugin's
+    /// role info and the back key to its exit (nothing where the plugin's is empty or missing).
+    /// </summary>
+    [Theory]
+    [InlineData("BILIBILI", "currentActivity.login()", "b-uid", "currentActivity.sendRoleInfo({u}|{n})", null)]
+    [InlineData("COOLPAD", "currentActivity.login()", "cool", null, null)]
+    [InlineData("DANGLE", "currentActivity.Login(1, 001, 1, 001)", "d-umid", "currentActivity.SubmitLogin(1, {u}, {n}, 1)", "currentActivity.exitGame()")]
+    [InlineData("GIONEE", "currentActivity.login()", "g-player", null, null)]
+    [InlineData("HUAWEI", "currentActivity.login()", "h-player", null, null)]
+    [InlineData("LENOVO", "currentActivity.login()", "lenovo", null, "currentActivity.exitGame()")]
+    [InlineData("MEIZU", "currentActivity.login()", "m-uid", null, "currentActivity.exitGame()")]
+    [InlineData("OPPO", "currentActivity.login()", "o-ssoid", "currentActivity.sendRoleInfo({u}|{n})", "currentActivity.exitGame()")]
+    [InlineData("PAPA", "com.caldalio.belle.papa.PaPaPlugin.login()", "p-uid", "com.caldalio.belle.papa.PaPaPlugin.enterGame({u}|{n})", "com.caldalio.belle.papa.PaPaPlugin.exitGame()")]
+    [InlineData("QIHOO", "currentActivity.login()", "360", "currentActivity.sendRoleInfo({u}|{n}|100|enterServer|1)", "currentActivity.exitGame()")]
+    [InlineData("VIVO", "currentActivity.login()", "v-uid", "currentActivity.sendRoleInfo({u}|{n})", "currentActivity.exitGame()")]
+    [InlineData("XIAOMI", "currentActivity.login()", "x-uid", null, null)]
+    public void OtherChannelsLogInFromTheButtonSendRoleInfoAndExitOnTheBackKey(string channel, string login, string user, string roleInfo, string exit)
+    {
+        GameServer server = ChannelLogin(channel);
         State.Role role = server.State.Roles.Values.Single();
         Assert.Equal(channel, role.Channel);
         Assert.StartsWith(user, role.ChannelUid);
+        Assert.Contains(login, AndroidDevice.Calls);
+        Assert.Equal(roleInfo == null ? null : roleInfo.Replace("{u}", GameMain.m_uid).Replace("{n}", role.Name), Call("sendRoleInfo|SubmitLogin|enterGame"));
+        Input.Press(KeyCode.Escape);
+        Assert.Equal(exit, Call("exitGame"));
+        Assert.Null(GameObject.Find("ChannelMgr/ALIGAMEPlugin"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
 
-        Type plugin = typeof(ChannelMgr).Assembly.GetType(channel + "Plugin");
-        object instance = plugin.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).GetValue(null, null);
-        MethodInfo pay = plugin.GetMethod("Pay");
-        object[] product = channel == "DANGLE" ? new object[] { "6", "r1", "p1", "gem", GameMain.m_uid } : new object[] { "p1", "gem", "6", "gems" };
-        pay.Invoke(instance, pay.GetParameters()[0].ParameterType == typeof(object[]) ? new object[] { product } : product);
-        string expected = payCall.Replace("{u}", GameMain.m_uid);
+    /// <summary>
+    /// Another channel's build: a cash item in the shop goes to its plugin's pay, the plugin's own sign
+    /// route (LENOVO, OPPO and PAPA have none) and the device's pay with what the server signed; the
+    /// unpaid answer reaches the plugin (closing the wait those that open one hold).
+    /// </summary>
+    [Theory]
+    [InlineData("BILIBILI", "/bilibili/pay/sign", @"^currentActivity\.pay\(600\|T\d+\|一袋宝石\|60宝石\|{c}\|\|[0-9a-f]{32}\)$")]
+    [InlineData("COOLPAD", "/cool/pay/sign", @"^currentActivity\.pay\([0-9a-f]{32}\|cool\w+\|一袋宝石\|{c}\|1\|[0-9a-f]{32}\)$")]
+    [InlineData("DANGLE", "/dangle/pay/sign", @"^currentActivity\.PayMent\(6, {p}, 一袋宝石, [0-9a-f]{32}, {c}, \d{14}\w{6}\)$")]
+    [InlineData("GIONEE", "/gionee/pay/sign", @"^currentActivity\.pay\(\{""out_order_no"":""\d+"",""submit_time"":""\d{14}"",""total_fee"":""6"",""subject"":""[^""]+"",""sign"":""[0-9a-f]{32}""\}\)$")]
+    [InlineData("HUAWEI", "/huawei/pay/sign", @"^currentActivity\.pay\([0-9a-f]{32}\)$")]
+    [InlineData("LENOVO", null, @"^currentActivity\.pay\(YOUR_PAY_ID\|600\|{c}\)$")]
+    [InlineData("MEIZU", "/meizu/pay/sign", @"^currentActivity\.pay\(\d+\|[0-9a-f]{32}\|{c}\|6\|{p}\|一袋宝石\|60宝石\|\d{14}\)$")]
+    [InlineData("OPPO", null, @"^currentActivity\.pay\({c}\|600\|一袋宝石\|60宝石\|http://[^|]+/oppo/pay/callback\)$")]
+    [InlineData("PAPA", null, @"^com\.caldalio\.belle\.papa\.PaPaPlugin\.pay\(6\|[^|]+\|\d{14}\|{u}\|\w+\|http://[^|]+/5fun/pay/callback\|{p}\|一袋宝石\|{c}\)$")]
+    [InlineData("QIHOO", "/360/pay/sign", @"^currentActivity\.pay\([0-9a-f]{32}\|[0-9a-f]{32}\|600\|一袋宝石\|{p}\|http://[^|]+/360/pay/callback\|\w*\|\w+\|{u}\|{c}\|360\w+\|\d+\)$")]
+    [InlineData("VIVO", "/vivo/pay/sign", @"^currentActivity\.pay\(一袋宝石\|60宝石\|600\|[0-9a-f]{32}\|\d+\)$")]
+    [InlineData("XIAOMI", "/xiaomi/pay/sign", @"^currentActivity\.pay\(\d{18}\|{c}\|6\)$")]
+    public void OtherChannelsPayACashItemFromTheShopThroughTheirPlugin(string channel, string route, string payCall)
+    {
+        GameServer server = ChannelLogin(channel);
+        BuyCashGems();
         Harness.RunUntil(() => Call(@"\.(pay|PayMent)\(") != null);
-        Assert.Matches(expected, Call(@"\.(pay|PayMent)\("));
+        Assert.Matches(payCall.Replace("{c}", "{u}_{p}_一袋宝石").Replace("{p}", @"com\.caldalio\.belle\.1001").Replace("{u}", GameMain.m_uid), Call(@"\.(pay|PayMent)\("));
+        lock (server.Records) Assert.Equal(route, server.Records.Where(r => r.Contains("/pay/sign")).Select(r => r.Split(' ', '?')[1]).SingleOrDefault());
         Harness.RunUntil(() => !Loading());
         Harness.Wait(0.1f);
         Assert.False(Logged("has no receiver") || Logged("no object named") || Logged("获取数据出错"));
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    /// <summary>The OFFICIAL build logs in as a visitor with no SDK (also from an account mode with no saved
+    /// account) and pays a cash item from the shop through its PayChoice: WeChat or Alipay.</summary>
     [Fact]
-    public void OfficialPaysWithWeChatOrAlipayFromItsPayChoice()
+    public void OfficialLogsInAsAVisitorAndPaysWithWeChatOrAlipayFromItsPayChoice()
     {
         AndroidDevice.Channel = "OFFICIAL";
         GameServer server = Harness.Boot();
+        PlayerPrefs.SetInt("loginMode", (int)LoginMode.account);
         EngineHost.RunFrames(2);
-        ChannelMgr.Instance.DispatchLogin("official-1");
+        EngineHost.Tap(GameObject.Find("LoginCanvas/LoginBtn"));
         Harness.RunUntil(() => GameMain.Instance.MainLock);
-        string[] product = { "p1", "gem", "6", "gems" };
+        Assert.Equal(1, Harness.Count(server, "login mode 0: role"));
+        Input.Press(KeyCode.Escape);
+        Assert.Null(Call(@"\.(login|exitGame)\("));
+        Assert.Null(GameObject.Find("ChannelMgr/ALIGAMEPlugin"));
         Func<GameObject> choice = () => GameObject.Find("SystemCanvas/PayChoice(Clone)");
 
-        OFFICIALPlugin.Instance.Pay(product);
+        BuyCashGems();
         EngineHost.Tap(choice().transform.Find("Close").gameObject);
         Harness.Wait(0.1f);
         Assert.Null(choice());
 
-        OFFICIALPlugin.Instance.Pay(product);
+        Commands.Run("tap Shop(Clone)/All/ItemCommodity/Grid/Item(Clone)#0/Buy");
         EngineHost.Tap(choice().transform.Find("WeChat").gameObject);
         Harness.RunUntil(() => Call(@"WeChatPlugin\.pay\(") != null);
-        Assert.Contains(" body=gem&total_fee=600&attach=" + GameMain.m_uid + "_p1_gem", Record(server, "POST /wechat/pay/sign"));
+        Assert.Contains(" body=一袋宝石&total_fee=600&attach=" + GameMain.m_uid + "_com.caldalio.belle.1001_一袋宝石", Record(server, "POST /wechat/pay/sign"));
         Assert.Matches(@"^com\.caldalio\.belle\.wechat\.WeChatPlugin\.pay\(\d+\|wx\d+\|[0-9a-f]{16}\|\d{14}\|Sign=WXPay\|[0-9A-F]{32}\)$", Call(@"WeChatPlugin\.pay\("));
         Assert.Null(choice());
 
-        OFFICIALPlugin.Instance.Pay(product);
+        Commands.Run("tap Shop(Clone)/All/ItemCommodity/Grid/Item(Clone)#0/Buy");
         EngineHost.Tap(choice().transform.Find("Alipay").gameObject);
         Harness.RunUntil(() => Call(@"AliPayPlugin\.pay\(") != null);
-        Assert.Matches(@"^com\.caldalio\.belle\.alipay\.AliPayPlugin\.pay\(body=" + GameMain.m_uid + @"_p1_gem&out_trade_no=\d+&subject=gem&total_amount=6&sign=[0-9a-f]{32}\)$", Call(@"AliPayPlugin\.pay\("));
+        Assert.Matches(@"^com\.caldalio\.belle\.alipay\.AliPayPlugin\.pay\(body=" + GameMain.m_uid + @"_com\.caldalio\.belle\.1001_%[^&]+&out_trade_no=\d+&subject=%[^&]+&total_amount=6&sign=[0-9a-f]{32}\)$", Call(@"AliPayPlugin\.pay\("));
 
         AndroidDevice.WeChatInstalled = false;
-        OFFICIALPlugin.Instance.Pay(product);
+        Commands.Run("tap Shop(Clone)/All/ItemCommodity/Grid/Item(Clone)#0/Buy");
         EngineHost.Tap(choice().transform.Find("WeChat").gameObject);
         Assert.Equal("没有安装微信,请先安装微信!", Dialog());
         Assert.Equal(1, Harness.Count(server, "POST /wechat/pay/sign"));
