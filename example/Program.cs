@@ -29,7 +29,7 @@ public static class Program
             lines.CompleteAdding();
         }) { IsBackground = true };
         reader.Start();
-        Console.WriteLine("Type a command (open, tap, type, send, net, wait, show, prefs, server, quit).");
+        Console.WriteLine("Type a command (open, tap, type, send, key, net, wait, show, prefs, server, quit).");
         while (!Application.quitRequested)
         {
             string command;
