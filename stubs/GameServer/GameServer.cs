@@ -238,6 +238,12 @@ public partial class GameServer
         return jd.ToJson();
     }
 
+    /// <summary>One of the game's own JSON data files (StreamingAssets beside the program), as the game reads it.</summary>
+    static JsonData GameData(string file)
+    {
+        return JsonMapper.ToObject(File.ReadAllText(Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets"), file)));
+    }
+
     /// <summary>A JSON object from name, value pairs.</summary>
     public static JsonData Json(params object[] nameValue)
     {

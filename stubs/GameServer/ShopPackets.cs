@@ -3,8 +3,6 @@
 // in gold (金币) or gems (宝石) is bought when the balance covers its price; it gives the "gold" or
 // "gem" its catalogue entry names. The last menu is for members (Money not 0) only. Cash items and
 // timed bundles are paid through the channel, never over the socket.
-using System;
-using System.IO;
 using LitJson;
 using ProtoShop;
 
@@ -12,8 +10,7 @@ public partial class GameServer
 {
     void AddShop()
     {
-        string path = Path.Combine(Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets"), "Shop"), "shop_china.json");
-        JsonData menus = JsonMapper.ToObject(File.ReadAllText(path));
+        JsonData menus = GameData("Shop/shop_china.json");
         On(4, 1, (session, packet) =>
         {
             CTS_ShopBuy buy = Read<CTS_ShopBuy>(packet);

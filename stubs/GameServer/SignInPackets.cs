@@ -3,8 +3,6 @@
 // StreamingAssets/Sign/sign.json beside the program), sets the day signed and adds that day's
 // reward: gold, gems, or a clothes card to the draw vouchers. The reply carries the role's sign-in
 // state and balances (result 1: refused, nothing changed).
-using System;
-using System.IO;
 using LitJson;
 using ProtoSignIn;
 
@@ -12,8 +10,7 @@ public partial class GameServer
 {
     void AddSignIn()
     {
-        string path = Path.Combine(Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets"), "Sign"), "sign.json");
-        JsonData days = JsonMapper.ToObject(File.ReadAllText(path));
+        JsonData days = GameData("Sign/sign.json");
         On(5, 1, (session, packet) =>
         {
             CTS_SignIn sign = Read<CTS_SignIn>(packet);
