@@ -50,11 +50,12 @@ public class ActiveCodingCtr : MonoBehaviour {
                                 // The id is built into the SQL text; it is always an integer after
                                 // int.Parse.
                                 SqliteDataReader sqlreader = SqLiteConnector.Instance.ExecuteQuery("select explain,name,sell from item where id = " + vo.ID);
-                                // Read's result is not checked, so an item id missing from the
-                                // table throws when reading the columns.
-                                sqlreader.Read();
+                                // An item id missing from the table leaves the name empty.
+                                if (sqlreader.Read()) {
                                 string explain = sqlreader.GetString(sqlreader.GetOrdinal("explain"));
                                 vo.Name = sqlreader.GetString(sqlreader.GetOrdinal("name"));
+                                }
+                                sqlreader.Close();
                                 // Type "2" is what the reward page is given for these items.
                                 vo.Type = "2";
                                 listVo.Add(vo);

@@ -93,7 +93,7 @@ public class BILIBILIPlugin : MonoSingletion<BILIBILIPlugin>
     public void Pay(string Product_Id = "1", string Product_Name = "10元宝", string Product_Price = "1", string Product_Desc = "")
     {
         float priceTemp = float.Parse(Product_Price) * 100;
-        double currPrice = System.Math.Floor(priceTemp);
+        double currPrice = System.Math.Round(priceTemp);
         m_PluginPayVo = new PluginPayVo(Product_Id, Product_Name, currPrice.ToString(), Product_Desc);
         PayGetSigin();
     }

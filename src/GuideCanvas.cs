@@ -753,6 +753,7 @@ public class GuideCanvas : MonoBehaviour {
 			packet.value = 48;
 			ManagerScript.Instance.m_ClientNetwork.Send (packet, 3, 16, false);
 
+			DeleteTiShiPartical ();
 			CloseAll();
 			// The step is set before StepFunc46 runs, so the next NextStep continues from 47.
 			Commons.Instance.byGuideStep = 46;
@@ -762,8 +763,7 @@ public class GuideCanvas : MonoBehaviour {
 		DeleteTiShiPartical ();
 		SetContent ("这里就是朋友圈啦，可以滑动查看信息。");
 		BackMaskImg.gameObject.SetActive (false);
-		// Overwritten by SetTipScrollPos on the next line, which also shows the image.
-		TipFingerImg.transform.position = FriendCircle.Instance.transform.position;
+		SetClickFingerPos (FriendCircle.Instance.transform.position);
 		SetTipScrollPos (FriendCircle.Instance.transform.position);
 		ContentPos (new Vector3 (407, 105, 0), new Vector2 (0.0f, 0.0f), new Vector2 (0.0f, 0.0f));
 		// Shifted right of the feed centre: the finger by 300 and the scroll hint by 250 local
@@ -1276,6 +1276,7 @@ public class GuideCanvas : MonoBehaviour {
 	{
 		// Takes over NextStep for the special-day guide until SpecialEvent4 sets it back to 100.
 		byWitchBlock = 1;
+		byOtherGuideStep = 0;
 		byOtherGuideStep++;
 		SetContent ("今天是个特殊的日子，让我们看看有什么事情发生吧。");
 		NextMaskObj.SetActive (true);

@@ -97,7 +97,7 @@ public class LENOVOPlugin : MonoSingletion<LENOVOPlugin>
     public void Pay(string Product_Id = "1", string Product_Name = "10元宝", string Product_Price = "1", string Product_Desc = "")
     {
         float price = float.Parse(Product_Price) * 100;
-        double Product_price = Math.Floor(price);
+        double Product_price = Math.Round(price);
         m_PluginPayVo = new PluginPayVo(Product_Id, Product_Name, Product_price.ToString(), Product_Desc);
 
         PayGetSigin();

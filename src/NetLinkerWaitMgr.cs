@@ -41,6 +41,7 @@ public class NetLinkerWaitMgr
         {
             LogManager.LogWarning("---------------loding特效打开失败：" + e);
             EndWaitUI(Key);
+            return;
         }
         // The timer is named per key so EndWaitUI can cancel it. The key is handed back to
         // OvertimeWaitUI as its argument.

@@ -55,11 +55,11 @@ public class NetSystem : MonoBehaviour
     void Start()
     {
         // Listeners are added once in Start and read the current fields at click time. The
-        // callback runs before the dialog hides.
+        // confirm callback runs after the dialog hides, so it may open it again.
         sureBtnObj.GetComponent<Button>().onClick.AddListener(()=>
         {
-            if (m_sureCallFun != null) m_sureCallFun();
             netSystemObj.SetActive(false);
+            if (m_sureCallFun != null) m_sureCallFun();
         });
         cancelBtnObj.GetComponent<Button>().onClick.AddListener(() =>
         {

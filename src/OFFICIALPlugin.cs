@@ -91,7 +91,7 @@ public class OFFICIALPlugin : MonoSingletion<OFFICIALPlugin>, IBasePlugin
                             {
                                 Debug.Log("-----空");
                             }
-                            if (!wechat_pluginObject.Call<bool>("isWxAppInstalledAndSupported"))
+                            if (wechat_pluginObject == null || !wechat_pluginObject.Call<bool>("isWxAppInstalledAndSupported"))
                             {
                                 SystemMessage.Instance.Set_SureButtonName("确定");
                                 SystemMessage.Instance.SetMessage("提示", "没有安装微信,请先安装微信!", string.Empty);
@@ -99,7 +99,7 @@ public class OFFICIALPlugin : MonoSingletion<OFFICIALPlugin>, IBasePlugin
                             else
                             {
                                 float price = float.Parse(args[2].ToString()) * 100;
-                                double Product_price = Math.Floor(price);
+                                double Product_price = Math.Round(price);
                                 m_PluginPayVo.Product_Price = Product_price.ToString();
                                 PayGetSigin(PayType.Webchat);
                             }

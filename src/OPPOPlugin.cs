@@ -43,7 +43,7 @@ public class OPPOPlugin : MonoSingletion<OPPOPlugin>
     public void Pay(string Product_Id = "1", string Product_Name = "10元宝", string Product_Price = "1", string Product_Desc = "")
     {
         float price = float.Parse(Product_Price) * 100;
-        double Product_price = Math.Floor(price);
+        double Product_price = Math.Round(price);
         string cpOrderId = GameMain.m_uid + "_" + Product_Id + "_" + Product_Name;
         string callBackUrl = CurrentBundleVersion.webGameServerIp + "oppo/pay/callback";
         string playArg = cpOrderId + "|" + Product_price + "|" + Product_Name + "|" + Product_Desc + "|" + callBackUrl;

@@ -64,6 +64,7 @@ public class SettingHeads : MonoBehaviour
             List_des.Add(des);
             List_UnlockDay.Add(unlockDay);
         }
+        reader.Close();
         #endregion
 
         #region//生成每个头像，并初始化

@@ -138,6 +138,7 @@ public class ShopMenuButton : MonoBehaviour
                 tmp.Read();
 
                 string name = tmp.GetString(tmp.GetOrdinal("name"));
+                tmp.Close();
 
                 if (strPriceType == "现金")
                 {

@@ -85,7 +85,7 @@ public class VIVOPlugin : MonoSingletion<VIVOPlugin>
     public void Pay(string Product_Id = "1", string Product_Name = "10元宝", string Product_Price = "1", string Product_Desc = "")
     {
         float pricefen = float.Parse(Product_Price) * 100;
-        double prices = Math.Floor(pricefen);
+        double prices = Math.Round(pricefen);
         this.m_PluginPayVo = new PluginPayVo(Product_Id, Product_Name, prices + "", Product_Desc);
         this.PayGetSigin();
     }

@@ -28,6 +28,7 @@ public class WeakNetWork
     private int _heartLimit;
     private float _heartTimer;
     private int _connectCounts;
+    private long _heartSendTime;
     private float _lagTimer;   // because HeartBeatTimer == 10s, _lagTimer must > _heartTimer, so can't become a member of it
     private int _averageLag;
     private float _netSearchTimer;
@@ -227,12 +228,15 @@ public class WeakNetWork
 
     private void SendHeartBeatMessage()
     {
+        _heartSendTime = (System.DateTime.Now.Ticks - dateTimeBegin) / 10000;
         ProtoLogin.CTS_Heartbeat packet = new ProtoLogin.CTS_Heartbeat();
         Singleton<ClientNetwork>.Instance.Send(packet, 2, 0, false);
     }
     private void OnGetHeartBeatMessage(byte[] buffer)
     {
         _heartCount = 0;
+        // The reply's delay after its heartbeat, in milliseconds, is one lag sample.
+        _lagQueue.Enqueue((int)((System.DateTime.Now.Ticks - dateTimeBegin) / 10000 - _heartSendTime));
     }
 
     private void HeartBeatTimeOut()

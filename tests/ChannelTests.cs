@@ -211,6 +211,22 @@ public class ChannelTests : IDisposable
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    /// <summary>A price with cents is paid in whole fen, none lost to the float's rounding.</summary>
+    [Theory]
+    [InlineData("BILIBILI")]
+    [InlineData("LENOVO")]
+    [InlineData("OPPO")]
+    [InlineData("QIHOO")]
+    [InlineData("VIVO")]
+    public void ChannelsPayAPriceWithCentsInWholeFen(string channel)
+    {
+        ChannelLogin(channel);
+        ChannelMgr.Instance.Pay("p3", "1", "t", "gem", "0.59");
+        Harness.RunUntil(() => Call(@"\.pay\(") != null);
+        Assert.Matches(@"[(|]59\|", Call(@"\.pay\("));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     /// <summary>The OFFICIAL build logs in as a visitor with no SDK (also from an account mode with no saved
     /// account) and pays a cash item from the shop through its PayChoice: WeChat or Alipay.</summary>
     [Fact]

@@ -73,10 +73,13 @@ public class GuideTests : IDisposable
             Chat + "ReturnBtn", Mask, "tap Canvas(Clone)/PYBtn", "wait 0.2");
         Assert.Equal(41, Step);
         Assert.True(Guide.ScrollTipImg.gameObject.activeSelf);
-        // The finger, 300 right of where step 26 put it, scrolls until the next step cancels it.
-        Assert.NotEqual(new Vector3(300, 30, 0), Guide.GCFScript.transform.localPosition);
+        // The finger, shown 300 right of the feed's centre, scrolls until the next step cancels it.
+        Transform finger = Guide.GCFScript.transform;
+        Vector3 start = FriendCircle.Instance.transform.position + Vector3.Scale(finger.parent.lossyScale, new Vector3(300, 0, 0));
+        Assert.True(finger.gameObject.activeSelf);
+        Assert.NotEqual(start, finger.position);
         Run(Mask);
-        Assert.Equal(new Vector3(300, 30, 0), Guide.GCFScript.transform.localPosition);
+        Assert.Equal(start, finger.position);
 
         Run(Mask, Circle + "Top/Messages/Mask/Content/Message(Clone)/Btns/WordBtn", Circle + "Top/Messages/Mask/Content/Message(Clone)/Btns/DiscussBtn",
             Circle + "SendBtn", Mask, Mask, Circle + "ReturnBtn", Mask, Girl1, Mask, "tap Canvas(Clone)/PhoneBtn",
@@ -136,6 +139,10 @@ public class GuideTests : IDisposable
         Assert.Equal(new[] { 1, 1, 100, 5 }, new[] { PlayerPrefs.GetInt("StudyNew"), PlayerPrefs.GetInt("DataNew"), Guide.byWitchBlock, Step });
         Guide.NextStep();
         Assert.Equal(6, Step);
+        // The special-day guide starts at its first event after another side guide.
+        Guide.SpecialEvent0();
+        Run(Mask);
+        Assert.Equal("今天是个特殊的日子，让我们看看有什么事情发生吧。", Text);
         Assert.Empty(EngineHost.Exceptions);
     }
 

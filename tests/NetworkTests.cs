@@ -44,9 +44,14 @@ public class NetworkTests : IDisposable
         GameServer server = Harness.Boot();
         server.StopTcp();
         EngineHost.RunFrames(2);
+        // A new scene's manager replaces the old one: only the new one hands on the failure.
+        GameObject manager = GameObject.Find("Manager");
+        UnityEngine.Object.DestroyImmediate(manager.GetComponent<NetLinkerManager>());
+        manager.AddComponent<NetLinkerManager>();
         ChannelMgr.Instance.DispatchLogin("ali-7");
         Harness.RunUntil(() => SystemMessage.Instance.SystemMessageObj.activeSelf);
         Assert.Equal("连接服务器失败,请检查网络！", SystemMessage.Instance.ContentTxt.text);
+        lock (Debug.Lines) Assert.Equal(1, Debug.Lines.Count(l => l.Contains("网络连接失败")));
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<LoginMain>());
         EngineHost.Tap(GameObject.Find("SystemMessage/Sure"));
 
