@@ -228,7 +228,7 @@ public class WeakNetWork
 
     private void SendHeartBeatMessage()
     {
-        _heartSendTime = (System.DateTime.Now.Ticks - dateTimeBegin) / 10000;
+        _heartSendTime = System.DateTime.Now.Ticks;
         ProtoLogin.CTS_Heartbeat packet = new ProtoLogin.CTS_Heartbeat();
         Singleton<ClientNetwork>.Instance.Send(packet, 2, 0, false);
     }
@@ -236,7 +236,7 @@ public class WeakNetWork
     {
         _heartCount = 0;
         // The reply's delay after its heartbeat, in milliseconds, is one lag sample.
-        _lagQueue.Enqueue((int)((System.DateTime.Now.Ticks - dateTimeBegin) / 10000 - _heartSendTime));
+        _lagQueue.Enqueue((int)((System.DateTime.Now.Ticks - _heartSendTime) / 10000));
     }
 
     private void HeartBeatTimeOut()
