@@ -12,8 +12,8 @@ public class QIHOOPlugin : MonoSingletion<QIHOOPlugin>
     {
         base.OnAwake();
         Transform parent = GameObject.Find("ChannelMgr").transform;
-        base.gameObject.name = "QIHOOPlugin";
-        base.transform.SetParent(parent, false);
+        gameObject.name = "QIHOOPlugin";
+        transform.SetParent(parent, false);
 
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         this._JaveObject = jc.GetStatic<AndroidJavaObject>("currentActivity");
@@ -26,18 +26,18 @@ public class QIHOOPlugin : MonoSingletion<QIHOOPlugin>
 
     public void ExitGame()
     {
-        this._JaveObject.Call("exitGame", new object[0]);
+        this._JaveObject.Call("exitGame");
     }
 
     public void Login()
     {
-        this._JaveObject.Call("login", new object[0]);
+        this._JaveObject.Call("login");
     }
 
     private void Signout(string args)
     {
         ChannelMgr.Instance.ExitGameUpLoadRoleInfo();
-        string[] argss = args.Split(new char[] { '|' });
+        string[] argss = args.Split('|');
         WWWForm form = new WWWForm();
         form.AddField("mAccessToken", argss[0]);
         string uri = CurrentBundleVersion.webGameServerIp + "360/login/sign";
@@ -52,7 +52,7 @@ public class QIHOOPlugin : MonoSingletion<QIHOOPlugin>
 
     private void CheckLoginSign(string args)
     {
-        string[] argss = args.Split(new char[] { '|' });
+        string[] argss = args.Split('|');
 
         WWWForm form = new WWWForm();
         form.AddField("mAccessToken", argss[0]);
@@ -68,10 +68,7 @@ public class QIHOOPlugin : MonoSingletion<QIHOOPlugin>
     public void UpLoadRoleInfo(string mUpLoadRoleInfoTemp, string rolename, string uid, string level, string gemNum)
     {
         string args = uid + "|" + rolename + "|" + gemNum + "|" + mUpLoadRoleInfoTemp + "|" + level;
-        this._JaveObject.Call("sendRoleInfo", new object[1]
-      {
-       (object) args
-      });
+        this._JaveObject.Call("sendRoleInfo", args);
     }
 
     private void ExitGameUpLoadRoleInfo(string args)
@@ -126,10 +123,7 @@ public class QIHOOPlugin : MonoSingletion<QIHOOPlugin>
             string out_order_id=jd["data"]["order_id"].ToString();
             string playArgs = token_id + "|" + order_token + "|" + m_PluginPayVo.Product_Price + "|" + m_PluginPayVo.Product_Name + "|" + m_PluginPayVo.Product_Id + "|" + notify_url + "|" + appName + "|" + app_uname + "|" + app_uid + "|" + callbackinfo + "|" + user_id+"|"+out_order_id;
             Debug.Log("----u--------order_id:" + out_order_id);
-            this._JaveObject.Call("pay", new object[1]
-            {
-            (object) playArgs
-            });
+            this._JaveObject.Call("pay", playArgs);
         }, null);
     }
 

@@ -11,8 +11,8 @@ public class VIVOPlugin : MonoSingletion<VIVOPlugin>
     {
         base.OnAwake();
         Transform parent = GameObject.Find("ChannelMgr").transform;
-        base.gameObject.name = "VIVOPlugin";
-        base.transform.SetParent(parent, false);
+        gameObject.name = "VIVOPlugin";
+        transform.SetParent(parent, false);
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         this._JaveObject = jc.GetStatic<AndroidJavaObject>("currentActivity");
     }
@@ -29,7 +29,7 @@ public class VIVOPlugin : MonoSingletion<VIVOPlugin>
     /// </summary>
     public void Login()
     {
-        this._JaveObject.Call("login", new object[0]);
+        this._JaveObject.Call("login");
     }
     /// <summary>
     /// 补单-不用
@@ -39,7 +39,7 @@ public class VIVOPlugin : MonoSingletion<VIVOPlugin>
     }
     private void CheckLoginSign(string args)
     {
-        string[] argss = args.Split(new char[] { '|' });      
+        string[] argss = args.Split('|');      
         WWWForm form = new WWWForm();
         form.AddField("authtoken", argss[1]);//第二个是openid
         string uri = CurrentBundleVersion.webGameServerIp + "vivo/login/sign";
@@ -77,10 +77,7 @@ public class VIVOPlugin : MonoSingletion<VIVOPlugin>
     public void UpLoadRoleInfo(string roleName, string uid)
     {
         string args = uid + "|" + roleName;
-        this._JaveObject.Call("sendRoleInfo", new object[1]
-      {
-       (object) args
-      });
+        this._JaveObject.Call("sendRoleInfo", args);
     }
     public void Pay(string Product_Id = "1", string Product_Name = "10元宝", string Product_Price = "1", string Product_Desc = "")
     {
@@ -102,10 +99,7 @@ public class VIVOPlugin : MonoSingletion<VIVOPlugin>
             JsonData data = s["data"];
             string playArgs = m_PluginPayVo.Product_Name + "|" + m_PluginPayVo.Product_Desc + "|" + m_PluginPayVo.Product_Price + "|" + data["accessKey"].ToString() + "|" + data["orderNumber"].ToString();
             NetLinkerWaitMgr.instance.OpenWaitUIUnlimited("PayWaitEffectClock");
-            this._JaveObject.Call("pay", new object[1]
-            {
-                (object) playArgs
-            });
+            this._JaveObject.Call("pay", playArgs);
         }, null);
     }
 
@@ -132,15 +126,12 @@ public class VIVOPlugin : MonoSingletion<VIVOPlugin>
         {
             string sign = s["data"]["sign"].ToString();
             string playArgs = cont + "|" + sign;
-            this._JaveObject.Call("getOrderDetail", new object[1]
-            {
-                (object) playArgs
-            });
+            this._JaveObject.Call("getOrderDetail", playArgs);
         }, null);
     }
 
     public void ExitGame()
     {
-        this._JaveObject.Call("exitGame", new object[0]);
+        this._JaveObject.Call("exitGame");
     } 
 }

@@ -11,8 +11,8 @@ public class XIAOMIPlugin : MonoSingletion<XIAOMIPlugin>
     {
         base.OnAwake();
         Transform parent = GameObject.Find("ChannelMgr").transform;
-        base.gameObject.name = "XIAOMIPlugin";
-        base.transform.SetParent(parent, false);
+        gameObject.name = "XIAOMIPlugin";
+        transform.SetParent(parent, false);
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         this._JaveObject = jc.GetStatic<AndroidJavaObject>("currentActivity");
     }
@@ -28,7 +28,7 @@ public class XIAOMIPlugin : MonoSingletion<XIAOMIPlugin>
     /// </summary>
     public void Login()
     {
-        this._JaveObject.Call("login", new object[0]);
+        this._JaveObject.Call("login");
     }
     /// <summary>
     /// 补单
@@ -38,7 +38,7 @@ public class XIAOMIPlugin : MonoSingletion<XIAOMIPlugin>
     }
     private void CheckLoginSign(string args)
     {
-        string[] argss = args.Split(new char[] { '|' });
+        string[] argss = args.Split('|');
         WWWForm form = new WWWForm();
         form.AddField("uid", argss[0]);
         form.AddField("session", argss[1]);
@@ -86,10 +86,7 @@ public class XIAOMIPlugin : MonoSingletion<XIAOMIPlugin>
             string callbackInfo = GameMain.m_uid + "_" + m_PluginPayVo.Product_Id + "_" + m_PluginPayVo.Product_Name;
             string playArgs = orderid + "|" + callbackInfo + "|" + m_PluginPayVo.Product_Price;
             NetLinkerWaitMgr.instance.OpenWaitUIUnlimited("PayWaitEffectClock");
-            this._JaveObject.Call("pay", new object[1]
-            {
-            (object) playArgs
-            });
+            this._JaveObject.Call("pay", playArgs);
         }, null);
     }
     private void PaySuccess(string args)
