@@ -29,7 +29,7 @@ public class ClientNetwork
         DisConnect();
         TcpClient client = new TcpClient();
         m_Client = client;
-        MessageCenter center = MonoSingletion<MessageCenter>.Instance;
+        MessageCenter center = MessageCenter.Instance;
         Thread thread = new Thread(() => Run(client, ip, port, center));
         thread.IsBackground = true;
         thread.Start();

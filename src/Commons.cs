@@ -89,7 +89,7 @@ public class Commons : MonoBehaviour
     {
         string path = MemoryXieZhens.XieZhenPath(MemoryPanel.Instance.MemoryXieZhensScript.XieZhenNames[index]);
         Debug.Log("----FBShare:" + path);
-        MonoSingletion<ChannelMgr>.Instance.Shell(ShareType.Photo, path, "写真", "写真集", string.Empty);
+        ChannelMgr.Instance.Shell(ShareType.Photo, path, "写真", "写真集", string.Empty);
     }
 
     public void CreateRecCanvas()

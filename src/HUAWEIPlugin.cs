@@ -64,7 +64,7 @@ public class HUAWEIPlugin : MonoSingletion<HUAWEIPlugin>
     void LoginSuccess(string pid)
     {
         Debug.Log("----pid:" + pid);
-        MonoSingletion<ChannelMgr>.Instance.DispatchLogin(pid);
+        ChannelMgr.Instance.DispatchLogin(pid);
     }
 
     /// <summary>

@@ -28,7 +28,7 @@ public class LoadAsset
     public IEnumerator DownLoadPackage(string url, string name, int size)
     {
         WWW www = new WWW(url);
-        List<WWW> downLoading = MonoSingletion<DownLoadManager>.Instance.m_DownLoading;
+        List<WWW> downLoading = DownLoadManager.Instance.m_DownLoading;
         downLoading.Add(www);
         while (!www.isDone)
         {

@@ -204,19 +204,19 @@ public class NetLinkerManager : MonoBehaviour
     void OnNetConnectFailed()
     {
         LogManager.Log("Unity获知消息:网络连接失败");
-        MonoSingletion<MessageCenter>.Instance.EnterSpecialMsg(10001, null);
+        MessageCenter.Instance.EnterSpecialMsg(10001, null);
     }
 
     void OnNetConnectSuccess()
     {
         LogManager.Log("Unity获知消息:网络连接成功");
-        MonoSingletion<MessageCenter>.Instance.EnterSpecialMsg(10000, null);
+        MessageCenter.Instance.EnterSpecialMsg(10000, null);
     }
 
     void OnNetConnectClose()
     {
         LogManager.Log("Unity获知消息:网络被断开");
-        MonoSingletion<MessageCenter>.Instance.EnterSpecialMsg(10002, null);
+        MessageCenter.Instance.EnterSpecialMsg(10002, null);
     }
     void OnDestroy()
     {

@@ -49,8 +49,8 @@ public class SettingSMBtn : MonoBehaviour , IPointerDownHandler, IPointerUpHandl
         RequestHttp.data.Clear();
         RequestHttp.data.Add("nickname", GameMain.m_RoleData.Name);
         RequestHttp.data.Add("content", m_InputField.text);
-        RequestHttp.data.Add("channel", MonoSingletion<ChannelMgr>.Instance.CHANNEL);
-        Debug.Log("-----channel:" + MonoSingletion<ChannelMgr>.Instance.CHANNEL);
+        RequestHttp.data.Add("channel", ChannelMgr.Instance.CHANNEL);
+        Debug.Log("-----channel:" + ChannelMgr.Instance.CHANNEL);
         // The input is cleared only in the success callback.
         StartCoroutine(RequestHttp.Post(CurrentBundleVersion.webServerIp + "feedback/?sign=" + Util.CreatSign(), (string text)=>
         {

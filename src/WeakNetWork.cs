@@ -43,7 +43,7 @@ public class WeakNetWork
     private WeakNetWork()
     {
         // 10002 is the socket-closed message raised by NetLinkerManager.
-        MonoSingletion<MessageCenter>.Instance.AddParseMessageCallback(10002, OnLogOut);
+        MessageCenter.Instance.AddParseMessageCallback(10002, OnLogOut);
         ManagerScript.Instance.m_ClientNetwork.RegisterCmd(OnGetHeartBeatMessage, 2, 13);
         _lagQueue = new Queue<int>();
     }
@@ -213,9 +213,9 @@ public class WeakNetWork
                 GameObject.Destroy(Commons.Instance.GuideCanvasScript.gameObject);
             }
             GameMain.m_GirlInfo.Clear();
-            if (MonoSingletion<DownLoadManager>.Instance != null && MonoSingletion<DownLoadManager>.Instance.gameObject != null)
+            if (DownLoadManager.Instance != null && DownLoadManager.Instance.gameObject != null)
             {
-                MonoSingletion<DownLoadManager>.Instance.StopAllDownLoad();
+                DownLoadManager.Instance.StopAllDownLoad();
             }
             UIResourceLoadMgr.GetUIPanel("LoginCamera", (UnityEngine.Object o, object[] args) =>{
                 GameObject LoginCameraobj = o as GameObject;
@@ -260,16 +260,16 @@ public class WeakNetWork
             _connectCounts = 3;
             // These handlers stay registered until a success or until retries run out; both paths
             // release them.
-            MonoSingletion<MessageCenter>.Instance.AddParseMessageCallback(10000, OnConncetSucCallBack);
-            MonoSingletion<MessageCenter>.Instance.AddParseMessageCallback(10001, OnConnectFileCallBack);
+            MessageCenter.Instance.AddParseMessageCallback(10000, OnConncetSucCallBack);
+            MessageCenter.Instance.AddParseMessageCallback(10001, OnConnectFileCallBack);
         }
     }
     private void OnConncetSucCallBack(object data)
     {
         // The heartbeat starts as soon as the socket connects, before the login reply arrives.
         StartHeartBeat();
-        MonoSingletion<MessageCenter>.Instance.ReleaseParseMessageCallback(10000);
-        MonoSingletion<MessageCenter>.Instance.ReleaseParseMessageCallback(10001);
+        MessageCenter.Instance.ReleaseParseMessageCallback(10000);
+        MessageCenter.Instance.ReleaseParseMessageCallback(10001);
         if (null != WordCanvas.Instance)
         {
             WordCanvas.Instance.gameObject.SetActive(true);
@@ -315,8 +315,8 @@ public class WeakNetWork
                 NetSystem.Instance.OpenSystem("重连失败，返回登录界面！", "确认", string.Empty, LoadLogin, null, false);
             }
             Commons.Instance.StopRecCanvas();
-            MonoSingletion<MessageCenter>.Instance.ReleaseParseMessageCallback(10000);
-            MonoSingletion<MessageCenter>.Instance.ReleaseParseMessageCallback(10001);
+            MessageCenter.Instance.ReleaseParseMessageCallback(10000);
+            MessageCenter.Instance.ReleaseParseMessageCallback(10001);
         }
     }
     private IEnumerator ReconnectServer()

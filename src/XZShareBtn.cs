@@ -46,7 +46,7 @@ public class XZShareBtn : MonoBehaviour,IPointerClickHandler,IPointerDownHandler
         // The channel share runs only in the callback, with the path string returned by
         // ShareTextureBlender.
         Util.ShareTextureBlender(MemoryPanel.Instance.MemoryXieZhensScript._bigImg.texture,filename,(pstr) => {
-            MonoSingletion<ChannelMgr>.Instance.Shell(ShareType.Photo, pstr, "女神驾到写真", "女神驾到写真集", string.Empty);
+            ChannelMgr.Instance.Shell(ShareType.Photo, pstr, "女神驾到写真", "女神驾到写真集", string.Empty);
         });
     }
 }

@@ -149,7 +149,7 @@ public class PhotoTests : IDisposable
 
         // Back to the login screen: the running download stops.
         ServerRes.Instance.DownLoadPath("xz1_3", 2);
-        MonoSingletion<DownLoadManager>.Instance.StopAllDownLoad();
+        DownLoadManager.Instance.StopAllDownLoad();
         Harness.RunUntil(() => LoadAsset.Dic_Progress.Count == 0);
         Harness.Wait(0.5f);
         Assert.False(File.Exists(MemoryXieZhens.XieZhenPath("xz1_3")));
