@@ -29,9 +29,8 @@ public class ClothCardsBtn : MonoBehaviour,UnityEngine.EventSystems.IPointerClic
     {
 		
 		NetLinkerManager.Http_Get_Bytes_Sign("dessert/voucher",(jd)=>{
-			var jd1= jd; 
 			UIStreetMainPage.OpenBackGround(false);	   
-			TTUIPage.ShowPage<UIDrawMainPage>(jd1["data"]);
+			TTUIPage.ShowPage<UIDrawMainPage>(jd["data"]);
 			TTUIPage.GetPage<UIDrawMainPage>().mHindCall=(o) => {	    	
 				UIStreetMainPage.OpenBackGround (true);
 				TTUIPage.GetPage<UIClothMainPage>().Refresh();

@@ -147,8 +147,7 @@ public class DANGLEPlugin : MonoSingletion<DANGLEPlugin>
         string url = StringPool.StringConcat(CurrentBundleVersion.webGameServerIp, "dangle/pay/sign");
         NetLinkerManager.Http_Post_JsonData(url, from, false, (s) =>
         {
-            JsonData jd = s;
-            PayMent((float)Convert.ToDouble(money), str_productId, str_prdouctName, jd["data"]["sign"].ToString(), str_ext, str_TransNo);
+            PayMent((float)Convert.ToDouble(money), str_productId, str_prdouctName, s["data"]["sign"].ToString(), str_ext, str_TransNo);
         });
 
     }

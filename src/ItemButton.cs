@@ -31,7 +31,7 @@ public class ItemButton : MonoBehaviour {
 
         UIResourceLoadMgr.LoadAsset_Sprite(ui, (singleO) => 
         {
-            if (!!Icon)
+            if (Icon)
             {
                 Icon.overrideSprite = singleO as Sprite;
             }
@@ -63,10 +63,10 @@ public class ItemButton : MonoBehaviour {
         {
             // Cash items read payid, price and text straight from the catalogue entry, not from
             // the displayed cell text, so the catalogue must carry all three.
-            JsonData data = shopMain.json[(int)menu_index]["items"][(int)item_index];
+            JsonData data = shopMain.json[menu_index]["items"][item_index];
 
             string payid = (string)data["payid"];
-            string cash = ((object)data["price"]).ToString();
+            string cash = data["price"].ToString();
             string paytext = (string)data["text"];
 
 			ChannelMgr.Instance.Pay (payid, "123456", "test", Name.text,cash, "1", paytext, "元宝", "10", "test" , "1", "1","1","test", "1", "test");
@@ -88,7 +88,7 @@ public class ItemButton : MonoBehaviour {
                 ProtoShop.CTS_ShopBuy shop = new ProtoShop.CTS_ShopBuy();
                 shop.menu_index = menu_index;
                 shop.item_index = item_index;
-                ManagerScript.Instance.m_ClientNetwork.Send(shop, (byte)MySendMessage.eCGC_MESSAGE.CTS_SHOP_BUY, (byte)1, false);
+                ManagerScript.Instance.m_ClientNetwork.Send(shop, (byte)MySendMessage.eCGC_MESSAGE.CTS_SHOP_BUY, 1, false);
 
                 MainAudioSources.Instance.PlayEffectSound(eButtons.buy);
             }
@@ -111,7 +111,7 @@ public class ItemButton : MonoBehaviour {
                     ProtoShop.CTS_ShopBuy shop = new ProtoShop.CTS_ShopBuy();
                     shop.menu_index = menu_index;
                     shop.item_index = item_index;
-                    ManagerScript.Instance.m_ClientNetwork.Send(shop, (byte)MySendMessage.eCGC_MESSAGE.CTS_SHOP_BUY, (byte)1, false);
+                    ManagerScript.Instance.m_ClientNetwork.Send(shop, (byte)MySendMessage.eCGC_MESSAGE.CTS_SHOP_BUY, 1, false);
 
                     MainAudioSources.Instance.PlayEffectSound(eButtons.buy);
                 }

@@ -34,9 +34,8 @@ public class NetLinkerManager : MonoBehaviour
     public static void Http_Get_JsonData(string url, bool isSign = true, DELE_VOID_JsonData succeedFunc = null, DELE_VOID_STRING errorFunc = null, int RetryCount = 0)
     {
         // Takes a full URL; the *_Sign variants prepend webGameServerIp.
-        HttpManager.GetInstance().Http_Get_Bytes(url, isSign, delegate (string st)
+        HttpManager.GetInstance().Http_Get_Bytes(url, isSign, delegate (string str)
         {
-            string str = st as string;
             // Only this wrapper shows a dialog on an empty body, and errorFunc runs only after the
             // user confirms it. The other wrappers just log and call neither callback.
             if (string.IsNullOrEmpty(str))
@@ -80,9 +79,8 @@ public class NetLinkerManager : MonoBehaviour
         // url is a path relative to webGameServerIp, e.g. "mails/props/send".
         url = string.Concat(CurrentBundleVersion.webGameServerIp, url, string.Empty);
 
-        HttpManager.GetInstance().Http_Get_Bytes(url, true, delegate (string st)
+        HttpManager.GetInstance().Http_Get_Bytes(url, true, delegate (string str)
         {
-            string str = st as string;
             if (string.IsNullOrEmpty(str))
             {
                 Debug.LogError("-----Http_Get_Bytes_Sign服务器返回数据为空-------url:" + url);
@@ -117,17 +115,17 @@ public class NetLinkerManager : MonoBehaviour
 
         HttpManager.GetInstance().Http_Post_Bytes(url, param, true, delegate (string text)
         {
-            if (string.IsNullOrEmpty((string)text))
+            if (string.IsNullOrEmpty(text))
             {
                 Debug.LogError("------Http_Post_Bytes_Sign服务器返回数据为空-------url：" + url);
                 return;
             }
-            JsonData jd = JsonMapper.ToObject((string)text);
+            JsonData jd = JsonMapper.ToObject(text);
             int result = int.Parse(jd["code"] + "");
             if (result != 0)
             {
                 LogManager.LogError("获取数据出错:" + text + "---------url:" + url);
-                if (errorFunc != null) errorFunc((string)text);
+                if (errorFunc != null) errorFunc(text);
                 return;
             }
             if (succeedFunc != null) succeedFunc(jd);
@@ -149,17 +147,17 @@ public class NetLinkerManager : MonoBehaviour
         // Takes a full URL; signing is optional here.
         HttpManager.GetInstance().Http_Post_Bytes(url, param, isSign, delegate (string text)
         {
-            if (string.IsNullOrEmpty((string)text))
+            if (string.IsNullOrEmpty(text))
             {
                 Debug.LogError("------Http_Post_Bytes_Sign服务器返回数据为空-------url：" + url);
                 return;
             }
-            JsonData jd = JsonMapper.ToObject((string)text);
+            JsonData jd = JsonMapper.ToObject(text);
             int result = int.Parse(jd["code"] + "");
             if (result != 0)
             {
                 LogManager.LogError("获取数据出错:" + text + "---------url:" + url);
-                if (errorFunc != null) errorFunc((string)text);
+                if (errorFunc != null) errorFunc(text);
                 return;
             }
             if (succeedFunc != null) succeedFunc(jd);

@@ -165,9 +165,8 @@ public class OFFICIALPlugin : MonoSingletion<OFFICIALPlugin>, IBasePlugin
                 (JsonData s) =>
                 {
                     string pOrderInfo = s["data"]["orderInfo"].ToString();
-                    string playArgs = pOrderInfo;
-                    Debug.Log("----u--------playArgs:" + playArgs);
-                    ali_pluginObject.Call("pay", playArgs);
+                    Debug.Log("----u--------playArgs:" + pOrderInfo);
+                    ali_pluginObject.Call("pay", pOrderInfo);
                 });
                 break;
             default:

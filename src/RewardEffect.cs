@@ -56,7 +56,7 @@ public class RewardEffect: MonoBehaviour {
     public void StartMove() {
         // The animator is removed before the droplets move, so it cannot keep driving their
         // positions.
-        UnityEngine.Object.DestroyObject(_animator);
+        DestroyObject(_animator);
         for (int i = 0; i < arr_RewardEffectPers.Length; i++) {
             // Delay comes out as 0 to 29, which StartMove turns into 0 to 0.29 seconds.
             StartCoroutine(arr_RewardEffectPers[i].StartMove(rand.Next(0, 30)));

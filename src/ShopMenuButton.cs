@@ -19,14 +19,12 @@ public class ShopMenuButton : MonoBehaviour
     Vector3 ItemVec = new Vector3(0.9f, 0.9f, 0.9f);
     public void SetMenuButton(string name, string ui, string color)
     {
-        var shopMain = FindObjectOfType<ShopMain>();
-
         ButtonName.text = name;
         OutlineColor.effectColor = Help.ParseColor(color, 0, 0.49f);
 
         UIResourceLoadMgr.LoadAsset_Sprite(ui, (singleO) =>
         {
-            if (!!ButtonUI)
+            if (ButtonUI)
             {
                 ButtonUI.overrideSprite = singleO as Sprite;
             }

@@ -139,7 +139,7 @@ public class Sign : MonoBehaviour,IPointerClickHandler,IPointerDownHandler,IPoin
 
         CTS_SignIn signIn = new CTS_SignIn();
         signIn.type = 1;
-        ManagerScript.Instance.m_ClientNetwork.Send(signIn, (byte)MySendMessage.eCGC_MESSAGE.CTS_SIGNIN, (byte)1, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(signIn, (byte)MySendMessage.eCGC_MESSAGE.CTS_SIGNIN, 1, false);
         TalkingDataCtr.Instance.GuangGao();
         // Saves the local count before the server replies, so a click before the reply may show
         // the already-signed message.
@@ -150,7 +150,7 @@ public class Sign : MonoBehaviour,IPointerClickHandler,IPointerDownHandler,IPoin
     {
         CTS_SignIn signIn = new CTS_SignIn();
         signIn.type = 0;
-        ManagerScript.Instance.m_ClientNetwork.Send(signIn, (byte)MySendMessage.eCGC_MESSAGE.CTS_SIGNIN, (byte)1, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(signIn, (byte)MySendMessage.eCGC_MESSAGE.CTS_SIGNIN, 1, false);
 
         PlayerPrefs.SetInt("SignCount", GameMain.m_RoleData.BinaryData.SigninCount);
     }

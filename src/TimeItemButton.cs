@@ -28,8 +28,6 @@ public class TimeItemButton : MonoBehaviour {
         string AdmobId = (string)mJsonData["admob"];
 
         OverBack.SetActive(IsOver());
-      
-        var shopMain = FindObjectOfType<ShopMain>();
 
         UIResourceLoadMgr.LoadAsset_Sprite(AdmobId, (singleO) =>
         {
@@ -99,7 +97,7 @@ public class TimeItemButton : MonoBehaviour {
         JsonData shopData =mJsonData;
         string payID = (string)shopData["payid"];
         string shopName = (string)shopData["name"];
-        string strPriceValue =((object) shopData["price"]).ToString();
+        string strPriceValue = shopData["price"].ToString();
 
         switch (payID)
         {
