@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Protocol;
 using ProtocolBuffer;
 using UnityEngine;
 
@@ -14,7 +15,7 @@ public class DownLoadManager : MonoSingletion<DownLoadManager>
     /// <summary>Registers the download-path reply, once at start.</summary>
     public static void Register()
     {
-        ManagerScript.Instance.m_ClientNetwork.RegisterCmd(OnDownLoadPath, 3, 14);
+        ManagerScript.Instance.m_ClientNetwork.RegisterCmd(OnDownLoadPath, (int)eSceneID.Common_Scene, (int)eProtLocalCmd.eProtLocalCmd_DownLoadPath);
     }
 
     /// <summary>下载地址: the reply to ServerRes' CTS_DownLoadPath; ServerRes downloads the package.</summary>

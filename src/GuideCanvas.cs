@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using Protocol;
 
 
 /// <summary>
@@ -117,27 +118,27 @@ public class GuideCanvas : MonoBehaviour {
 		if (Commons.Instance.byGuideStep == 4) {
 			ProtoMain.CTS_SaveNewbie packet = new ProtoMain.CTS_SaveNewbie ();
 			packet.value = 5;
-			ManagerScript.Instance.m_ClientNetwork.Send (packet, 3, 16, false);
+			ManagerScript.Instance.m_ClientNetwork.Send (packet, (int)eSceneID.Common_Scene, (int)eProtLocalCmd.eProtLocalCmd_SaveNewbie, false);
 		} else if (Commons.Instance.byGuideStep == 22) {
 			ProtoMain.CTS_SaveNewbie packet = new ProtoMain.CTS_SaveNewbie ();
 			packet.value = 23;
-			ManagerScript.Instance.m_ClientNetwork.Send (packet, 3, 16, false);
+			ManagerScript.Instance.m_ClientNetwork.Send (packet, (int)eSceneID.Common_Scene, (int)eProtLocalCmd.eProtLocalCmd_SaveNewbie, false);
 		} else if (Commons.Instance.byGuideStep == 36) {
 			ProtoMain.CTS_SaveNewbie packet = new ProtoMain.CTS_SaveNewbie ();
 			packet.value = 37;
-			ManagerScript.Instance.m_ClientNetwork.Send (packet, 3, 16, false);
+			ManagerScript.Instance.m_ClientNetwork.Send (packet, (int)eSceneID.Common_Scene, (int)eProtLocalCmd.eProtLocalCmd_SaveNewbie, false);
 		} else if (Commons.Instance.byGuideStep == 50) {
 			ProtoMain.CTS_SaveNewbie packet = new ProtoMain.CTS_SaveNewbie ();
 			packet.value = 51;
-			ManagerScript.Instance.m_ClientNetwork.Send (packet, 3, 16, false);
+			ManagerScript.Instance.m_ClientNetwork.Send (packet, (int)eSceneID.Common_Scene, (int)eProtLocalCmd.eProtLocalCmd_SaveNewbie, false);
 		} else if (Commons.Instance.byGuideStep == 61) {
 			ProtoMain.CTS_SaveNewbie packet = new ProtoMain.CTS_SaveNewbie ();
 			packet.value = 62;
-			ManagerScript.Instance.m_ClientNetwork.Send (packet, 3, 16, false);
+			ManagerScript.Instance.m_ClientNetwork.Send (packet, (int)eSceneID.Common_Scene, (int)eProtLocalCmd.eProtLocalCmd_SaveNewbie, false);
 		} else if (Commons.Instance.byGuideStep == 87) {
 			ProtoMain.CTS_SaveNewbie packet = new ProtoMain.CTS_SaveNewbie ();
 			packet.value = 210;
-			ManagerScript.Instance.m_ClientNetwork.Send (packet, 3, 16, false);
+			ManagerScript.Instance.m_ClientNetwork.Send (packet, (int)eSceneID.Common_Scene, (int)eProtLocalCmd.eProtLocalCmd_SaveNewbie, false);
 		} 
 	}
 
@@ -423,7 +424,7 @@ public class GuideCanvas : MonoBehaviour {
 		// Reports 11 to the server for this step.
 		ProtoMain.CTS_SaveNewbie packet = new ProtoMain.CTS_SaveNewbie ();
 		packet.value = 11;
-		ManagerScript.Instance.m_ClientNetwork.Send (packet, 3, 16, false);
+		ManagerScript.Instance.m_ClientNetwork.Send (packet, (int)eSceneID.Common_Scene, (int)eProtLocalCmd.eProtLocalCmd_SaveNewbie, false);
 	}
 	public void StepFunc11()
 	{
@@ -489,7 +490,7 @@ public class GuideCanvas : MonoBehaviour {
 		// Reports 16, the same value StepFunc15 sends.
 		ProtoMain.CTS_SaveNewbie packet = new ProtoMain.CTS_SaveNewbie ();
 		packet.value = 16;
-		ManagerScript.Instance.m_ClientNetwork.Send (packet, 3, 16, false);
+		ManagerScript.Instance.m_ClientNetwork.Send (packet, (int)eSceneID.Common_Scene, (int)eProtLocalCmd.eProtLocalCmd_SaveNewbie, false);
 		CloseOther ();
 
 	}
@@ -498,7 +499,7 @@ public class GuideCanvas : MonoBehaviour {
 	{
 		ProtoMain.CTS_SaveNewbie packet = new ProtoMain.CTS_SaveNewbie ();
 		packet.value = 16;
-		ManagerScript.Instance.m_ClientNetwork.Send (packet, 3, 16, false);
+		ManagerScript.Instance.m_ClientNetwork.Send (packet, (int)eSceneID.Common_Scene, (int)eProtLocalCmd.eProtLocalCmd_SaveNewbie, false);
 		SetCanvasCamera (GameMain.Instance.m_MainCamera);
 		// Set before WaitFunc16 runs, so that step does not wait for the panel to reopen.
 		bPanelIsOpen = true;
@@ -537,7 +538,7 @@ public class GuideCanvas : MonoBehaviour {
 		ProtoMain.CTS_SaveNewbie packet = new ProtoMain.CTS_SaveNewbie ();
 		// Reports 19 for this step.
 		packet.value = 19;
-		ManagerScript.Instance.m_ClientNetwork.Send (packet, 3, 16, false);
+		ManagerScript.Instance.m_ClientNetwork.Send (packet, (int)eSceneID.Common_Scene, (int)eProtLocalCmd.eProtLocalCmd_SaveNewbie, false);
 	}
 
 	public void StepFunc18()
@@ -751,7 +752,7 @@ public class GuideCanvas : MonoBehaviour {
 			// Saves 48, the same value StepFunc45 sends, then jumps straight to step 46.
 			ProtoMain.CTS_SaveNewbie packet = new ProtoMain.CTS_SaveNewbie ();
 			packet.value = 48;
-			ManagerScript.Instance.m_ClientNetwork.Send (packet, 3, 16, false);
+			ManagerScript.Instance.m_ClientNetwork.Send (packet, (int)eSceneID.Common_Scene, (int)eProtLocalCmd.eProtLocalCmd_SaveNewbie, false);
 
 			DeleteTiShiPartical ();
 			CloseAll();
@@ -815,7 +816,7 @@ public class GuideCanvas : MonoBehaviour {
 		ProtoMain.CTS_SaveNewbie packet = new ProtoMain.CTS_SaveNewbie ();
 		// The progress save is sent as soon as the send prompt shows, before the player clicks it.
 		packet.value = 48;
-		ManagerScript.Instance.m_ClientNetwork.Send (packet, 3, 16, false);
+		ManagerScript.Instance.m_ClientNetwork.Send (packet, (int)eSceneID.Common_Scene, (int)eProtLocalCmd.eProtLocalCmd_SaveNewbie, false);
 		MainAudioSources.Instance.PlayGuildSound (26);
 	}
 
@@ -913,7 +914,7 @@ public class GuideCanvas : MonoBehaviour {
 		ProtoMain.CTS_SaveNewbie packet = new ProtoMain.CTS_SaveNewbie ();
 		// Reports 61 for this step.
 		packet.value = 61;
-		ManagerScript.Instance.m_ClientNetwork.Send (packet, 3, 16, false);
+		ManagerScript.Instance.m_ClientNetwork.Send (packet, (int)eSceneID.Common_Scene, (int)eProtLocalCmd.eProtLocalCmd_SaveNewbie, false);
 		MainAudioSources.Instance.PlayGuildSound (34);
 	}
 
@@ -1196,7 +1197,7 @@ public class GuideCanvas : MonoBehaviour {
 		ProtoMain.CTS_SaveNewbie packet = new ProtoMain.CTS_SaveNewbie ();
 		// Reports 82 for this step.
 		packet.value = 82;
-		ManagerScript.Instance.m_ClientNetwork.Send (packet, 3, 16, false);
+		ManagerScript.Instance.m_ClientNetwork.Send (packet, (int)eSceneID.Common_Scene, (int)eProtLocalCmd.eProtLocalCmd_SaveNewbie, false);
 		MainAudioSources.Instance.PlayGuildSound (47);
 	}
 
@@ -1266,7 +1267,7 @@ public class GuideCanvas : MonoBehaviour {
 		Commons.Instance.byGuideStep = 210;
 		ProtoMain.CTS_SaveNewbie packet = new ProtoMain.CTS_SaveNewbie ();
 		packet.value = 210;
-		ManagerScript.Instance.m_ClientNetwork.Send (packet, 3, 16, false);
+		ManagerScript.Instance.m_ClientNetwork.Send (packet, (int)eSceneID.Common_Scene, (int)eProtLocalCmd.eProtLocalCmd_SaveNewbie, false);
 		// The change-girl button is shown only once the main guide ends.
 		MainBtnsCtr.Instance.ChangeGirlBtnScript.gameObject.SetActive (true);
 		CloseAll ();

@@ -1,5 +1,6 @@
 using System.IO;
 using LitJson;
+using Protocol;
 using UnityEngine;
 
 public class ServerRes : MonoBehaviour {
@@ -32,7 +33,7 @@ public class ServerRes : MonoBehaviour {
             data.name = string.Format("{0}_{1}", movieName[0], movieName[1]);
             // Only the request is sent here; this coroutine waits until another part clears
             // AlowType.
-            ManagerScript.Instance.m_ClientNetwork.Send(data, 3, 14, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(data, (int)eSceneID.Common_Scene, (int)eProtLocalCmd.eProtLocalCmd_DownLoadPath, false);
             AlowType = 1;
         }
         while(AlowType==1) {
@@ -120,7 +121,7 @@ public class ServerRes : MonoBehaviour {
             ProtoMain.CTS_DownLoadPath data = new ProtoMain.CTS_DownLoadPath();
             data.type = 2;
             data.name = name;
-            ManagerScript.Instance.m_ClientNetwork.Send(data, 3, 14, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(data, (int)eSceneID.Common_Scene, (int)eProtLocalCmd.eProtLocalCmd_DownLoadPath, false);
             AlowType = 1;
         }
         while(AlowType == 1) {
