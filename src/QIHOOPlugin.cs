@@ -65,9 +65,9 @@ public class QIHOOPlugin : MonoSingletion<QIHOOPlugin>
         }, null);
     }
 
-    public void UpLoadRoleInfo(string mUpLoadRoleInfoTemp, string rolename, string uid, string level, string gemNum)
+    public void UpLoadRoleInfo(string eventType, string rolename, string uid, string level, string gemNum)
     {
-        string args = uid + "|" + rolename + "|" + gemNum + "|" + mUpLoadRoleInfoTemp + "|" + level;
+        string args = uid + "|" + rolename + "|" + gemNum + "|" + eventType + "|" + level;
         this._JaveObject.Call("sendRoleInfo", args);
     }
 

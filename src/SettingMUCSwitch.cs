@@ -7,7 +7,7 @@ public class SettingMUCSwitch : MonoBehaviour, IPointerClickHandler, IPointerDow
     /// <summary>
     /// 开关是否正在进行
     /// </summary>
-    private bool isOpen;
+    private bool isSwitching;
     /// <summary>
     /// Lerp计时
     /// </summary>
@@ -56,7 +56,7 @@ public class SettingMUCSwitch : MonoBehaviour, IPointerClickHandler, IPointerDow
     public void OnPointerClick(PointerEventData dataData)
     {
         // Ignores clicks while the knob is still sliding, so two timers never run at once.
-        if (isOpen)
+        if (isSwitching)
             return;
         StartSwitch();
     }
@@ -65,7 +65,7 @@ public class SettingMUCSwitch : MonoBehaviour, IPointerClickHandler, IPointerDow
     /// </summary>
     private void StartSwitch()
     {
-        isOpen = true;
+        isSwitching = true;
         f_timer = 0;
         if (Commons.MusicSwitch == 0)
         {
@@ -94,7 +94,7 @@ public class SettingMUCSwitch : MonoBehaviour, IPointerClickHandler, IPointerDow
         if (f_timer >= 1)
         {
             CancelInvoke("Open");
-            isOpen = false;
+            isSwitching = false;
             // The audio is updated only after the slide finishes.
             MainAudioSources.Instance.OpenBackMusic();
         }
@@ -111,7 +111,7 @@ public class SettingMUCSwitch : MonoBehaviour, IPointerClickHandler, IPointerDow
         if (f_timer >= 1)
         {
             CancelInvoke("Close");
-            isOpen = false;
+            isSwitching = false;
             MainAudioSources.Instance.OpenBackMusic();
         }
     }

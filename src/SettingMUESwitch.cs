@@ -7,7 +7,7 @@ public class SettingMUESwitch : MonoBehaviour, IPointerClickHandler, IPointerDow
     /// <summary>
     /// 开关是否正在进行
     /// </summary>
-    private bool isOpen;
+    private bool isSwitching;
     /// <summary>
     /// Lerp计时
     /// </summary>
@@ -55,7 +55,7 @@ public class SettingMUESwitch : MonoBehaviour, IPointerClickHandler, IPointerDow
     public void OnPointerClick(PointerEventData dataData)
     {
         // Blocks clicks until the current slide has finished.
-        if (isOpen)
+        if (isSwitching)
             return;
         StartSwitch();
     }
@@ -64,7 +64,7 @@ public class SettingMUESwitch : MonoBehaviour, IPointerClickHandler, IPointerDow
     /// </summary>
     private void StartSwitch()
     {
-        isOpen = true;
+        isSwitching = true;
         f_timer = 0;
         if (Commons.MusEffSwitch == 0)
         {
@@ -96,7 +96,7 @@ public class SettingMUESwitch : MonoBehaviour, IPointerClickHandler, IPointerDow
         if (f_timer >= 1)
         {
             CancelInvoke("Open");
-            isOpen = false;
+            isSwitching = false;
             MainAudioSources.Instance.OpenEffectMusic();
         }
     }
@@ -112,7 +112,7 @@ public class SettingMUESwitch : MonoBehaviour, IPointerClickHandler, IPointerDow
         if (f_timer >= 1)
         {
             CancelInvoke("Close");
-            isOpen = false;
+            isSwitching = false;
             MainAudioSources.Instance.OpenEffectMusic();
         }
     }

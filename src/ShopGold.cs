@@ -6,20 +6,20 @@ using ProtoLogin;
 /// Shows the gold balance and keeps it current through Gold_Event.
 /// </summary>
 public class ShopGold : MonoBehaviour {
-    private Text GemValue;
+    private Text GoldValue;
 
     // Use this for initialization
 	void Start () {
-        GemValue = GetComponent<Text>();
-        GemValue.text = GameMain.m_RoleData.Gold.ToString();
+        GoldValue = GetComponent<Text>();
+        GoldValue.text = GameMain.m_RoleData.Gold.ToString();
 
         GameMain.m_RoleData.Gold_Event += GoldUpdate;
     }
 
     void GoldUpdate()
     {
-        GemValue = GetComponent<Text>();
-        GemValue.text = GameMain.m_RoleData.Gold.ToString();
+        GoldValue = GetComponent<Text>();
+        GoldValue.text = GameMain.m_RoleData.Gold.ToString();
     }
 
     /// <summary>

@@ -87,23 +87,23 @@ public class ShopMain : MonoBehaviour
                     #region 添加按钮
 
                     ShowIndex++;
-                    GameObject NewStep;
+                    GameObject menuObj;
                     // Existing children are reused by menu index and extra ones are hidden below,
                     // so reopening does not duplicate buttons.
                     if (i < grid_count)
                     {
-                        NewStep = grid_wz.GetChild(i).gameObject;
-                        NewStep.SetActive(true);
+                        menuObj = grid_wz.GetChild(i).gameObject;
+                        menuObj.SetActive(true);
                     }
                     else
                     {
-                        NewStep = GameObject.Instantiate(MenuButtonPre) as GameObject;
+                        menuObj = GameObject.Instantiate(MenuButtonPre) as GameObject;
                     }
-                    NewStep.transform.SetParent(grid_wz);
-                    NewStep.transform.localScale = Vector3.one;
-                    NewStep.transform.localPosition = Vector3.one;
+                    menuObj.transform.SetParent(grid_wz);
+                    menuObj.transform.localScale = Vector3.one;
+                    menuObj.transform.localPosition = Vector3.one;
 
-                    ShopMenuButton menu = NewStep.GetComponent<ShopMenuButton>();
+                    ShopMenuButton menu = menuObj.GetComponent<ShopMenuButton>();
                     JsonData menu_data = (JsonData)obj[key];
 
                     string ui = (string)menu_data[0];
@@ -119,7 +119,7 @@ public class ShopMain : MonoBehaviour
                     }
                     if(key=="服装礼物")
                     {
-                        NewStep.name="ClothButton";
+                        menuObj.name="ClothButton";
                     }
                     #endregion
                 }

@@ -120,12 +120,12 @@ public class ShopMenuButton : MonoBehaviour
                 string strPriceType = (string)ItemList[i]["unit"];
                 // The cast to double expects the price to be stored with a decimal point in the
                 // catalogue.
-                double strPriceValue = (double)ItemList[i]["price"];
+                double priceValue = (double)ItemList[i]["price"];
 
                 itemButton.menu_index = index;
                 itemButton.item_index = i;
                 itemButton.strUnit = strPriceType;
-                itemButton.iPrice = strPriceValue;
+                itemButton.iPrice = priceValue;
 
                 // Item names come from the local item table by id; the id also serves as the icon
                 // sprite name.
@@ -140,11 +140,11 @@ public class ShopMenuButton : MonoBehaviour
 
                 if (strPriceType == "现金")
                 {
-                    itemButton.SetItemButton(itemID.ToString(), name, strExplain, string.Format("人民币{0}", strPriceValue));
+                    itemButton.SetItemButton(itemID.ToString(), name, strExplain, string.Format("人民币{0}", priceValue));
                 }
                 else
                 {
-                    itemButton.SetItemButton(itemID.ToString(), name, strExplain, string.Format("{0}{1}", strPriceValue, strPriceType));
+                    itemButton.SetItemButton(itemID.ToString(), name, strExplain, string.Format("{0}{1}", priceValue, strPriceType));
                 }
             }
 
