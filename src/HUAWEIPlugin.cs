@@ -46,7 +46,7 @@ public class HUAWEIPlugin : MonoSingletion<HUAWEIPlugin>
         form.AddField("playerLevel", args_s[2]); 
         form.AddField("playerSSign", args_s[3]);
 
-        string url = CurrentBundleVersion.webGameServerIp + "huawei/login/sign" + string.Empty;
+        string url = CurrentBundleVersion.webGameServerIp + "huawei/login/sign";
         NetLinkerManager.Http_Post_JsonData(
         url,
         form, false,
@@ -125,7 +125,7 @@ public class HUAWEIPlugin : MonoSingletion<HUAWEIPlugin>
         WWWForm form = new WWWForm();
         form.AddField("sign_str", cont);
         
-        string url = CurrentBundleVersion.webGameServerIp + "huawei/pay/sign" + string.Empty;
+        string url = CurrentBundleVersion.webGameServerIp + "huawei/pay/sign";
         NetLinkerManager.Http_Post_JsonData(
         url,
         form, false,
@@ -144,7 +144,7 @@ public class HUAWEIPlugin : MonoSingletion<HUAWEIPlugin>
         WWWForm form = new WWWForm();
         form.AddField("sign_str", cont);
 
-        string url = CurrentBundleVersion.webGameServerIp + "huawei/pay/sign" + string.Empty;
+        string url = CurrentBundleVersion.webGameServerIp + "huawei/pay/sign";
         NetLinkerManager.Http_Post_JsonData(
         url,
         form, false,

@@ -48,7 +48,7 @@ public class LENOVOPlugin : MonoSingletion<LENOVOPlugin>
         WWWForm form = new WWWForm();
         form.AddField("ticket", args_s[0]);
 
-        string url = CurrentBundleVersion.webGameServerIp + "lenovo/login/sign" + string.Empty;
+        string url = CurrentBundleVersion.webGameServerIp + "lenovo/login/sign";
         NetLinkerManager.Http_Post_JsonData(
         url,
         form, false,

@@ -51,7 +51,7 @@ public class MEIZUPlugin : MonoSingletion<MEIZUPlugin>
         form.AddField("uid", uid);
         form.AddField("session", args_s[1]);	
 
-        string url = CurrentBundleVersion.webGameServerIp + "meizu/login/sign" + string.Empty;
+        string url = CurrentBundleVersion.webGameServerIp + "meizu/login/sign";
         NetLinkerManager.Http_Post_JsonData(
         url,
         form, false,
@@ -113,7 +113,7 @@ public class MEIZUPlugin : MonoSingletion<MEIZUPlugin>
         form.AddField("total_price", m_PluginPayVo.Product_Price);
         form.AddField("user_info", user_info);
 
-        string url = CurrentBundleVersion.webGameServerIp + "meizu/pay/sign" + string.Empty;
+        string url = CurrentBundleVersion.webGameServerIp + "meizu/pay/sign";
         NetLinkerManager.Http_Post_JsonData(
         url,
         form, false,

@@ -77,7 +77,7 @@ public class NetLinkerManager : MonoBehaviour
     public static void Http_Get_Bytes_Sign(string url, DELE_VOID_JsonData succeedFunc, DELE_VOID_STRING errorFunc, int RetryCount = 0, bool isEffect = true)
     {
         // url is a path relative to webGameServerIp, e.g. "mails/props/send".
-        url = string.Concat(CurrentBundleVersion.webGameServerIp, url, string.Empty);
+        url = string.Concat(CurrentBundleVersion.webGameServerIp, url);
 
         HttpManager.GetInstance().Http_Get_Bytes(url, true, delegate (string str)
         {
@@ -111,7 +111,7 @@ public class NetLinkerManager : MonoBehaviour
     public static void Http_Post_Bytes_Sign(string url, WWWForm param, DELE_VOID_JsonData succeedFunc, DELE_VOID_STRING errorFunc, int RetryCount = 0, bool isEffect = true)
     {
         // url is a path relative to webGameServerIp.
-        url = string.Concat(CurrentBundleVersion.webGameServerIp, url, string.Empty);
+        url = string.Concat(CurrentBundleVersion.webGameServerIp, url);
 
         HttpManager.GetInstance().Http_Post_Bytes(url, param, true, delegate (string text)
         {

@@ -133,7 +133,7 @@ public class OFFICIALPlugin : MonoSingletion<OFFICIALPlugin>, IBasePlugin
                 form.AddField("body", m_PluginPayVo.Product_Name);
                 form.AddField("total_fee", m_PluginPayVo.Product_Price);
                 form.AddField("attach", user_info);
-                url = CurrentBundleVersion.webGameServerIp + "wechat/pay/sign" + string.Empty;
+                url = CurrentBundleVersion.webGameServerIp + "wechat/pay/sign";
 
                 NetLinkerManager.Http_Post_JsonData(
                 url,
@@ -158,7 +158,7 @@ public class OFFICIALPlugin : MonoSingletion<OFFICIALPlugin>, IBasePlugin
                 form.AddField("body", user_info);
                 form.AddField("subject", m_PluginPayVo.Product_Name);
                 form.AddField("total_amount", m_PluginPayVo.Product_Price);
-                url = CurrentBundleVersion.webGameServerIp + "alipay/pay/sign" + string.Empty;
+                url = CurrentBundleVersion.webGameServerIp + "alipay/pay/sign";
                 NetLinkerManager.Http_Post_JsonData(
                 url,
                 form, false,

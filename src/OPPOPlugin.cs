@@ -63,7 +63,7 @@ public class OPPOPlugin : MonoSingletion<OPPOPlugin>
         form.AddField("ssoid", args_s[0]);
         form.AddField("token", args_s[1]);
 
-        string url = CurrentBundleVersion.webGameServerIp + "oppo/login/sign" + string.Empty;
+        string url = CurrentBundleVersion.webGameServerIp + "oppo/login/sign";
         NetLinkerManager.Http_Post_JsonData(
         url,
         form, false,

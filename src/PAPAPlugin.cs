@@ -19,7 +19,7 @@ public class PAPAPlugin : MonoSingletion<PAPAPlugin>, IBasePlugin
         WWWForm form = new WWWForm();
         form.AddField("uid", args_s[0]);
         form.AddField("token", args_s[1]);
-        string url=CurrentBundleVersion.webGameServerIp+"5fun/login/sign"+string.Empty;
+        string url=CurrentBundleVersion.webGameServerIp+"5fun/login/sign";
         NetLinkerManager.Http_Post_JsonData(
         url,
         form, false,
